@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HideParticleEffect : MonoBehaviour
+{
+	public ParticleRenderer smokeRenderer;
+}

@@ -1,0 +1,655 @@
+using UnityEngine;
+
+
+public partial class UIFunctions : MonoBehaviour {
+
+    /// <summary>
+    /// State 4 toggles back to 3 and state 2 toggles back to 0. Any other state reaches the Data
+    /// read.
+    /// </summary>
+    private void BuyDelegate(IUIObject control)
+    {
+        UIStateToggleBtn btn = (UIStateToggleBtn)control;
+        if (btn.StateNum == 4)
+        {
+            btn.SetToggleState(3);
+            return;
+        }
+
+        if (btn.StateNum == 2)
+        {
+            btn.SetToggleState(0);
+            return;
+        }
+
+		int num = (int)btn.Data;
+    }
+
+    /// <summary>
+    /// Per-physics-step HUD state machine. turnNumber -5 means every player ship is sunk and is
+    /// handled once, then set to -6. -6 stops the sunk check from firing again.
+    /// </summary>
+    private void FixedUpdate()
+    {
+		if (!GameDataManager.HUDActive)
+		{
+			return;
+		}
+
+        if (CompleteActionButton.transform.localPosition.y > -200f && HUD.transform.localPosition.y > 42f)
+        {
+				HUD.StartTransition("Dismiss Back");
+        }
+
+        if (GameDataManager.playermessage != string.Empty)
+        {
+            USNactionTextlocal.Text = GameDataManager.playermessage;
+            GameDataManager.playermessage = string.Empty;
+        }
+
+        if (GameDataManager.playersunk == GameDataManager.playerNumberofShips && GameDataManager.turnNumber != -6)
+        {
+            GameDataManager.turnNumber = -5;
+        }
+
+        if (GameDataManager.turnNumber == -5)
+        {
+            completeActionText.Text = "DONE";
+            GameDataManager.PlayersTurn = false;
+            GameDataManager.turnNumber = -6;
+            return;
+        }
+
+        // Finishing action 17 re-enables action choice right away, with no cooldown or complete
+        // button.
+        if (GameDataManager.ActionDone && GameDataManager.CurrentAction == 17)
+        {
+            GameDataManager.ActionDone = false;
+            GameDataManager.updateactions = true;
+            this.UpdateHUD();
+            HUD.StartTransition("Bring In Forward");
+            finetunesliders.SetToggleState(0);
+            CheckTorps(GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot]);
+            rosterbutton.Hide(false);
+            RudderSlider.Value = 0.5f;
+            nextprevaction[0].Hide(false);
+            GameDataManager.freeLookMode = 2;
+            return;
+        } 
+        else if (GameDataManager.ActionDone)
+        {
+                followIJNButton.Hide(false);
+                GameDataManager.freeLookMode = 2;
+                if (BombRelease.transform.position.y > -90f)
+                {
+                    BombRelease.StartTransition("Dismiss Forward");
+                }
+                GameDataManager.dropbomb = false;
+        }
+
+        // globalcooldown counts down in seconds of game time. The first frame at or below zero
+        // snaps it to exactly 0 once (cooldownonce), which the exact == 0f test below depends on.
+        if (GameDataManager.globalcooldown > 0f)
+        {
+            GameDataManager.globalcooldown -= Time.deltaTime;
+            followIJNButton.Hide(true);
+        }
+        else if (GameDataManager.globalcooldown < 1f && GameDataManager.cooldownonce)
+        {
+            GameDataManager.globalcooldown = 0f;
+            GameDataManager.cooldownonce = false;
+            GameDataManager.freeLookMode = 2;
+        }
+
+        // Outside the player's turn, completion waits for the cooldown to finish. During the
+        // player's turn it does not wait.
+        if (GameDataManager.ActionDone && !GameDataManager.PlayersTurn && GameDataManager.globalcooldown == 0f)
+        {
+            GameDataManager.ActionDone = false;
+            GameDataManager.freeLookMode = 2;
+            cancelprojectilebutton.active = false;
+            dismisscompletebutton = true;
+            this.BringInCompleteButton();
+        }
+        else if (GameDataManager.ActionDone && GameDataManager.PlayersTurn)
+        {
+            cancelprojectilebutton.active = false;
+            GameDataManager.ActionDone = false;
+            GameDataManager.freeLookMode = 2;
+            dismisscompletebutton = true;
+            this.BringInCompleteButton();
+            // turnNumber -1 makes this the fleet's last action: ActionDone is set again and
+            // PlayersTurn is turned off.
+            if (GameDataManager.turnNumber == -1)
+            {
+                completeActionText.Text = "DONE";
+                GameDataManager.ActionDone = true;
+                GameDataManager.PlayersTurn = false;
+            }
+        }
+    }
+
+    private void FreelookOn()
+    {
+    }
+
+    /// <summary>
+    /// Hides the ship panel and, on the player's turn, the enemy action bar, then points the manual
+    /// camera at the map.
+    /// </summary>
+    public void Freelook()
+	{
+
+		shipPanel.StartTransition("Dismiss Forward");
+        if (GameDataManager.PlayersTurn)
+        {
+            if (this.enemyactionbaron)
+            {
+                this.EnemyActionDisplay.StartTransition("Dismiss Back");
+                this.enemyactionbaron = false;
+            }
+        }
+
+		GameDataManager.freeLookMode = 2;
+		ManualCameraZoom.target = pacificmap.transform;
+
+    }
+
+    /// <summary>
+    /// Sets the action bar text and shows the one button that matches CurrentAction. Ranges
+    /// checked: below 5 are guns, prefixed with the gun size; 5 shows the remaining torpedo count;
+    /// 18 shows disengaging + 1; 15 to 19 are moves; 20 is done.
+    /// </summary>
+    public void ActionBarButtonDisplay()
+    {
+
+        if (!GameDataManager.HUDActive)
+        {
+            return;
+        }
+        int num = GameDataManager.CurrentAction;
+        int num2 = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].shipID;
+
+        this.fireActionButton.Hide(true);
+        this.moveActionButton.Hide(true);
+        this.launchActionButton.Hide(true);
+        this.doneActionButton.Hide(true);
+
+        if (num < 5)
+        {
+            ActionDisplayBar.Text = GameDataManager.shipdata_gunsize[num2] + "\" " + gamedatamanager.ActionNames[num];
+            this.fireActionButton.Hide(false);
+            return;
+        }
+        this.ActionDisplayBar.Text = gamedatamanager.ActionNames[num];
+        if (num == 5)
+        {
+            Vessel component = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot];
+            // The torpedo count is the vessel's torpedo equipment slot minus torpsfired. The slot
+            // depends on ActiveShip: 6 for ship 0, 7 for ship 1, 27 otherwise. For example, 8 in
+            // slot 6 with 3 fired shows 5.
+            if (GameDataManager.ActiveShip == 0 && num == 5)
+            {
+                this.ActionDisplayBar.Text = ActionDisplayBar.Text + "  " + (component.equipmentlist[6] - component.torpsfired).ToString();
+            }
+            else if (GameDataManager.ActiveShip == 1 && num == 5)
+            {
+                this.ActionDisplayBar.Text = ActionDisplayBar.Text + "  " + (component.equipmentlist[7] - component.torpsfired).ToString();
+            }
+            else
+            {
+                this.ActionDisplayBar.Text = ActionDisplayBar.Text + "  " + (component.equipmentlist[27] - component.torpsfired).ToString();
+            }
+            this.fireActionButton.Hide(false);
+            return;
+        }
+
+        if (num == 18)
+        {
+            Vessel component2 = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot];
+            this.ActionDisplayBar.Text = ActionDisplayBar.Text + "  " + (component2.disengaging + 1).ToString();
+            this.moveActionButton.Hide(false);
+            return;
+        }
+
+        // Action 11 shows the fire button and then falls through, so it can also show the launch
+        // or move button.
+        if (num == 11)
+        {
+            this.fireActionButton.Hide(false);
+        }
+        if (IsAircraftAction(num))
+        {
+            this.launchActionButton.Hide(false);
+            return;
+        }
+        if (num > 14 && num < 20)
+        {
+            this.moveActionButton.Hide(false);
+            return;
+        }
+        if (num == 20)
+        {
+            this.doneActionButton.Hide(false);
+        }
+    }
+
+    private void NextAction()
+    {
+
+        this.GetAction(1);
+    }
+
+    private void PrevAction()
+    {
+        this.GetAction(0);
+    }
+
+    /// <summary>
+    /// Steps through actionorder from the slot holding CurrentAction to the next or previous action
+    /// the active vessel can take (capableactions), wrapping at either end. direction 1 moves
+    /// forward, any other value moves back. A vessel with disengaging != 0 is locked, so nothing
+    /// changes.
+    /// </summary>
+    private void GetAction(int direction)
+    {
+        Vessel component = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot];
+        if(component.disengaging != 0)
+        {
+            return;
+        }
+        // num ends up as the index of CurrentAction in actionorder. If CurrentAction is not in the
+        // array, num equals actionorder.Length and the forward step then starts past it.
+        int num = 0;
+        int[] actionOrder = this.actionorder;
+        for (int i = 0; i < actionOrder.Length; i++)
+        {
+            int num3 = actionOrder[i];
+            if (num3 == GameDataManager.CurrentAction)
+            {
+                break;
+            }
+            num++;
+        }
+
+        if (direction == 1)
+        {
+            num++;
+            // The forward scan reads actionorder by index up to 22, so actionorder needs at least
+            // 23 entries. The scan stops at 23 when no capable action is found.
+            while (num < 23)
+            {
+                if (component.capableactions[this.actionorder[num]])
+                {
+                    break;
+                }
+                num++;
+            }
+            // Wrap-around. The values set here are indexes into actionorder, not action ids, and
+            // each later rule overrides the one before it: submerged, then ActiveShip 9, then
+            // merchant ships.
+            if (num == 23)
+            {
+                num = 0;
+                if (component.submerged)
+                {
+                    if (component.capableactions[5])
+                    {
+                        num = 5;
+                    }
+                    else
+                    {
+                        // With CurrentGameOptions[1] == 1 a submerged vessel that cannot fire
+                        // action 5 wraps to index 20 instead of 19.
+                        num = 19;
+                        if (GameDataManager.CurrentGameOptions[1] == 1)
+                        {
+                            num = 20;
+                        }
+                    }
+                }
+
+                if (GameDataManager.ActiveShip == 9)
+                {
+                    if (component.capableactions[12])
+                    {
+                        num = 12;
+                    } 
+                    else if (component.capableactions[13])
+                    {
+                        num = 13;
+                            } 
+                        else if (component.capableactions[22])
+                        {
+                        num = 16;
+                            }
+                        else
+                        {
+                        num = 21;
+                    }
+                }
+
+                if (this.IsMerchant(GameDataManager.ActiveShip))
+                {
+                    num = 21;
+                }
+            }
+            GameDataManager.CurrentAction = this.actionorder[num];
+            // Only forward cycling records lastActionTaken. Backward cycling changes CurrentAction
+            // alone, and UpdateHUD reads lastActionTaken for every action except 17 and 18.
+            component.lastActionTaken = GameDataManager.CurrentAction;
+            this.ActionBarButtonDisplay();
+        }
+        else
+        {
+            num--;
+            while (num > -1)
+            {
+                if (component.capableactions[this.actionorder[num]])
+                {
+                    break;
+                }
+                num--;
+            }
+            // Backward wrap goes to the last slot, index 22, even when that action is not capable.
+            if (num == -1)
+            {
+                num = 22;
+            }
+
+            GameDataManager.CurrentAction = this.actionorder[num];
+            this.ActionBarButtonDisplay();
+        }
+        this.UpdateHUD();
+    }
+
+    /// <summary>
+    /// Rebuilds the HUD for the active vessel. It picks the action to show, may repair
+    /// CurrentAction and the capableactions flags, and shows or hides the sliders, telegraph and
+    /// labels to match.
+    /// </summary>
+    public void UpdateHUD()
+    {
+
+        int currentAction_pub = GameDataManager.CurrentAction;
+        // Actions 17 and 18 are shown as they are. For every other action the HUD follows the
+        // vessel's lastActionTaken, so a backward step in GetAction is displayed as the last
+        // forward choice.
+        if (currentAction_pub != 17 && currentAction_pub != 18)
+        {
+            currentAction_pub = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].lastActionTaken;
+        }
+
+        // Whenever the vessel can take action 17, that action is forced and CurrentAction is
+        // overwritten with it.
+        if(GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].capableactions[17])
+        {
+            currentAction_pub = 17;
+            GameDataManager.CurrentAction = 17;
+        }
+
+
+        if (GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].equipmentlist[21] != 0 && !GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].submerged)
+        {
+            radarbutton.SetActiveRecursively(true);
+            GameDataManager.hasradar = true;
+        }
+        else
+        {
+            radarbutton.SetActiveRecursively(false);
+            GameDataManager.hasradar = false;
+        }
+
+        GameObject activeShip = GameDataManager.playershipsonlevel[GameDataManager.activePlayerSlot];
+        SetBearingLevelHeight(activeShip.transform.position.x, activeShip.transform.position.z);
+
+
+
+        shotHistoryButton.Hide(true);
+        ShowHistory(false);
+            ActionDisplayBar.Hide(false);
+
+
+
+            finetunesliders.Hide(false);
+            ElevationSliderAircraft.Hide(true);
+            HeadingSliderAircraft.Hide(true);
+            fineTuneBackground.Hide(true);
+            foreach (GameObject go in bearinglabels)
+            {
+                go.active = false;
+            }
+
+        // Capability is only rechecked when updateactions is set, when ActiveShip is 0 or when the
+        // ship is a merchant. The flag is cleared below, so a recheck runs once per request.
+        if (GameDataManager.updateactions || GameDataManager.ActiveShip == 0 || this.IsMerchant(GameDataManager.ActiveShip))
+        {
+            Vessel component = activeShip.GetComponent<Vessel>();
+
+            if (!component.capableactions[currentAction_pub])
+            {
+                // When neither the chosen action nor lastActionTaken is capable, a fallback is
+                // picked in order: action 0 by default, then submerged, shipID 9 or merchant
+                // overrides. shipID 2 with playerNavy 1 replaces all of these with 19.
+                if (!component.capableactions[component.lastActionTaken])
+                {
+                    GameDataManager.CurrentAction = 0;
+                    currentAction_pub = 0;
+                    if (component.submerged)
+                    {
+                        if (component.capableactions[5])
+                        {
+                            currentAction_pub = 5;
+                            GameDataManager.CurrentAction = 5;
+                        }
+                        else if (GameDataManager.CurrentGameOptions[1] == 0)
+                        {
+                            {
+                                currentAction_pub = 15;
+                                GameDataManager.CurrentAction = 15;
+                            }
+                        }
+                        else
+                        {
+                            currentAction_pub = 20;
+                            GameDataManager.CurrentAction = 20;
+                        }
+                    }
+                    else if (component.shipID == 9)
+                    {
+                        // Ship 9 and merchant ships lose action 0 for good here, so later wraps
+                        // cannot land on it.
+                        component.capableactions[0] = false;
+                        if (component.capableactions[12])
+                        {
+                            currentAction_pub = 12;
+                            GameDataManager.CurrentAction = 12;
+                        }
+                        else if (component.capableactions[13])
+                        {
+                            currentAction_pub = 13;
+                            GameDataManager.CurrentAction = 13;
+                        }
+                        else if (component.capableactions[22])
+                        {
+                            currentAction_pub = 22;
+                            GameDataManager.CurrentAction = 22;
+                        }
+                        else
+                        {
+                            currentAction_pub = 20;
+                            GameDataManager.CurrentAction = 20;
+                        }
+                    }
+                    else if (IsMerchant(component.shipID))
+                    {
+                        component.capableactions[0] = false;
+                        currentAction_pub = 20;
+                        GameDataManager.CurrentAction = 20;
+                    }
+                    if (component.shipID == 2 && GameDataManager.playerNavy == 1)
+                    {
+                        currentAction_pub = 19;
+                        GameDataManager.CurrentAction = 19;
+                    }
+                }
+                else
+                {
+                    GameDataManager.CurrentAction = component.lastActionTaken;
+                    currentAction_pub = component.lastActionTaken;
+                }
+            }
+            GameDataManager.updateactions = false;
+            // ActiveShip 0 has actions 0 and 1 switched off while submerged and switched back on
+            // when surfaced. Action 1 comes back only with USN0InstalledUpgrades[1] set, and
+            // action 0 never does for shipID 9. Radar follows the same surface rule as the check
+            // above.
+            if (GameDataManager.ActiveShip == 0 && component.submerged)
+            {
+                component.capableactions[0] = false;
+                component.capableactions[1] = false;
+                if (component.equipmentlist[21] != 0)
+                {
+                    radarbutton.SetActiveRecursively(false);
+                    GameDataManager.hasradar = false;
+                }
+            }
+            else if (GameDataManager.ActiveShip == 0 && !component.submerged)
+            {
+                component.capableactions[0] = true;
+                if (component.shipID == 9)
+                {
+                    component.capableactions[0] = false;
+                }
+                if (gamedatamanager.USN0InstalledUpgrades[1] != 0)
+                {
+                    component.capableactions[1] = true;
+                }
+                if (component.equipmentlist[21] != 0)
+                {
+                    radarbutton.SetActiveRecursively(true);
+                    GameDataManager.hasradar = true;
+                }
+            }
+        }
+
+        // Actions below 5 and aircraft actions use both aiming sliders. The fine-tune state
+        // (StateNum 1) only decides whether the numeric fine-tune displays appear. Aircraft
+        // actions then swap in their own sliders and hide the fine-tune toggle.
+        if (currentAction_pub < 5 || IsAircraftAction(currentAction_pub))
+        {
+            if (finetunesliders.StateNum == 1)
+            {
+                ElevationSlider.Hide(false);
+                HeadingSlider.Hide(false);
+                bearingFineTuneDisplay.SetActive(true);
+                elevationFineTuneDisplay.SetActive(true);
+                bearinglabels[0].SetActive(true);
+            }
+            else
+            {
+                ElevationSlider.Hide(false);
+                HeadingSlider.Hide(false);
+                bearingFineTuneDisplay.SetActive(false);
+                elevationFineTuneDisplay.SetActive(false);
+                bearinglabels[0].SetActive(true);
+            }
+            finetunesliders.Hide(false);
+            telegraph.Hide(true);
+            RudderSlider.Hide(true);
+            if (IsAircraftAction(currentAction_pub))
+            {
+                ElevationSlider.Hide(true);
+                HeadingSlider.Hide(true);
+                ElevationSliderAircraft.Hide(false);
+                HeadingSliderAircraft.Hide(false);
+                finetunesliders.Hide(true);
+                fineTuneBackground.Hide(false);
+            }
+        }
+        else if (currentAction_pub < 15 || currentAction_pub == 11)
+        {
+            if (finetunesliders.StateNum == 1)
+            {
+                ElevationSlider.Hide(true);
+                HeadingSlider.Hide(false);
+                RudderSlider.Hide(true);
+                bearingFineTuneDisplay.SetActive(true);
+                elevationFineTuneDisplay.SetActive(false);
+            }
+            else
+            {
+                ElevationSlider.Hide(true);
+                HeadingSlider.Hide(false);
+                RudderSlider.Hide(true);
+                bearingFineTuneDisplay.SetActive(false);
+                elevationFineTuneDisplay.SetActive(false);
+            }
+            finetunesliders.Hide(false);
+            telegraph.Hide(true);
+            ElevationDisplay.Text = string.Empty;
+            if (GameDataManager.CurrentAction == 5 || GameDataManager.CurrentAction == 11)
+            {
+                bearinglabels[0].SetActive(true);
+            }
+        }
+        else if (currentAction_pub == 17)
+        {
+            shotHistoryButton.Hide(true);
+            ShowHistory(false);
+            ElevationSlider.Hide(true);
+            HeadingSlider.Hide(true);
+            bearingFineTuneDisplay.SetActive(false);
+            elevationFineTuneDisplay.SetActive(false);
+            RudderSlider.Hide(false);
+            finetunesliders.Hide(true);
+            telegraph.Hide(false);
+            ActionDisplayBar.Hide(true);
+            bearinglabels[0].SetActive(false);
+        }
+        else
+        {
+            ElevationSlider.Hide(true);
+            HeadingSlider.Hide(true);
+            RudderSlider.Hide(true);
+            bearingFineTuneDisplay.SetActive(false);
+            elevationFineTuneDisplay.SetActive(false);
+            telegraph.Hide(true);
+            finetunesliders.Hide(true);
+            ElevationDisplay.Text = string.Empty;
+            HeadingDisplay.Text = string.Empty;
+            bearinglabels[0].SetActive(false);
+        }
+
+        if(IsAircraftAction(GameDataManager.CurrentAction))
+        {
+            bearinglabels[8].SetActive(true);
+        }
+
+        // SolutionUpdate runs before the heading and elevation texts are cleared for movement and
+        // done actions 15, 16, 18, 19 and 20, so those texts stay blank after it.
+        this.SolutionUpdate();
+        if (currentAction_pub == 15 || currentAction_pub == 16 || currentAction_pub == 18 || currentAction_pub == 19 || currentAction_pub == 20)
+        {
+            ElevationDisplay.Text = string.Empty;
+            HeadingDisplay.Text = string.Empty;
+        }
+
+
+        if(ActionDisplayBar.Text == "None")
+        {
+            bearinglabels[7].SetActive(false);
+            bearinglabels[9].SetActive(false);
+            shotHistoryButton.Hide(true);
+        }
+
+        // Shot history is offered only for CurrentAction below 4, which is narrower than the below
+        // 5 range of gun actions used above.
+        if (GameDataManager.CurrentAction < 4)
+        {
+            shotHistoryButton.Hide(false);
+            this.FireControlHistory();
+        }
+        this.ActionBarButtonDisplay();
+    }
+}
