@@ -511,6 +511,12 @@ public partial class UIFunctions : MonoBehaviour {
 	void DismissHelp() {
 		levelloadmanager.Background3DRender(false);
 	}
+
+	// Slides the level selection screen out, as LoadLevel does, when leaving it for the main menu
+	// or the end-of-level screen.
+	void DismissScreen() {
+		levelSelectionPanel.StartTransition("Dismiss Back");
+	}
 	
 	public void ClearStartBackgroundRender() {
 		// Runs only while the start background is rendering; the flag is cleared at the end, so a

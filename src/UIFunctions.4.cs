@@ -311,7 +311,7 @@ public partial class UIFunctions: MonoBehaviour
 				GameDataManager.currentProjectile = gameObject8;
 				this.BombRelease.StartTransition("Bring In Forward");
 				this.bombbutton.Text = "Dive";
-				GameDataManager.lastcameray = this.ManualCameraZoom.y;
+				GameDataManager.lastcameray = ManualCameraZoom.y;
 				this.AircraftCamera(gameObject8.transform, true, 0.5f, 45f, true);
 				break;
 			}
@@ -569,7 +569,7 @@ public partial class UIFunctions: MonoBehaviour
 			num = 360f * (-0.5f + this.HeadingSliderAircraft.Value);
 			this.ElevationDisplay.Text = string.Empty;
 			this.HeadingDisplay.Text = string.Empty;
-			Vector3 vector = this.ManualCameraZoom.target.TransformPoint(x, 0f, 0f);
+			Vector3 vector = ManualCameraZoom.target.TransformPoint(x, 0f, 0f);
 			Quaternion to = Quaternion.Euler(0f, num, 0f);
 			this.bearinglabels[8].transform.position = new Vector3(vector.x, this.bearinglabels[8].transform.position.y, vector.z);
 			this.bearinglabels[8].transform.rotation = Quaternion.Slerp(base.transform.rotation, to, 1f);

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Sparrow;
 
 public partial class UIFunctions : MonoBehaviour {
 
@@ -643,7 +642,7 @@ public partial class UIFunctions : MonoBehaviour {
 					{
 						activeVessel.SleepVessel();
 						activeVessel.disengaging = 10;
-						GameDataManager.enemysunk+=1f;
+						GameDataManager.enemysunk+=1;
 						// The ship is lifted far above the sea, at a height that differs for each
 						// tag.
 						if (tag == "IJN0")

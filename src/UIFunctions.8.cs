@@ -3,30 +3,6 @@ using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
 public partial class UIFunctions : MonoBehaviour
 {
-	// Variables
-	public GameDataManager gamedatamanager;
-	public LevelLoadManager levelloadmanager;
-	/// <summary>
-	/// Hidden on each drop, then brought back in only when a dive action needs a second tap to
-	/// release the bomb.
-	/// </summary>
-	public UIPanel BombRelease;
-	public UIButton bombbutton;
-	public Transform dialogueBox;
-	public UISlider MusicSlider;
-	public UISlider CameraSlider;
-	public GameObject Torpedo;
-	public SpriteText USNactionTextlocal;
-	public GameObject[] bearinglabels;
-	public GameObject HUDholder;
-	public PackedSprite musicdisplay;
-	public UIButton tutorialpanel;
-	public int tutorialcurrentpage;
-	public AudioSource music;
-	public UIStateToggleBtn combatmusicbutton;
-	public UIStateToggleBtn graphicsdetailbutton;
-	public UIStateToggleBtn[] optionButtons;
-	
 	// Functions
 	public void MusicUpdate () // Music control slider function
 	{

@@ -1,0 +1,68 @@
+// The host that plays Unity's part: scene 0 (main menu, campaign map, fleet manager and battles) as its scene file would hold it.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static partial void BuildMain(ref bool built)
+	{
+		// LevelLoadManager's component comes before UIFunctions' so that its Start runs first.
+		GameDataManager gdm = Script<GameDataManager>("GameDataManager");
+		LevelLoadManager llm = Script<LevelLoadManager>("LevelLoadManager");
+		GameObject uiObject = Obj("UIFunctions");
+		uiObject.tag = "UIFunctionsObject";
+		UIFunctions ui = Script<UIFunctions>("UIFunctions");
+
+		GameObject main = Obj("MainCamera");
+		main.tag = "MainCamera";
+		main.AddComponent<Camera>().depth = 0;
+		main.AddComponent<AudioListener>();
+		main.AddComponent<ManualCameraZoom>();
+		Obj("HUDCamera").AddComponent<Camera>().depth = 1;
+		Obj("HUDCamera").SetActive(false);
+		Obj("GUICamera").AddComponent<Camera>().depth = 2;
+
+		Obj("windmeterobject").AddComponent<Renderer>();
+		Obj("oceanplane").transform.position = new Vector3(0, 1000, 0);
+		Obj("oceanhigh", Obj("oceanplane").transform);
+		Obj("oceansmall", Obj("oceanplane").transform);
+
+		// The land pieces and the places they may go: z = +-740 on the far edges, x = +-740 at the sides.
+		Transform landscape = Obj("landscape").transform;
+		landscape.position = new Vector3(0, 1000, 0);
+		for (int i = 0; i < 12; i++)
+		{
+			int along = (i % 3 - 1) * 400, edge = i % 6 < 3 ? 740 : -740;
+			Obj("landpos[" + i + "]", landscape).transform.localPosition = i < 6 ? new Vector3(along, 0, edge) : new Vector3(edge, 0, along);
+		}
+		for (int i = 0; i < 9; i++)
+		{
+			GameObject land = Obj("lands[" + i + "]", landscape);
+			land.transform.localScale = new Vector3(80, 4, 80);
+			land.AddComponent<BoxCollider>().isTrigger = true;
+			land.AddComponent<LandCollision>();
+			land.SetActive(false);
+		}
+
+		UIPanelManager panels = Obj("panelManager").AddComponent<UIPanelManager>();
+		foreach (string name in new[] { "Dialogue Box", "Options Panel", "Level Selection", "Dialogue Error Box", "Fleet Manager" })
+			Obj(name, panels.transform).AddComponent<UIPanel>();
+		Obj("ObjectPoolManager").AddComponent<ObjectPoolManager>();
+
+		Prefabs.Build(gdm, llm, ui);
+		Wire(llm);
+		Wire(ui);
+		Buttons(llm, "LoadLevel");
+		Buttons(ui, "NewGame OptionsAccept SetOptionText SetOptionNav SetOptionFleet SetOptionShells ContinueGame LeaveShipyard "
+			+ "DismissShipyardError BackToMain BackToMainRender BringInHelp BringInFull Skirmish DismissHelp QuitApp OpenAppStore "
+			+ "VolumeUpdate MusicUpdate CameraSensUpdate CombatMusic SaveOptions UpdateOptions NextAction PrevAction DoAction DropBomb "
+			+ "CancelProjectile CompleteAction EnemyRoster FollowIJN Freelook FreelookOn FireControl FireControlHistory FineElevationUp "
+			+ "FineElevationDown FineHeadingUp FineHeadingDown SetRotationOrigin SolutionUpdate QuitLevel QuitLevelYes QuitLevelNo "
+			+ "ScuttleShip TutorialRestart DismissTutorial CleanupLevel ManualGetShipStats SwapNavies");
+		Inspector();
+
+		// Off-screen places the code itself moves these to and from.
+		ui.dialogueBox.position = ui.endLevelScreen.position = new Vector3(-480, -250, 0);
+		ui.enemyroster.transform.localPosition = new Vector3(-69.07391f, 42.35901f, -500);
+		built = true;
+	}
+}

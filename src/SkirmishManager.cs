@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections;
+
+public class SkirmishManager : MonoBehaviour
+{
+	public static int weather;
+}
