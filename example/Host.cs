@@ -93,57 +93,77 @@ public static class Host
 		}
 		Dictionary<GameObject, View> before = Snap();
 		int frames = 1;
+		try
+		{
+			frames = Act(a);
+		}
+		catch (Exception e)
+		{
+			Report(e);
+		}
+		Diff(before, before = Snap());
+		for (int i = 0; i < frames && !Engine.quit; i++)
+		{
+			Engine.Frame();
+			Diff(before, before = Snap());
+		}
+	}
+
+	// Does what the command says; returns how many frames to run after it (none when it found nothing to do).
+	static int Act(string[] a)
+	{
 		switch (a[0] + " " + (a.Length - 1))
 		{
 			case "tap 1":
+				// A touch on a ship or island: the touch code's ray meets its Select Handle and sends it SetCamera.
+				SetCameraTarget handle = Find(a[1]) == null ? null : Find(a[1]).GetComponentInChildren<SetCameraTarget>();
+				if (handle != null)
+				{
+					handle.SendMessage("SetCamera");
+					return 1;
+				}
 				UIControl control = Need<UIControl>(a[1]);
 				if (control == null)
-					return;
+					return 0;
 				if (!control.controlIsEnabled)
 					Console.WriteLine(a[1] + " is disabled");
 				control.Tap();
-				break;
+				return 1;
 			case "slide 2":
 				UISlider slider = Need<UISlider>(a[1]);
 				if (slider == null)
-					return;
+					return 0;
 				slider.Value = float.Parse(a[2], inv);
 				slider.OnChanged();
-				break;
+				return 1;
 			case "toggle 2":
 				UIStateToggleBtn toggle = Need<UIStateToggleBtn>(a[1]);
 				if (toggle == null)
-					return;
+					return 0;
 				int state;
 				if (int.TryParse(a[2], out state))
 					toggle.SetToggleState(state);
 				else
 					toggle.SetToggleState(a[2]);
 				toggle.OnChanged();
-				break;
+				return 1;
 			case "frames 1":
-				frames = int.Parse(a[1], inv);
-				break;
+				return int.Parse(a[1], inv);
 			case "wait 1":
-				frames = (int)Math.Round(float.Parse(a[1], inv) / Engine.step);
-				break;
+				return (int)Math.Round(float.Parse(a[1], inv) / Engine.step);
 			case "scene 1":
 				Application.LoadLevel(int.Parse(a[1], inv));
-				break;
-			default:
-				Console.WriteLine("unknown command: " + string.Join(" ", a));
-				return;
+				return 1;
 		}
-		for (int i = 0; i < frames && !Engine.quit; i++)
-			Engine.Frame();
-		Diff(before, Snap());
+		Console.WriteLine("unknown command: " + string.Join(" ", a));
+		return 0;
 	}
 
 	static T Need<T>(string name) where T : Component
 	{
 		T c = Get<T>(name);
 		if (c == null)
-			Console.WriteLine("no " + typeof(T).Name + " named " + name);
+			Console.WriteLine("no " + (typeof(T) == typeof(UIControl) ? "control" : typeof(T).Name) + " named " + name);
 		return c;
 	}
 
@@ -183,10 +203,10 @@ public static class Host
 		return t.states != null && n >= 0 && n < t.states.Length ? n + " (" + t.states[n] + ")" : n.ToString();
 	}
 
-	// The objects the scene holds (not prefab copies): the ones a player looks at.
+	// The objects the scene holds (not prefab copies): the ones a player looks at, once the scene has run a frame.
 	static IEnumerable<GameObject> Tracked()
 	{
-		return Scenes.Named.Values.Where(go => go != null).Distinct();
+		return Scenes.Named.Values.Where(go => go != null && Time.frameCount > Scenes.BuiltAt).Distinct();
 	}
 
 	static View Look(GameObject go)

@@ -37,7 +37,7 @@ public static class Prefabs
 		new Ship("essex",      2.65f, 0.42f, 0.20f, "FFRRpppp", 0, 1.8f),
 		new Ship("akizuki",    1.35f, 0.18f, 0.12f, "ffrr",     1, 1.2f),
 		new Ship("agano",      1.75f, 0.26f, 0.16f, "ffr",      2, 0.6f),
-		new Ship("taiyo",      1.80f, 0.30f, 0.15f, "sspp",     0, 0.4f),
+		new Ship("taiyo",      1.80f, 0.30f, 0.15f, "ssp",      0, 0.4f),
 		new Ship("takao",      2.05f, 0.30f, 0.20f, "fffrr",    2, 0.8f),
 		new Ship("kongo",      2.20f, 0.35f, 0.26f, "ffrr",     0, 0.8f),
 		new Ship("yamato",     2.60f, 0.45f, 0.28f, "ffr",      0, 1.5f),
@@ -68,6 +68,10 @@ public static class Prefabs
 
 	public static void Build(GameDataManager gdm, LevelLoadManager llm, UIFunctions ui)
 	{
+		// The project's layer collision matrix: a navy's rounds and planes pass through its own ships.
+		Physics.IgnoreLayerCollision(UsnRounds, UsnShips);
+		Physics.IgnoreLayerCollision(IjnRounds, IjnShips);
+
 		Fx fx = new Fx();
 		fx.splashSH = Effect("splash small", 1.5f, "splash", 0.3f);
 		fx.splashSV = Effect("splash small vertical", 1.5f, "splash", 0.3f);
@@ -100,21 +104,23 @@ public static class Prefabs
 		fx.dud = Clip("dudhit");
 		fx.screech = Clip("screech");
 
-		GameObject usnTorpedo = Round("usn_torpedo", 0, 0, 21, 3, 1, TorpedoMass, fx, null);
-		GameObject ijnTorpedo = Round("ijn_torpedo", 1, 0, 24, 3, 1, TorpedoMass, fx, null);
-		GameObject usnAerial = Round("usn_aerial_torpedo", 0, 0, 18, 3, 1, TorpedoMass, fx, null);
-		GameObject ijnAerial = Round("ijn_aerial_torpedo", 1, 0, 18, 3, 1, TorpedoMass, fx, null);
-		GameObject usnBomb = Round("usn_bomb", 0, 2, 7, 2, 2, BombMass, fx, null);
-		GameObject ijnBomb = Round("ijn_bomb", 1, 2, 7, 2, 2, BombMass, fx, null);
-		GameObject usnHeavy = Round("usn_heavy_bomb", 0, 2, 10.5f, 3, 1, BombMass, fx, null);
-		GameObject ijnHeavy = Round("ijn_heavy_bomb", 1, 2, 10.5f, 3, 1, BombMass, fx, null);
+		GameObject usnTorpedo = Round("usn_torpedo", 0, 0, 21, 3, 1, TorpedoMass, false, fx);
+		GameObject ijnTorpedo = Round("ijn_torpedo", 1, 0, 24, 3, 1, TorpedoMass, false, fx);
+		GameObject usnAerial = Round("usn_aerial_torpedo", 0, 0, 18, 3, 1, TorpedoMass, false, fx);
+		GameObject ijnAerial = Round("ijn_aerial_torpedo", 1, 0, 18, 3, 1, TorpedoMass, false, fx);
+		GameObject usnBomb = Round("usn_bomb", 0, 2, 7, 2, 2, BombMass, true, fx);
+		GameObject ijnBomb = Round("ijn_bomb", 1, 2, 7, 2, 2, BombMass, true, fx);
+		GameObject usnHeavy = Round("usn_heavy_bomb", 0, 2, 10.5f, 3, 1, BombMass, true, fx);
+		GameObject ijnHeavy = Round("ijn_heavy_bomb", 1, 2, 10.5f, 3, 1, BombMass, true, fx);
 		GameObject abomb = ABomb(fx);
 
-		ui.Projectile = Round("usn_projectile", 0, 1, 5, 1, 2, ShellMass, fx, usnTorpedo);
-		ui.ijnProjectile = Round("ijn_projectile", 1, 1, 5, 1, 2, ShellMass, fx, ijnTorpedo);
+		ui.Projectile = Round("usn_projectile", 0, 1, 5, 1, 2, ShellMass, false, fx);
+		ui.ijnProjectile = Round("ijn_projectile", 1, 1, 5, 1, 2, ShellMass, false, fx);
+		ui.Projectile.GetComponent<Projectile>().Torpedo = usnTorpedo;
+		ui.ijnProjectile.GetComponent<Projectile>().Torpedo = ijnTorpedo;
 		ui.Torpedo = usnTorpedo;
 		ui.ijnTorpedo = ijnTorpedo;
-		ui.ijnDepthCharge = Round("depthcharge", 1, 2, 6, 3, 0.5f, ChargeMass, fx, null);
+		ui.ijnDepthCharge = Round("depthcharge", 1, 2, 6, 3, 0.5f, ChargeMass, false, fx);
 		ui.gunsmokes = Effect("gunsmoke small", 2f, "smoke", 0.2f);
 		ui.gunsmokem = Effect("gunsmoke medium", 2f, "smoke", 0.35f);
 		ui.gunsmokel = Effect("gunsmoke large", 2.5f, "smoke", 0.5f);
@@ -194,6 +200,7 @@ public static class Prefabs
 		fire.smokesprite = shape;
 		fire.animname = anim;
 		fire.somkelocation = smoke.transform;
+		root.AddComponent<CameraFacingBillboard>().smoke = anim == "smoke";
 		return Done(root);
 	}
 
@@ -264,15 +271,14 @@ public static class Prefabs
 	// (2: they blow at the surface). Projectile pulls weaponType > 0 down by 12.5 * deltaTime itself; bombs also
 	// fall under gravity, so one released from a diving plane lands about where the plane points. Mass sets the
 	// speed a launch force gives (F * step / mass): shells as GameDataManager's range table assumes (0.12),
-	// torpedoes and bombs as fast as the planes (75 -> 2.5 units/s).
-	public const float ShellMass = 0.12f, TorpedoMass = 0.5f, BombMass = 0.5f, ChargeMass = 0.3f, AircraftMass = 0.5f;
+	// torpedoes 2.5 units/s (75), planes 2.1, bombs leave a plane at 1.25; depth charges roll off at 0.8 and
+	// sink by Projectile's pull alone, so the three land 1 to 3 units astern.
+	const float ShellMass = 0.12f, TorpedoMass = 0.5f, BombMass = 1f, ChargeMass = 0.3f, AircraftMass = 0.6f;
 
-	static GameObject Round(string name, int navy, int weaponType, float calibre, float damage, float ap, float mass, Fx fx, GameObject torpedo)
+	static GameObject Round(string name, int navy, int weaponType, float calibre, float damage, float ap, float mass, bool gravity, Fx fx)
 	{
 		GameObject root = new GameObject(name);
-		Projectile p = Shell(root, navy, weaponType, calibre, damage, ap, mass, 0.25f, fx);
-		p.projectilebody.useGravity = weaponType == 2 && mass == BombMass;
-		p.Torpedo = torpedo;
+		Shell(root, navy, weaponType, calibre, damage, ap, mass, 0.25f, fx).projectilebody.useGravity = gravity;
 		return Done(root);
 	}
 
@@ -358,6 +364,7 @@ public static class Prefabs
 		body.isKinematic = true;
 		body.useGravity = false;
 		root.AddComponent<AudioSource>();
+		root.AddComponent<Mastervolume>();
 		Vessel v = root.AddComponent<Vessel>();
 		v.shipID = id;
 		v.whichNavy = navy;
@@ -366,8 +373,6 @@ public static class Prefabs
 		v.secondaryExplosion = fx.secondary;
 		v.muzzleFlash = fx.muzzle;
 		v.screech1 = fx.screech;
-		v.shotHistory = new Vector4[7];
-		v.capableactions = new bool[23];
 		v.pivotpoint = Child(root, "pivot", 0, 0.05f, 0).transform;
 		GameObject handle = Child(root, "Select Handle", 0, 0.02f, 0);
 		Box(handle, length, 0.2f, beam, true);
@@ -379,6 +384,8 @@ public static class Prefabs
 		sw.thisRigidbody = body;
 		v.bowwave = Child(root, "bowwave", length / 2, 0, 0).AddComponent<ParticleSystem>();
 		v.wakesprite = Child(root, "wake", -length / 2, 0.001f, 0).AddComponent<PackedSprite>();
+		v.wakesprite.SetSize(beam, length * 2);
+		v.wakesprite.gameObject.AddComponent<HorizontalBillboard>();
 		v.smokeheight = height;
 		v.smokeMax = length / 3;
 		v.smokeObject = Child(root, "fire", 0, height, 0);
@@ -490,17 +497,14 @@ public static class Prefabs
 		return Done(root);
 	}
 
-	// A shore target: a fixed group of destructible ss_* compartments (debris beside each), no hull of its own;
-	// zero compartment volume makes Compartment use the fixed ss_* divisors.
+	// A shore target: a ring of destructible ss_* compartments (debris beside each; debris inside a compartment
+	// would hide with it) and no hull, guns or speed; its zero compartment volume makes Compartment use the
+	// fixed ss_* divisors.
 	static GameObject Island(GameDataManager gdm, int id, Fx fx)
 	{
 		string[] row = islands[id - 16].Split(' ');
 		GameObject root;
 		Vessel v = Hull(row[0], id, gdm.shipdata_navy[id], 4f, 4f, 0.2f, float.Parse(row[1], System.Globalization.CultureInfo.InvariantCulture), fx, out root);
-		v.compartmentvolume = 0;
-		v.shipSpeed = Vector2.zero;
-		v.sinkingparameters = new Vector2(30f, 990f);
-		v.bouyancyCompartments = new Compartment[0];
 		string targets = row[2];
 		v.otherCompartments = new Compartment[targets.Length];
 		for (int i = 0; i < targets.Length; i++)
@@ -516,7 +520,8 @@ public static class Prefabs
 			c.debris.SetActive(false);
 			v.otherCompartments[i] = c;
 		}
-		v.gunMounts = v.gunBarrels = v.muzzleflashes = v.finders = v.torpedoLaunchers = new Transform[0];
+		// The island's ground (LandCollision): rounds falling on it raise dust, torpedoes stop at its shore.
+		Box(Child(root, "ground", 0, -0.05f, 0), 3f, 0.1f, 3f, true).gameObject.AddComponent<LandCollision>();
 		return Done(root);
 	}
 }

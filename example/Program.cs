@@ -11,8 +11,6 @@ static class Program
 		try
 		{
 			Host.Start(0);
-			if (Scenes.Named.Count == 0)
-				Host.Start(1);
 		}
 		catch (Exception e)
 		{

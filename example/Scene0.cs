@@ -3,14 +3,13 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	static partial void BuildMain(ref bool built)
+	static void MainScene()
 	{
 		// LevelLoadManager's component comes before UIFunctions' so that its Start runs first.
 		GameDataManager gdm = Script<GameDataManager>("GameDataManager");
 		LevelLoadManager llm = Script<LevelLoadManager>("LevelLoadManager");
-		GameObject uiObject = Obj("UIFunctions");
-		uiObject.tag = "UIFunctionsObject";
 		UIFunctions ui = Script<UIFunctions>("UIFunctions");
+		ui.tag = "UIFunctionsObject";
 
 		GameObject main = Obj("MainCamera");
 		main.tag = "MainCamera";
@@ -46,23 +45,38 @@ public static partial class Scenes
 		UIPanelManager panels = Obj("panelManager").AddComponent<UIPanelManager>();
 		foreach (string name in new[] { "Dialogue Box", "Options Panel", "Level Selection", "Dialogue Error Box", "Fleet Manager" })
 			Obj(name, panels.transform).AddComponent<UIPanel>();
+		// The dialogue box's yes (on to the options of a new campaign) and no.
+		UIBtnChangePanel yes = Obj("DialogueYes", Obj("Dialogue Box").transform).AddComponent<UIBtnChangePanel>();
+		yes.panelManager = panels;
+		yes.panel = "Options Panel";
+		UIBtnChangePanel no = Obj("DialogueNo", Obj("Dialogue Box").transform).AddComponent<UIBtnChangePanel>();
+		no.panelManager = panels;
+		no.changeType = UIBtnChangePanel.ChangeType.Dismiss;
+		// The level selection's way to the fleet manager.
+		UIBtnChangePanel fleet = Obj("FleetManager", Obj("Level Selection").transform).AddComponent<UIBtnChangePanel>();
+		fleet.panelManager = panels;
+		fleet.panel = "Fleet Manager";
 		Obj("ObjectPoolManager").AddComponent<ObjectPoolManager>();
 
 		Prefabs.Build(gdm, llm, ui);
 		Wire(llm);
 		Wire(ui);
+		Obj("radarsweep", ui.radarObject).AddComponent<Radar>().speed = 90;
+		Obj("LookAtMouse", main.transform).transform.localPosition = new Vector3(0, 0, 5);
+		Obj("LookAtMouse").AddComponent<LookAtMouse>().plane = Vector3.up;
 		Buttons(llm, "LoadLevel");
 		Buttons(ui, "NewGame OptionsAccept SetOptionText SetOptionNav SetOptionFleet SetOptionShells ContinueGame LeaveShipyard "
 			+ "DismissShipyardError BackToMain BackToMainRender BringInHelp BringInFull Skirmish DismissHelp QuitApp OpenAppStore "
 			+ "VolumeUpdate MusicUpdate CameraSensUpdate CombatMusic SaveOptions UpdateOptions NextAction PrevAction DoAction DropBomb "
 			+ "CancelProjectile CompleteAction EnemyRoster FollowIJN Freelook FreelookOn FireControl FireControlHistory FineElevationUp "
 			+ "FineElevationDown FineHeadingUp FineHeadingDown SetRotationOrigin SolutionUpdate QuitLevel QuitLevelYes QuitLevelNo "
-			+ "ScuttleShip TutorialRestart DismissTutorial CleanupLevel ManualGetShipStats SwapNavies");
+			+ "ScuttleShip TutorialRestart DismissTutorial CleanupLevel ManualGetShipStats DismissInfo SwapNavies");
 		Inspector();
+		foreach (UIStateToggleBtn buy in ui.buyToggles)
+			buy.states = new[] { "Buy", "Buy", "Buy", "Owned", "Owned" };
 
 		// Off-screen places the code itself moves these to and from.
 		ui.dialogueBox.position = ui.endLevelScreen.position = new Vector3(-480, -250, 0);
 		ui.enemyroster.transform.localPosition = new Vector3(-69.07391f, 42.35901f, -500);
-		built = true;
 	}
 }

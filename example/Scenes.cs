@@ -11,6 +11,8 @@ public static partial class Scenes
 	public static readonly Dictionary<string, GameObject> Named = new Dictionary<string, GameObject>();
 	static readonly Dictionary<string, object> assets = new Dictionary<string, object>();
 	static readonly Dictionary<Type, Component> singles = new Dictionary<Type, Component>();
+	// Time.frameCount when the scene was built: it is on screen once a frame has run (its Start methods).
+	public static int BuiltAt;
 
 	// Fields that hold an object of another name (or a part of it) in the scene.
 	static readonly Dictionary<string, string> alias = new Dictionary<string, string> {
@@ -26,7 +28,7 @@ public static partial class Scenes
 		+ "statusDisplay=6 pointsDisplay=10 historyReadout=6 victoryStars=3 reporticons=12 reportflags=12 lands=9 landpos=12 "
 		+ "playerreporttext=3 enemyreporttext=3 shipsOnLevelIcons=3 achievementinfoButtons=47 achievementButtons=47 "
 		+ "ambientcolors=10 primarycolors=10 oceanmaincolors=10 oceanemissioncolors=10 oceanfarcolors=10 oceanlightcolors=10 "
-		+ "oceandarkcolors=10 terraincolors=10 skyboxReflections=10", int.Parse);
+		+ "oceandarkcolors=10 terraincolors=10 skyboxReflections=10 fleetinfoButtons=33 buyToggles=33", int.Parse);
 
 	// Controls held by a field and the method they invoke.
 	static readonly Dictionary<string, string> binds = Table(
@@ -55,24 +57,36 @@ public static partial class Scenes
 		return s.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=')).ToDictionary(p => p[0], p => parse(p[1]));
 	}
 
-	// Engine.LevelLoader: builds scene n (0 main/campaign/battle, 1 help, 3 full version).
+	// Engine.LevelLoader: builds scene n (0 main/campaign/battle, 1 help, 2 skirmish, 3 full version).
 	public static void Build(int n)
 	{
 		Named.Clear();
 		assets.Clear();
 		singles.Clear();
-		Engine.BeginScene();
-		bool built = n == 1 || n == 3;
-		if (built)
-			Help(n == 3);
-		else if (n == 0)
-			BuildMain(ref built);
-		Engine.EndScene();
-		if (!built)
+		BuiltAt = Time.frameCount;
+		if (n > 3)
+		{
 			Console.WriteLine("scene " + n + " is not built yet");
+			return;
+		}
+		Engine.BeginScene();
+		if (n == 0 || n == 2)
+			MainScene();
+		else
+			Help(n == 3);
+		if (n == 2)
+			Skirmish();
+		Engine.EndScene();
 	}
 
-	static partial void BuildMain(ref bool built);
+	// Scene 2: scene 0's battle scripts with the skirmish set-up (a two-player toggle and a start button).
+	static void Skirmish()
+	{
+		SkirmishManager skirmish = Script<SkirmishManager>("SkirmishManager");
+		Wire(skirmish);
+		skirmish.twoPlayer.states = new[] { "One Player", "Two Players" };
+		Buttons(skirmish, "StartSkirmish");
+	}
 
 	// Scene 1 (and 3, with the full-version panel in): help, options and achievements.
 	static void Help(bool full)
@@ -123,8 +137,6 @@ public static partial class Scenes
 		{
 			Type t = f.FieldType;
 			object v = f.GetValue(script);
-			if (f.IsNotSerialized)
-				continue;
 			if (!t.IsArray)
 			{
 				if (typeof(UnityEngine.Object).IsAssignableFrom(t) && IsNull(v))
@@ -221,7 +233,8 @@ public static partial class Scenes
 		}
 	}
 
-	// Inspector values of the scene's controls: panel positions (out at start), toggle states, slider values.
+	// Inspector values of the scene's controls: panel positions (out at start but the HUD, which the HUD camera
+	// shows in battle), toggle states, slider values.
 	static void Inspector()
 	{
 		foreach (KeyValuePair<string, GameObject> kv in Named.ToArray())
@@ -233,7 +246,7 @@ public static partial class Scenes
 			{
 				p.inPosition = new Vector3(0, kv.Key == "HUD" ? 50 : 0, 0);
 				p.outPosition = new Vector3(0, -1000, 0);
-				p.transform.localPosition = p.outPosition;
+				p.transform.localPosition = kv.Key == "HUD" ? p.inPosition : p.outPosition;
 			}
 			UIStateToggleBtn t = kv.Value.GetComponent<UIStateToggleBtn>();
 			string[] names;

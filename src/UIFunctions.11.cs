@@ -589,8 +589,7 @@ public partial class UIFunctions : MonoBehaviour
 		
 		switch(shipID)
 		{
-		// IDs 0 to 6 and 7 to 13 write to the same seven entries, so ID n and ID n+7 share index n
-		// mod 7. Any other ID is ignored.
+		// Any other ID is ignored.
 		case 0:
 			gamedatamanager.PlayerOwnedShips[0] = 1;
 			break;
@@ -613,25 +612,25 @@ public partial class UIFunctions : MonoBehaviour
 			gamedatamanager.PlayerOwnedShips[6] = 1;
 			break;
 		case 7:
-			gamedatamanager.PlayerOwnedShips[0] = 1;
+			gamedatamanager.PlayerOwnedShips[7] = 1;
 			break;
 		case 8:
-			gamedatamanager.PlayerOwnedShips[1] = 1;
+			gamedatamanager.PlayerOwnedShips[8] = 1;
 			break;
 		case 9:
-			gamedatamanager.PlayerOwnedShips[2] = 1;
+			gamedatamanager.PlayerOwnedShips[9] = 1;
 			break;
 		case 10:
-			gamedatamanager.PlayerOwnedShips[3] = 1;
+			gamedatamanager.PlayerOwnedShips[10] = 1;
 			break;
 		case 11:
-			gamedatamanager.PlayerOwnedShips[4] = 1;
+			gamedatamanager.PlayerOwnedShips[11] = 1;
 			break;
 		case 12:
-			gamedatamanager.PlayerOwnedShips[5] = 1;
+			gamedatamanager.PlayerOwnedShips[12] = 1;
 			break;
 		case 13:
-			gamedatamanager.PlayerOwnedShips[6] = 1;
+			gamedatamanager.PlayerOwnedShips[13] = 1;
 			break;
 		}
 	}

@@ -815,18 +815,16 @@ public partial class UIFunctions : MonoBehaviour
             "\n" + gamedatamanager.shipdata_beltarmor[shipIndex].ToString() + "\" Belt   " +
             gamedatamanager.shipdata_deckarmor[shipIndex].ToString() + "\" Deck" +
             "\n" + string.Format("{0:#,0}", gamedatamanager.shipdata_tonnage[shipIndex]) + " T   ";
-        // When startRender is true, speed is appended here and again below, so it can appear
-        // twice.
+        // While startRender is true (the backdrop) only the catalogue speed is shown.
         if (GameDataManager.startRender == true)
             shipDisplay.Text += string.Format("{0:0.0}", shipspeed) + " Kts";
         // Option 1 at 0 shows a single speed. Otherwise it shows actual over set speed, with any
         // excess as "(+x)". For example, a set speed of 10 and an actual speed of 12 give
         // "10.0(+2.0)/10.0 Kts".
-        if (GameDataManager.CurrentGameOptions[1] == 0)
+        else if (GameDataManager.CurrentGameOptions[1] == 0)
         {
             if (submerged == true)
             {
-                // Halving happens after the first append, so that text shows the unhalved speed.
                 shipspeed = shipspeed / 2;
                 actualspeed = actualspeed / 2;
             }

@@ -23,7 +23,71 @@ public partial class UIFunctions : MonoBehaviour {
         }
 
 		int num = (int)btn.Data;
+		// Data is 100 + ship id for a ship, otherwise the upgrade's equipment slot; an upgrade is fitted to
+		// every ship of the navy. What is owned already is not bought again.
+		if ((num > 99 ? gamedatamanager.PlayerOwnedShips[num - 100] : gamedatamanager.USN0InstalledUpgrades[num]) == 0)
+		{
+			int price = num > 99 ? gamedatamanager.shipdata_price[num - 100] : gamedatamanager.upgradeprices[num];
+			if (price > gamedatamanager.CurrentRenown)
+			{
+				btn.SetToggleState(0);
+				shipyardError.Text = "Not enough renown";
+				panelManager.BringIn("Dialogue Error Box");
+				return;
+			}
+			gamedatamanager.CurrentRenown -= price;
+			if (num > 99)
+			{
+				gamedatamanager.PlayerOwnedShips[num - 100] = 1;
+			}
+			else
+			{
+				gamedatamanager.USN0InstalledUpgrades[num] = 1;
+				gamedatamanager.USN1InstalledUpgrades[num] = 1;
+				gamedatamanager.USN2InstalledUpgrades[num] = 1;
+				gamedatamanager.USN3InstalledUpgrades[num] = 1;
+				gamedatamanager.USN4InstalledUpgrades[num] = 1;
+				gamedatamanager.USN5InstalledUpgrades[num] = 1;
+				gamedatamanager.USN6InstalledUpgrades[num] = 1;
+			}
+			renownDisplay.Text = "Renown\n" + string.Format("{0:#,0}", gamedatamanager.CurrentRenown);
+			// Purchase achievements: 7 atomic bomb, 32 kamikaze, 37 Yamato, 16 every ship, 9 (USN) or 31 (IJN)
+			// every ship and upgrade.
+			if (num == 25)
+				UnlockAchievement(7);
+			if (num == 30)
+				UnlockAchievement(32);
+			if (num == 112)
+				UnlockAchievement(37);
+			bool all = true;
+			for (int i = 0; i < 7; i++)
+			{
+				if (gamedatamanager.PlayerOwnedShips[i + 7 * GameDataManager.playerNavy] == 0)
+					all = false;
+			}
+			if (all)
+				UnlockAchievement(16);
+			foreach (int slot in upgradeorder)
+			{
+				if (gamedatamanager.USN0InstalledUpgrades[slot] == 0)
+					all = false;
+			}
+			if (all)
+				UnlockAchievement(GameDataManager.playerNavy == 0 ? 9 : 31);
+		}
+		btn.SetToggleState(3);
     }
+
+	// forwardship and backship step the ship to command through the player's navy, ships 0-6 or 7-13,
+	// and show it.
+	void BrowseDelegate(IUIObject control)
+	{
+		int first = GameDataManager.playerNavy * 7;
+		GameDataManager.ActiveShip = first + (GameDataManager.ActiveShip - first + ((UIButton)control == forwardship ? 1 : 6)) % 7;
+		ClearStartBackgroundRender();
+		levelloadmanager.Background3DRender(true);
+		SetShipStats(GameDataManager.ActiveShip, 0, 0, 0, 0, 0, 0, false);
+	}
 
     /// <summary>
     /// Per-physics-step HUD state machine. turnNumber -5 means every player ship is sunk and is
@@ -335,8 +399,8 @@ public partial class UIFunctions : MonoBehaviour {
                 }
             }
             GameDataManager.CurrentAction = this.actionorder[num];
-            // Only forward cycling records lastActionTaken. Backward cycling changes CurrentAction
-            // alone, and UpdateHUD reads lastActionTaken for every action except 17 and 18.
+            // Both directions record lastActionTaken, which UpdateHUD reads for every action
+            // except 17 and 18.
             component.lastActionTaken = GameDataManager.CurrentAction;
             this.ActionBarButtonDisplay();
         }
@@ -358,6 +422,7 @@ public partial class UIFunctions : MonoBehaviour {
             }
 
             GameDataManager.CurrentAction = this.actionorder[num];
+            component.lastActionTaken = GameDataManager.CurrentAction;
             this.ActionBarButtonDisplay();
         }
         this.UpdateHUD();
@@ -373,8 +438,7 @@ public partial class UIFunctions : MonoBehaviour {
 
         int currentAction_pub = GameDataManager.CurrentAction;
         // Actions 17 and 18 are shown as they are. For every other action the HUD follows the
-        // vessel's lastActionTaken, so a backward step in GetAction is displayed as the last
-        // forward choice.
+        // vessel's lastActionTaken.
         if (currentAction_pub != 17 && currentAction_pub != 18)
         {
             currentAction_pub = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].lastActionTaken;

@@ -180,7 +180,7 @@ public partial class UIFunctions : MonoBehaviour {
 					UnlockAchievement(8); //military success
 				}
 				//unlocks if only one owned ship remains
-				if (GameDataManager.ActiveShip == 0 && GameDataManager.playerNavy == 0 && gamedatamanager.USN0InstalledUpgrades[14] != 1) {
+				if (GameDataManager.ActiveShip == 0 && GameDataManager.playerNavy == 0 && gamedatamanager.USN0InstalledUpgrades[25] != 1) {
 					int countto3 = 0;
 					foreach(int state in gamedatamanager.PlayerOwnedShips){
 						if (state != 0) { countto3++; }
@@ -340,7 +340,7 @@ public partial class UIFunctions : MonoBehaviour {
 			if (playernavy) {
 				tonnage *= -1;
 				sunk = true;
-				gamedatamanager.PlayerOwnedShips[(GameDataManager.ActiveShip)] = 1;
+				gamedatamanager.PlayerOwnedShips[activeship.shipID] = 1;
 			}
 		}
 		
@@ -379,12 +379,12 @@ public partial class UIFunctions : MonoBehaviour {
 			if (GameDataManager.escort2 != -1) {gamedatamanager.PlayerOwnedShips[GameDataManager.playervesselsonlevel[2].shipID] += tonnage; }
 		}
 		if (sunk && GameDataManager.playerNavy == 0) { //check for achievement to unlock
-			if (GameDataManager.ActiveShip == 0) {
+			if (activeship.shipID == 0) {
 				UnlockAchievement(2);
-			} else if (GameDataManager.ActiveShip == 3) {
+			} else if (activeship.shipID == 3) {
 				UnlockAchievement(1);
 				gamedatamanager.achievementscompleted[1] = 1;
-			} else if (GameDataManager.ActiveShip == 1) {
+			} else if (activeship.shipID == 1) {
 				UnlockAchievement(29); //USS Arizona sunk
 			}
 		}

@@ -8,6 +8,8 @@ public partial class UIFunctions : MonoBehaviour
 	public int levelID;
 	public PackedSprite[] StarsPerLevel;
 	public UIButton[] uiinfoButtons = new UIButton[4];
+	public UIButton[] fleetinfoButtons;
+	public UIStateToggleBtn[] buyToggles;
 	public int[] actionorder = new int[] {0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 21, 22, 15, 16, 17, 18, 19, 20};
 	public int[] upgradeorder = new int[] {1, 4, 2, 12, 10, 9, 16, 18, 20, 22, 23, 24, 14, 19, 31, 21, 30, 32, 25};
 	public UIPanel shipPanel;
@@ -215,6 +217,7 @@ public partial class UIFunctions : MonoBehaviour
 	private void Start()
 	{
 		GameDataManager.skirmish = false;
+		GameDataManager.aiDisabled = false;
 		GameDataManager.escort1 = -1;
 		GameDataManager.escort2 = -1;
 		GameDataManager.escort3 = -1;
@@ -337,6 +340,16 @@ public partial class UIFunctions : MonoBehaviour
 			current.SetValueChangedDelegate(InfoDelegate);
 			dataTracker++;
 		}
+		// Fleet manager: the upgrades in upgradeorder carry their equipment slot, then ships 0 to 13 carry
+		// 100 + ship id, the same on the info button and the buy toggle.
+		for(int i = 0; i < buyToggles.Length; i++)
+		{
+			buyToggles[i].Data = fleetinfoButtons[i].Data = i < upgradeorder.Length ? upgradeorder[i] : 100 + i - upgradeorder.Length;
+			fleetinfoButtons[i].SetValueChangedDelegate(InfoDelegate);
+			buyToggles[i].SetValueChangedDelegate(BuyDelegate);
+		}
+		forwardship.SetValueChangedDelegate(BrowseDelegate);
+		backship.SetValueChangedDelegate(BrowseDelegate);
 		// Navigation defaults to state 1 on the options panel.
 		optionButtons[1].SetToggleState(1);
 		startOptionsHelp.Text = string.Empty;
@@ -375,6 +388,7 @@ public partial class UIFunctions : MonoBehaviour
 		// ship upgrades are applied for it.
 		gamedatamanager.NewGameData();
 		GameDataManager.SaveGameExists = 1;
+		gameloaded = true;
 		
 		SetCampaignNation();
 		gamedatamanager.SetShipUpgrades(GameDataManager.playerNavy);

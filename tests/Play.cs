@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -8,6 +11,29 @@ using Xunit;
 // Starts a scene with an empty save folder of its own, as a new player would.
 public static class Play
 {
+	// The game's statics as a new process has them: a start or restart of the game puts them back.
+	static readonly Dictionary<FieldInfo, object> fresh = new Dictionary<FieldInfo, object>();
+
+	[ModuleInitializer]
+	internal static void Snapshot()
+	{
+		foreach (Type t in typeof(GameDataManager).Assembly.GetTypes())
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly && !t.IsGenericTypeDefinition)
+					fresh[f] = Copy(f.GetValue(null));
+	}
+
+	static object Copy(object v)
+	{
+		return v is Array a ? a.Clone() : v;
+	}
+
+	static void NewProcess()
+	{
+		foreach (KeyValuePair<FieldInfo, object> f in fresh)
+			f.Key.SetValue(null, Copy(f.Value));
+	}
+
 	public static string NewSave()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "naval-tests", Guid.NewGuid().ToString("N"));
@@ -19,6 +45,7 @@ public static class Play
 	public static void Start(int scene)
 	{
 		NewSave();
+		NewProcess();
 		Host.Start(scene);
 	}
 
@@ -29,6 +56,7 @@ public static class Play
 		Application.persistentDataPath = dir + "-elsewhere";
 		PreviewLabs.PlayerPrefs.HasKey("");
 		Application.persistentDataPath = dir;
+		NewProcess();
 		Host.Start(scene);
 	}
 }

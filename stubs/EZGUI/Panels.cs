@@ -1,4 +1,4 @@
-// Small working replacement of the EZ GUI asset: the panels (UIPanel, UIPanelManager).
+// Small working replacement of the EZ GUI asset: the panels (UIPanel, UIPanelManager, UIBtnChangePanel).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -51,5 +51,38 @@ public class UIPanelManager : MonoBehaviour
 			if (panel != target && panel.transform.localPosition != panel.outPosition)
 				panel.StartTransition("Dismiss Forward");
 		target.StartTransition("Bring In Forward");
+	}
+
+	// Dismisses the child panels that are in.
+	public void Dismiss()
+	{
+		foreach (GameObject go in Engine.Objects)
+		{
+			UIPanel panel = go.transform.parent == transform ? go.GetComponent<UIPanel>() : null;
+			if (panel != null && panel.transform.localPosition != panel.outPosition)
+				panel.StartTransition("Dismiss Back");
+		}
+	}
+}
+
+// A button that changes its panel manager's panel when tapped (BringIn: brings in the panel named `panel`;
+// Dismiss: dismisses the panel that is in), then calls its method as any button does.
+public class UIBtnChangePanel : UIButton
+{
+	public enum ChangeType { BringIn, Dismiss }
+
+	public ChangeType changeType;
+	public UIPanelManager panelManager;
+	public string panel;
+
+	public override void Tap()
+	{
+		if (!controlIsEnabled)
+			return;
+		if (changeType == ChangeType.BringIn)
+			panelManager.BringIn(panel);
+		else
+			panelManager.Dismiss();
+		OnChanged();
 	}
 }

@@ -159,6 +159,13 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		internal static HashSet<(Collider, Collider)> overlaps = new HashSet<(Collider, Collider)>();
+		static readonly bool[,] ignored = new bool[32, 32];
+
+		// The project's layer collision matrix.
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
+		}
 
 		internal static void Step(float dt)
 		{
@@ -185,6 +192,7 @@ namespace UnityEngine
 					if (shapes[j].c.x - shapes[j].bound > shapes[i].c.x + shapes[i].bound) break;
 					if (!cs[i].isTrigger && !cs[j].isTrigger) continue;
 					if (rbs[i] == null && rbs[j] == null || rbs[i] == rbs[j]) continue;
+					if (ignored[cs[i].gameObject.layer, cs[j].gameObject.layer]) continue;
 					if (!Overlap(ref shapes[i], ref shapes[j])) continue;
 					(Collider, Collider) key = cs[i].GetInstanceID() < cs[j].GetInstanceID() ? (cs[i], cs[j]) : (cs[j], cs[i]);
 					now.Add(key);
