@@ -6,12 +6,6 @@ using Xunit;
 // J13-J19, J28, J29: a battle from the player's first action to rounds landing and ships taking damage.
 public class BattleTests
 {
-	// Each test starts the game afresh: no battle from the test before is still on (a static of the game).
-	public BattleTests()
-	{
-		GameDataManager.HUDActive = false;
-	}
-
 	// A new campaign (navy 0 USN / 1 IJN, navigation 0 basic / 1 full) with zone `level` loaded; `bought` runs
 	// before the zone is loaded.
 	static void Battle(int navy, int nav, int level, System.Action bought = null)
@@ -314,6 +308,7 @@ public class BattleTests
 		Battle(1, 0, 46);
 		Host.Do("tap NextAction");
 		Aim(Enemy, false);
+		Random.seed = 1;
 		Host.Do("tap DoAction");
 		Projectile torpedo = Rounds().Single();
 		Assert.Equal("ijn_torpedo(Clone)", torpedo.name);
@@ -491,6 +486,7 @@ public class BattleTests
 		Enemy.vesselTotalDamage = 4;
 		Host.Do("tap NextAction");
 		Aim(Enemy, false);
+		Random.seed = 1;
 		Host.Do("tap DoAction");
 		Complete();
 		Vessel enemy = Enemy;
