@@ -219,9 +219,10 @@ public class Vessel : MonoBehaviour
 		}
 	}
 
-	// Basic nav (and every moveForward/moveBack): sails along its bow line, or astern, until z
-	// reaches newXLocation. Full nav moveAhead: sails ahead at the telegraph (AI: navdata.y) with the
-	// rudder (AI: navdata.x) for aheadtimer seconds. Then stops and hands the turn back.
+	// Basic nav (and every moveForward/moveBack): advances along world z, towards or away from the
+	// other side, until z reaches newXLocation. Full nav moveAhead: sails ahead at the telegraph
+	// (AI: navdata.y) with the rudder (AI: navdata.x) for aheadtimer seconds. Then stops and hands
+	// the turn back.
 	void Move(float dt)
 	{
 		bool zmove = !moveAhead || GameDataManager.CurrentGameOptions[1] == 0;
@@ -245,20 +246,11 @@ public class Vessel : MonoBehaviour
 		Vector3 step;
 		if(zmove)
 		{
-			Vector3 bow = Quaternion.Euler(0f, yaw, 0f) * Vector3.right;
-			if(bow.z * moveSign < 0)
-			{
-				bow = -bow;
-			}
-			if(bow.z * moveSign < 0.1f)
-			{
-				bow = new Vector3(0f, 0f, moveSign);
-			}
-			step = bow * (speed * dt);
+			step = new Vector3(0f, 0f, moveSign * speed * dt);
 			float left = Mathf.Max((newXLocation - transform.position.z) * moveSign, 0f);
-			if(step.z * moveSign >= left)
+			if(speed * dt >= left)
 			{
-				step = step.z != 0 ? step * (left / (step.z * moveSign)) : Vector3.zero;
+				step.z = moveSign * left;
 				done = true;
 			}
 		}

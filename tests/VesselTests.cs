@@ -86,7 +86,7 @@ public class VesselTests
 		Host.Do("tap moveActionButton");
 		Host.Do("wait 6");
 		Assert.Equal(from.z - ship.shipSpeed.y, ship.transform.position.z, 3);
-		Assert.Equal(from.x + ship.shipSpeed.y, ship.transform.position.x, 2);
+		Assert.Equal(from.x, ship.transform.position.x, 3);
 		Assert.Equal(45f, ship.transform.eulerAngles.y, 2);
 	}
 
