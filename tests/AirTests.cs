@@ -26,12 +26,7 @@ public class AirTests
 			fit[s] = 1;
 		for (int i = level > 45 ? 46 : 1; i < level; i++)
 			gdm.LevelsCompleted[i] = gdm.LevelMaxScores[i];
-		gdm.SaveGameData();
-		Play.Restart(0);
-		Host.Do("tap ContinueGame");
-		Host.Do("tap levelButtons[" + level + "]");
-		Host.Do("tap LoadLevel");
-		Host.Do("frames 10");
+		Play.ContinueAt(gdm, level);
 	}
 
 	static string Bar()

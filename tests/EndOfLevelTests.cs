@@ -31,12 +31,7 @@ public class EndOfLevelTests
 		GameDataManager.ActiveShip = ship;
 		if (save != null)
 			save(gdm);
-		gdm.SaveGameData();
-		Play.Restart(0);
-		Host.Do("tap ContinueGame");
-		Host.Do("tap levelButtons[" + level + "]");
-		Host.Do("tap LoadLevel");
-		Host.Do("frames 10");
+		Play.ContinueAt(gdm, level);
 	}
 
 	static void Flood(Vessel v)

@@ -59,4 +59,15 @@ public static class Play
 		NewProcess();
 		Host.Start(scene);
 	}
+
+	// Saves the campaign as it stands, restarts the game, continues it and loads `level` from the map.
+	public static void ContinueAt(GameDataManager gdm, int level)
+	{
+		gdm.SaveGameData();
+		Restart(0);
+		Host.Do("tap ContinueGame");
+		Host.Do("tap levelButtons[" + level + "]");
+		Host.Do("tap LoadLevel");
+		Host.Do("frames 10");
+	}
 }
