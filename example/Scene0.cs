@@ -52,10 +52,6 @@ public static partial class Scenes
 		UIBtnChangePanel no = Obj("DialogueNo", Obj("Dialogue Box").transform).AddComponent<UIBtnChangePanel>();
 		no.panelManager = panels;
 		no.changeType = UIBtnChangePanel.ChangeType.Dismiss;
-		// The level selection's way to the fleet manager.
-		UIBtnChangePanel fleet = Obj("FleetManager", Obj("Level Selection").transform).AddComponent<UIBtnChangePanel>();
-		fleet.panelManager = panels;
-		fleet.panel = "Fleet Manager";
 		Obj("ObjectPoolManager").AddComponent<ObjectPoolManager>();
 
 		Prefabs.Build(gdm, llm, ui);
@@ -65,7 +61,7 @@ public static partial class Scenes
 		Obj("LookAtMouse", main.transform).transform.localPosition = new Vector3(0, 0, 5);
 		Obj("LookAtMouse").AddComponent<LookAtMouse>().plane = Vector3.up;
 		Buttons(llm, "LoadLevel");
-		Buttons(ui, "NewGame OptionsAccept SetOptionText SetOptionNav SetOptionFleet SetOptionShells ContinueGame LeaveShipyard "
+		Buttons(ui, "NewGame OptionsAccept SetOptionText SetOptionNav SetOptionFleet SetOptionShells ContinueGame BringInFleetManager LeaveShipyard "
 			+ "DismissShipyardError BackToMain BackToMainRender BringInHelp BringInFull Skirmish DismissHelp QuitApp OpenAppStore "
 			+ "VolumeUpdate MusicUpdate CameraSensUpdate CombatMusic SaveOptions UpdateOptions NextAction PrevAction DoAction DropBomb "
 			+ "CancelProjectile CompleteAction EnemyRoster FollowIJN Freelook FreelookOn FireControl FireControlHistory FineElevationUp "

@@ -18,6 +18,8 @@ public partial class UIFunctions : MonoBehaviour
         // branch. Id 99 gives ship index -1.
         if (buttonid < 99)
         {
+            // Only the fleet manager's info buttons carry these ids: the price of the upgrade.
+            upgradeCostDisplay.Text = "Price\n" + string.Format("{0:#,0}", gamedatamanager.upgradeprices[buttonid]);
             // An id below 99 with no case here leaves infoDisplay showing its previous text, while
             // the photo still changes below.
             switch (buttonid)

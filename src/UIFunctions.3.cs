@@ -24,8 +24,9 @@ public partial class UIFunctions : MonoBehaviour {
 
 		int num = (int)btn.Data;
 		// Data is 100 + ship id for a ship, otherwise the upgrade's equipment slot; an upgrade is fitted to
-		// every ship of the navy. What is owned already is not bought again.
-		if ((num > 99 ? gamedatamanager.PlayerOwnedShips[num - 100] : gamedatamanager.USN0InstalledUpgrades[num]) == 0)
+		// the ship on show, the atomic bomb (25) and Ohka (32) to every ship of the navy. What is owned
+		// already is not bought again.
+		if ((num > 99 ? gamedatamanager.PlayerOwnedShips[num - 100] : Fits()[GameDataManager.ActiveShip % 7][num]) == 0)
 		{
 			int price = num > 99 ? gamedatamanager.shipdata_price[num - 100] : gamedatamanager.upgradeprices[num];
 			if (price > gamedatamanager.CurrentRenown)
@@ -42,20 +43,19 @@ public partial class UIFunctions : MonoBehaviour {
 			}
 			else
 			{
-				gamedatamanager.USN0InstalledUpgrades[num] = 1;
-				gamedatamanager.USN1InstalledUpgrades[num] = 1;
-				gamedatamanager.USN2InstalledUpgrades[num] = 1;
-				gamedatamanager.USN3InstalledUpgrades[num] = 1;
-				gamedatamanager.USN4InstalledUpgrades[num] = 1;
-				gamedatamanager.USN5InstalledUpgrades[num] = 1;
-				gamedatamanager.USN6InstalledUpgrades[num] = 1;
+				int[][] fits = Fits();
+				for (int i = 0; i < 7; i++)
+				{
+					if (num == 25 || num == 32 || i == GameDataManager.ActiveShip % 7)
+						fits[i][num] = 1;
+				}
 			}
 			renownDisplay.Text = "Renown\n" + string.Format("{0:#,0}", gamedatamanager.CurrentRenown);
-			// Purchase achievements: 7 atomic bomb, 32 kamikaze, 37 Yamato, 16 every ship, 9 (USN) or 31 (IJN)
-			// every ship and upgrade.
+			// Purchase achievements: 7 atomic bomb, 32 kamikaze on a carrier, 37 Yamato, 16 every ship, 9 (USN)
+			// or 31 (IJN) every ship of the navy and each of its upgrades on one ship at least.
 			if (num == 25)
 				UnlockAchievement(7);
-			if (num == 30)
+			if (num == 30 && gamedatamanager.shipdata_designations[GameDataManager.ActiveShip].StartsWith("CV"))
 				UnlockAchievement(32);
 			if (num == 112)
 				UnlockAchievement(37);
@@ -69,7 +69,13 @@ public partial class UIFunctions : MonoBehaviour {
 				UnlockAchievement(16);
 			foreach (int slot in upgradeorder)
 			{
-				if (gamedatamanager.USN0InstalledUpgrades[slot] == 0)
+				bool fitted = OtherNavy(slot);
+				foreach (int[] fit in Fits())
+				{
+					if (fit[slot] != 0)
+						fitted = true;
+				}
+				if (!fitted)
 					all = false;
 			}
 			if (all)
@@ -84,9 +90,52 @@ public partial class UIFunctions : MonoBehaviour {
 	{
 		int first = GameDataManager.playerNavy * 7;
 		GameDataManager.ActiveShip = first + (GameDataManager.ActiveShip - first + ((UIButton)control == forwardship ? 1 : 6)) % 7;
+		ShowFleetShip();
+	}
+
+	// The level selection's way in to the fleet manager: offers the player's own navy only and shows the
+	// ship to command.
+	void BringInFleetManager()
+	{
+		panelManager.BringIn("Fleet Manager");
+		for (int i = 0; i < buyToggles.Length; i++)
+		{
+			buyToggles[i].Hide(OtherNavy((int)buyToggles[i].Data));
+			fleetinfoButtons[i].Hide(OtherNavy((int)fleetinfoButtons[i].Data));
+		}
+		ShowFleetShip();
+	}
+
+	// Shows the ship to command with its price; a buy toggle reads Owned (3) for a ship owned or an upgrade
+	// fitted to this ship, else Buy (0).
+	void ShowFleetShip()
+	{
 		ClearStartBackgroundRender();
 		levelloadmanager.Background3DRender(true);
 		SetShipStats(GameDataManager.ActiveShip, 0, 0, 0, 0, 0, 0, false);
+		shipCostDisplay.Text = "Price\n" + string.Format("{0:#,0}", gamedatamanager.shipdata_price[GameDataManager.ActiveShip]);
+		foreach (UIStateToggleBtn btn in buyToggles)
+		{
+			int num = (int)btn.Data;
+			btn.SetToggleState((num > 99 ? gamedatamanager.PlayerOwnedShips[num - 100] : Fits()[GameDataManager.ActiveShip % 7][num]) == 0 ? 0 : 3);
+		}
+	}
+
+	// Whether a fleet manager item (100 + ship id, or an equipment slot) is the other navy's: US only are
+	// 19 VT fuse and 25 atomic bomb, Japan only 30 kamikaze, 31 IJN anti-aircraft and 32 Ohka.
+	bool OtherNavy(int num)
+	{
+		if (num > 99)
+			return gamedatamanager.shipdata_navy[num - 100] != GameDataManager.playerNavy;
+		return GameDataManager.playerNavy == 0 ? num > 29 : num == 19 || num == 25;
+	}
+
+	// The upgrades fitted to the player's ships, USN{n} for ship n of the navy.
+	int[][] Fits()
+	{
+		return new int[][] {gamedatamanager.USN0InstalledUpgrades, gamedatamanager.USN1InstalledUpgrades, gamedatamanager.USN2InstalledUpgrades,
+			gamedatamanager.USN3InstalledUpgrades, gamedatamanager.USN4InstalledUpgrades, gamedatamanager.USN5InstalledUpgrades,
+			gamedatamanager.USN6InstalledUpgrades};
 	}
 
     /// <summary>

@@ -11,7 +11,8 @@ public class FleetTests
 	}
 
 	// A new campaign (navy 0 USN / 1 IJN, difficulty 0 normal: no renown / 1 easy: 25,000), then the level
-	// selection's way to the fleet manager. Buy toggles: 0-18 the upgrades in upgradeorder, 19-32 ships 0-13.
+	// selection's way to the fleet manager. Buy toggles: 0-18 the upgrades in upgradeorder, 19-32 ships 0-13;
+	// the other navy's are hidden.
 	static GameDataManager FleetManager(int navy, int difficulty)
 	{
 		Play.Start(0);
@@ -19,13 +20,18 @@ public class FleetTests
 		Host.Do("toggle optionButtons[0] " + difficulty);
 		Host.Do("toggle optionButtons[3] " + navy);
 		Host.Do("tap OptionsAccept");
-		Host.Do("tap FleetManager");
+		Host.Do("tap BringInFleetManager");
 		return Host.Get<GameDataManager>("GameDataManager");
 	}
 
 	static int State(int toggle)
 	{
 		return Host.Get<UIStateToggleBtn>("buyToggles[" + toggle + "]").StateNum;
+	}
+
+	static bool Offered(int toggle)
+	{
+		return !Host.Get<UIStateToggleBtn>("buyToggles[" + toggle + "]").IsHidden();
 	}
 
 	[Fact]
@@ -45,12 +51,26 @@ public class FleetTests
 		Host.Do("frames 5");
 		Assert.Equal(0, GameDataManager.playervesselsonlevel[0].shipID);
 		Assert.Equal(1, GameDataManager.playervesselsonlevel[1].shipID);
+
+		// After the battle the fleet manager opens again, buys and is left for the map.
+		Host.Do("tap QuitLevel");
+		Host.Do("tap QuitLevelYes");
+		Host.Do("tap CleanupLevel");
+		Host.Do("tap BringInFleetManager");
+		Assert.Equal(3, State(20));
+		string shown = Host.Do("tap buyToggles[0]") + Host.Do("tap LeaveShipyard");
+		Assert.DoesNotContain("Exception", shown);
+		Assert.Contains("Level Selection: Bring In Forward", shown);
 	}
 
 	[Fact]
-	public void PurchasesSpendRenownFitUpgradesToEveryShipAndEarnTheirAchievements()
+	public void PurchasesSpendRenownFitUpgradesToTheShipOnShowAndEarnTheirAchievements()
 	{
 		GameDataManager gdm = FleetManager(0, 0);
+		Assert.Contains("Gato Class", Host.Get<UIButton>("shipDisplay").Text);
+		Assert.Equal("Price\n10,000", Host.Get<UIButton>("shipCostDisplay").Text);
+		Assert.Equal(3, State(19));
+		Assert.False(Offered(14) || Offered(16) || Offered(17) || Offered(26) || Offered(31));
 		gdm.CurrentRenown = 2000000;
 		string shown = Host.Do("tap buyToggles[18]");
 		Assert.Contains("\"Renown\\n1,925,000\"", shown);
@@ -60,10 +80,18 @@ public class FleetTests
 			Assert.Equal(1, fit[25]);
 		Assert.Equal(1, gdm.achievementscompleted[7]);
 
+		// HE bought for the Fletcher leaves the Gato without it.
+		Host.Do("tap forwardship");
+		Host.Do("tap buyToggles[0]");
+		Assert.Equal(1, gdm.USN1InstalledUpgrades[1]);
+		Host.Do("tap backship");
+		Assert.Equal(0, gdm.USN0InstalledUpgrades[1]);
+		Assert.Equal(0, State(0));
+
 		// What is owned (the atomic bomb, the Gato the campaign starts with) is not bought again.
 		Host.Do("tap buyToggles[18]");
 		Host.Do("tap buyToggles[19]");
-		Assert.Equal(1925000, gdm.CurrentRenown);
+		Assert.Equal(1920000, gdm.CurrentRenown);
 		Assert.Equal(3, State(19));
 
 		for (int i = 20; i < 26; i++)
@@ -72,7 +100,8 @@ public class FleetTests
 		Assert.Equal(1, gdm.achievementscompleted[16]);
 		Assert.Equal(0, gdm.achievementscompleted[9]);
 		for (int i = 0; i < 18; i++)
-			Host.Do("tap buyToggles[" + i + "]");
+			if (Offered(i))
+				Host.Do("tap buyToggles[" + i + "]");
 		Assert.Equal(1, gdm.achievementscompleted[9]);
 		Assert.Equal(0, gdm.achievementscompleted[31]);
 	}
@@ -113,9 +142,12 @@ public class FleetTests
 		Host.Do("tap buyToggles[31]");
 		Assert.Equal(1, gdm.achievementscompleted[37]);
 		Host.Do("tap buyToggles[16]");
+		Assert.Equal(0, gdm.achievementscompleted[32]);
+		Host.Do("tap backship");
+		Host.Do("tap buyToggles[16]");
 		Assert.Equal(1, gdm.achievementscompleted[32]);
 		for (int i = 0; i < 33; i++)
-			if (i < 19 || i > 25)
+			if (Offered(i))
 				Host.Do("tap buyToggles[" + i + "]");
 		Assert.Equal(1, gdm.achievementscompleted[31]);
 		Assert.Equal(0, gdm.achievementscompleted[9]);
