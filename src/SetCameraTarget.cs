@@ -31,7 +31,9 @@ public class SetCameraTarget : MonoBehaviour
         // POINT TO SHIP
         if (ManualCameraZoom.target == transform)
         {
-            uifunctions.SetIslandStats(true);
+            Vessel vessel = transform.parent.GetComponent<Vessel>();
+            if (GameDataManager.shipdata_island[vessel.shipID]) {uifunctions.SetIslandStats(true);}
+            else {vessel.CameraShipSelection();}
             uifunctions.bearinglabels[8].SetActive(false);
         }
         // POINT TO BUOY

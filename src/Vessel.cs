@@ -118,6 +118,8 @@ public class Vessel : MonoBehaviour
 	bool moving;
 	float moveSign;
 	float appliedDrop;
+	float lostDrop; //the part of the settling too small to change y yet
+	float restYaw; //the heading before a basic-nav move swings the ship
 	float floatRoll;
 	float floatPitch;
 	float sinkRoll;
@@ -169,6 +171,10 @@ public class Vessel : MonoBehaviour
 		{
 			moving = false;
 			aheadtimer = 0;
+		}
+		else
+		{
+			restYaw = transform.eulerAngles.y;
 		}
 
 		if(surfacing && !submerged)
@@ -265,6 +271,11 @@ public class Vessel : MonoBehaviour
 		transform.position += step;
 		if(done)
 		{
+			if(moveForward || moveBack)
+			{
+				// Move Closer/Away swung the ship to -45/+45 (-90); it turns back to its heading.
+				transform.rotation = Quaternion.Euler(transform.eulerAngles.x, restYaw, transform.eulerAngles.z);
+			}
 			moveForward = moveBack = moveAhead = false;
 			moving = false;
 			aheadtimer = 0;
@@ -359,7 +370,10 @@ public class Vessel : MonoBehaviour
 		float drop = sd - a * sx - b * sz;
 		floatPitch = -Mathf.Atan2(a, 1f) * Mathf.Rad2Deg;
 		floatRoll = Mathf.Atan2(b, 1f) * Mathf.Rad2Deg;
-		transform.position += new Vector3(0f, appliedDrop - drop, 0f);
+		// A frame's settling is below float precision at y 1000: what y does not take is carried on.
+		float y = transform.position.y;
+		transform.position += new Vector3(0f, appliedDrop - drop + lostDrop, 0f);
+		lostDrop += appliedDrop - drop - (transform.position.y - y);
 		appliedDrop = drop;
 		vesselTotalFlooding = Mathf.Max(vesselTotalFlooding, flood / n);
 		return rising;

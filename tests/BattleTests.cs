@@ -225,6 +225,20 @@ public class BattleTests
 			Assert.Equal(22.7f, barrel.localEulerAngles.z, 1);
 		Host.Do("toggle finetunesliders 0");
 		Assert.Equal((252.1f - 225) / 90, Host.Get<UISlider>("HeadingSlider").Value, 3);
+
+		// After a Move Closer the shell flies along the heading shown from the ship's own heading.
+		float yaw = Player.transform.eulerAngles.y;
+		Host.Do("tap NextAction");
+		Host.Do("tap NextAction");
+		Host.Do("tap moveActionButton");
+		Complete();
+		Complete();
+		Host.Do("tap PrevAction");
+		Host.Do("tap PrevAction");
+		Host.Do("tap DoAction");
+		Vector3 v = Rounds()[0].rigidbody.velocity;
+		float shown = yaw + float.Parse(Text("HeadingDisplay").TrimEnd('%'), CultureInfo.InvariantCulture);
+		Assert.InRange((Mathf.Atan2(-v.z, v.x) * Mathf.Rad2Deg + 360) % 360, shown - 10, shown + 10);
 	}
 
 	[Fact]

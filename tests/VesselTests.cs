@@ -82,12 +82,15 @@ public class VesselTests
 		Battle(1, 0, 1);
 		Vessel ship = Player(0);
 		Vector3 from = ship.transform.position;
+		float yaw = ship.transform.eulerAngles.y;
 		Select("Move Away");
 		Host.Do("tap moveActionButton");
-		Host.Do("wait 6");
+		Host.Do("wait 1");
+		Assert.Equal(45f, ship.transform.eulerAngles.y, 2);
+		Host.Do("wait 5");
 		Assert.Equal(from.z - ship.shipSpeed.y, ship.transform.position.z, 3);
 		Assert.Equal(from.x, ship.transform.position.x, 3);
-		Assert.Equal(45f, ship.transform.eulerAngles.y, 2);
+		Assert.Equal(yaw, ship.transform.eulerAngles.y, 2); // back on its heading when the move ends
 	}
 
 	[Fact]
@@ -204,9 +207,11 @@ public class VesselTests
 	{
 		Battle(1, 0);
 		Vessel ship = Enemy(0);
+		float y = ship.transform.position.y;
 		ship.bouyancyCompartments[4].compartmentCurrentDamage = 1f;
 		Host.Do("wait 40");
 		Assert.False(ship.isSinking);
+		Assert.True(ship.transform.position.y < y - 0.001f); // settled lower, though each frame's drop is tiny
 		Assert.InRange(Roll(ship), 5f, 30f);
 		Assert.Equal(0, GameDataManager.enemysunk);
 		Host.Do("tap EnemyRoster");
@@ -276,6 +281,9 @@ public class VesselTests
 		GameDataManager gdm = Battle(6, 0, 0, 1, 2);
 		Vessel[] ships = { Player(0), Player(1), Player(2), Enemy(0), Enemy(1), Enemy(2) };
 		UIPanel panel = Host.Get<UIPanel>("shipPanel");
+		Host.Do("tap " + Enemy(0).name); // a tap on a ship focuses on it, a second shows its info
+		Host.Do("tap " + Enemy(0).name);
+		Assert.Contains(gdm.shipdata_class[Enemy(0).shipID], Host.Get<UIButton>("shipDisplay").Text);
 		for (int i = 0; i < 6; i++)
 		{
 			Host.Do("tap EnemyRoster");
