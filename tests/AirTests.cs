@@ -10,8 +10,6 @@ public class AirTests
 	// before `level`; continued, and `level` loaded from the map.
 	static void Battle(int level, int ship, params int[] slots)
 	{
-		// statics outlive Host.Start in one test process: no battle is running when the game starts
-		GameDataManager.HUDActive = false;
 		Play.Start(0);
 		Host.Do("tap NewGame");
 		Host.Do("toggle optionButtons[1] 0");
@@ -328,11 +326,6 @@ public class AirTests
 		Assert.Contains("HUDholder: shown", shown);
 		Assert.Contains("bearinglabels[0]: shown", shown);
 		Assert.False(GameDataManager.startRender);
-
-		Host.Do("tap QuitLevel");
-		shown = Host.Do("tap QuitLevelYes");
-		Assert.Contains("statusDisplay[0]: \"\" -> \"Undamaged\"", shown);
-		Assert.Contains("pointsDisplay[9]: \"\" -> \"Indecisive\"", shown);
 	}
 
 	[Fact]

@@ -4,12 +4,6 @@ using Xunit;
 // J5: the fleet manager, choosing the ship to command and its escorts, buying ships and upgrades with renown.
 public class FleetTests
 {
-	// Each test is a new launch of the game: a battle another test left leaves the HUD flag set.
-	public FleetTests()
-	{
-		GameDataManager.HUDActive = false;
-	}
-
 	// A new campaign (navy 0 USN / 1 IJN, difficulty 0 normal: no renown / 1 easy: 25,000), then the level
 	// selection's way to the fleet manager. Buy toggles: 0-18 the upgrades in upgradeorder, 19-32 ships 0-13.
 	static GameDataManager FleetManager(int navy, int difficulty)

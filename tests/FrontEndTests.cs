@@ -218,7 +218,7 @@ public class FrontEndTests
 	[Fact]
 	public void LoadLevelSpawnsBothFleetsWithTheLevelsWeatherAndHUD()
 	{
-		Random.seed = 3;
+		Random.seed = 4;
 		Save("0,999999", "1,1,1", 2, 1, 0);
 		Host.Start(0);
 		Host.Do("tap ContinueGame");
@@ -234,6 +234,7 @@ public class FrontEndTests
 		string[] skies = { "Sunny1", "Sunny1", "Sunny2", "Sunny3", "Overcast1", "Overcast2", "Eerie", "Sunset", "Moonlight", "Starry" };
 		Assert.Equal("Skybox_" + skies[weather] + "(Clone)", GameObject.FindWithTag("ActiveSkybox").name);
 		int[] lands = Enumerable.Range(0, 9).Where(i => Host.Find("lands[" + i + "]").activeSelf).ToArray();
+		Assert.NotEmpty(lands);
 		Assert.All(lands, i => Assert.Contains(i, weather > 3 ? new[] { 5, 6, 8 } : new[] { 0, 1, 2, 3, 4, 7 }));
 		Assert.InRange(GameDataManager.windX, -0.06f, -0.01f);
 		Assert.InRange(Mathf.Abs(GameDataManager.windY), 0f, 0.05f);

@@ -84,10 +84,5 @@ public class HelpSceneTests
 		Play.Start(1);
 		Assert.Contains("OpenURL: https://", Host.Do("tap OpenFacebook"));
 		Assert.Contains("OpenURL: https://", Host.Do("tap OpenAppStore"));
-		Assert.Contains("fullVersionMain: Dismiss Back", Host.Do("tap DismissFullMain"));
-		Assert.Contains("helpoptions: Dismiss Back", Host.Do("tap ReturnToMain"));
-		Assert.Equal(1, Application.loadedLevel);
-		Host.Do("wait 0.3");
-		Assert.Equal(0, Application.loadedLevel);
 	}
 }

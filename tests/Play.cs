@@ -54,7 +54,7 @@ public static class Play
 	{
 		string dir = Application.persistentDataPath;
 		Application.persistentDataPath = dir + "-elsewhere";
-		PreviewLabs.PlayerPrefs.HasKey("");
+		PreviewLabs.PlayerPrefs.GetInt("");
 		Application.persistentDataPath = dir;
 		NewProcess();
 		Host.Start(scene);

@@ -5,13 +5,6 @@ using Xunit;
 // J34 skirmish (scene 2), J26 two-player battles, J7 the full-version scene.
 public class SkirmishTests
 {
-	// Each test is a new launch of the game: a battle another test left leaves the HUD flag set, and a campaign its options.
-	public SkirmishTests()
-	{
-		GameDataManager.HUDActive = false;
-		GameDataManager.CurrentGameOptions = new int[3];
-	}
-
 	static GameDataManager Data { get { return Host.Get<GameDataManager>("GameDataManager"); } }
 
 	// Scene 0's Skirmish button, then the skirmish scene's start button (its random picks made repeatable).

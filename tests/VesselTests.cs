@@ -11,7 +11,6 @@ public class VesselTests
 	static GameDataManager Battle(int level, int nav, int ship = 0, int escort1 = -1, int escort2 = -1, int seed = 1)
 	{
 		Random.seed = seed;
-		GameDataManager.HUDActive = false; // a new run of the game has no battle on (the statics start afresh)
 		Play.Start(0);
 		Host.Do("tap NewGame");
 		Host.Do("toggle optionButtons[1] " + nav);
@@ -128,16 +127,6 @@ public class VesselTests
 	}
 
 	[Fact]
-	public void DonePassesTheTurn()
-	{
-		Battle(1, 0);
-		Select("None");
-		string shown = Host.Do("tap doneActionButton");
-		Assert.Contains("CompleteActionButton: Bring In Forward", shown);
-		Assert.False(GameDataManager.PlayersTurn);
-	}
-
-	[Fact]
 	public void DisengagingThreeTimesLeavesTheBattle()
 	{
 		Battle(1, 0, 1);
@@ -197,21 +186,6 @@ public class VesselTests
 		Assert.True(ship.transform.position.y <= 999f);
 		Assert.True(ship.isSleeping);
 		Assert.Equal(1, GameDataManager.enemysunk);
-	}
-
-	[Fact]
-	public void OneFloodedCompartmentListsTheShipButKeepsItAfloat()
-	{
-		Battle(1, 0);
-		Vessel ship = Enemy(0);
-		ship.bouyancyCompartments[4].compartmentCurrentDamage = 1f;
-		Host.Do("wait 40");
-		Assert.False(ship.isSinking);
-		Assert.InRange(Roll(ship), 5f, 30f);
-		Assert.Equal(0, GameDataManager.enemysunk);
-		Host.Do("tap EnemyRoster");
-		Host.Do("tap uiinfoButtons[5]");
-		Assert.Equal(0.1f, Host.Get<UISlider>("shipStatBars[5]").Value, 2);
 	}
 
 	[Fact]

@@ -20,21 +20,6 @@ namespace PreviewLabs
 			get { return Path.Combine(UnityEngine.Application.persistentDataPath, "PlayerPrefs.txt"); }
 		}
 
-		public static bool HasKey(string key)
-		{
-			return Prefs().ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			Prefs().Remove(key);
-		}
-
-		public static void DeleteAll()
-		{
-			Prefs().Clear();
-		}
-
 		// A key stored with another type reads as missing.
 		public static int GetInt(string key, int defaultValue = 0)
 		{

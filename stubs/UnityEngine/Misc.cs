@@ -56,7 +56,6 @@ namespace UnityEngine
 		public Color GetColor(string name) { return props.TryGetValue(name, out object v) && v is Color c ? c : Color.white; }
 		public float GetFloat(string name) { return props.TryGetValue(name, out object v) && v is float f ? f : 0f; }
 		public Texture GetTexture(string name) { return props.TryGetValue(name, out object v) ? v as Texture : null; }
-		public Vector4 GetVector(string name) { return props.TryGetValue(name, out object v) && v is Vector4 f ? f : new Vector4(); }
 	}
 
 	public class Renderer : Component
@@ -66,7 +65,6 @@ namespace UnityEngine
 		[NonSerialized] bool instanced;
 
 		public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
-		public Material sharedMaterial { get { return shared; } set { shared = value; instanced = false; } }
 
 		// As in Unity, the first read gives this renderer its own copy of the shared material.
 		public Material material
@@ -90,15 +88,12 @@ namespace UnityEngine
 	{
 		public bool playOnAwake = true;
 		[NonSerialized] bool playing;
-		[NonSerialized] int count;
 
 		public bool isPlaying { get { return playing; } }
-		public int particleCount { get { return count; } }
 
 		public void Play() { foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.playing = true; }
 		public void Stop() { foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.playing = false; }
-		public void Clear() { foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.count = 0; }
-		public void Emit(int n) { count += n; }
+		public void Clear() { }
 
 		internal override void EngineAwake() { if (playOnAwake) playing = true; }
 	}
@@ -113,7 +108,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, orthographicSize = 5f, depth, nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public float fieldOfView = 60f, orthographicSize = 5f, depth, nearClipPlane = 0.3f;
 		public bool orthographic;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0.02f);

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public Vector3 angularVelocity { get { return angVel; } set { angVel = value; } }
 		public float mass { get { return bodyMass; } set { bodyMass = Mathf.Max(value, 1e-7f); } }
 		public float drag { get { return bodyDrag; } set { bodyDrag = value; } }
-		public float angularDrag { get { return bodyAngularDrag; } set { bodyAngularDrag = value; } }
 		public bool useGravity { get { return gravity; } set { gravity = value; } }
 		public bool isKinematic { get { return kinematic; } set { kinematic = value; } }
 
@@ -47,17 +46,6 @@ namespace UnityEngine
 			}
 			accel = Vector3.zero;
 		}
-	}
-
-	public struct Bounds
-	{
-		public Vector3 center, extents;
-
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-
-		public Vector3 size { get { return extents * 2f; } }
-		public Vector3 min { get { return center - extents; } }
-		public Vector3 max { get { return center + extents; } }
 	}
 
 	public struct RaycastHit
@@ -96,22 +84,6 @@ namespace UnityEngine
 					if (rb != null) return rb;
 				}
 				return null;
-			}
-		}
-
-		public Bounds bounds
-		{
-			get
-			{
-				Shape s = World();
-				if (s.sphere) return new Bounds(s.c, Vector3.one * (2f * s.r));
-				Vector3 e = Vector3.zero;
-				for (int i = 0; i < 3; i++)
-				{
-					float hi = i == 0 ? s.h.x : i == 1 ? s.h.y : s.h.z;
-					e += new Vector3(Mathf.Abs(s.a[i].x), Mathf.Abs(s.a[i].y), Mathf.Abs(s.a[i].z)) * hi;
-				}
-				return new Bounds(s.c, e * 2f);
 			}
 		}
 
