@@ -79,13 +79,29 @@ public static partial class Scenes
 		Engine.EndScene();
 	}
 
-	// Scene 2: scene 0's battle scripts with the skirmish set-up (a two-player toggle and a start button).
+	// Scene 2: scene 0's battle scripts with the skirmish set-up (toggles for the weather, the navy, the ships and
+	// two players, and a start button).
 	static void Skirmish()
 	{
 		SkirmishManager skirmish = Script<SkirmishManager>("SkirmishManager");
 		Wire(skirmish);
 		skirmish.twoPlayer.states = new[] { "One Player", "Two Players" };
+		skirmish.weatherType.states = new[] { "Sunny", "Sunny 1", "Sunny 2", "Sunny 3", "Overcast 1", "Overcast 2", "Eerie", "Sunset", "Moonlight", "Starry" };
+		skirmish.navy.states = new[] { "USN", "IJN" };
+		skirmish.navy.SetValueChangedDelegate(c => ShipNames(skirmish));
+		ShipNames(skirmish);
 		Buttons(skirmish, "StartSkirmish");
+	}
+
+	// The ship toggles' states are the seven ships of the chosen navy (the enemies' of the other) by name.
+	static void ShipNames(SkirmishManager s)
+	{
+		string[] names = s.gamedatamanager.shipdata_names.Take(14).Select(n => n.Substring(4)).ToArray();
+		string[] own = names.Skip(s.navy.StateNum * 7).Take(7).ToArray(), enemy = names.Skip(7 - s.navy.StateNum * 7).Take(7).ToArray();
+		s.ship.states = own;
+		s.escort1.states = s.escort2.states = own.Append("None").ToArray();
+		s.enemy1.states = enemy;
+		s.enemy2.states = s.enemy3.states = enemy.Append("None").ToArray();
 	}
 
 	// Scene 1 (and 3, with the full-version panel in): help, options and achievements.

@@ -14,17 +14,20 @@ public class SkirmishTests
 
 	static GameDataManager Data { get { return Host.Get<GameDataManager>("GameDataManager"); } }
 
-	// Scene 0's Skirmish button, then the skirmish scene's start button (its random picks made repeatable).
-	static void StartSkirmish(int seed, bool twoPlayers)
+	// Scene 0's Skirmish button, the skirmish scene's toggles (`NAME STATE` each), then its start button.
+	static void StartSkirmish(bool twoPlayers, params string[] toggles)
 	{
 		Host.Do("tap Skirmish");
 		Host.Do("wait 0.3");
 		Assert.Equal(2, Application.loadedLevel);
 		if (twoPlayers)
 			Host.Do("toggle twoPlayer 1");
-		UnityEngine.Random.seed = seed;
+		foreach (string t in toggles)
+			Host.Do("toggle " + t);
 		Host.Do("tap StartSkirmish");
 	}
+
+	static readonly string[] IowaAndFletcherVsYamato = { "weatherType Sunset", "navy USN", "ship Iowa", "escort1 Fletcher", "escort2 None", "enemy1 Yamato", "enemy2 None", "enemy3 None" };
 
 	static void QuitBattle()
 	{
@@ -33,23 +36,24 @@ public class SkirmishTests
 	}
 
 	[Fact]
-	public void SkirmishFightsTheRandomFleetsAtSlotZeroWithBaseEquipmentAndGivesNoRenown()
+	public void SkirmishFightsTheChosenFleetsInTheChosenWeatherAtSlotZeroAndGivesNoRenown()
 	{
-		Play.Start(0);
-		StartSkirmish(2, false);
-		LevelLoadManager levels = Host.Get<LevelLoadManager>("LevelLoadManager");
-		Assert.Equal(0, Data.currentLevel);
-		Assert.Equal(SkirmishManager.weather, GameDataManager.weathertype);
-		Vessel player = GameDataManager.playervesselsonlevel[0];
-		Assert.Equal(GameDataManager.ActiveShip, player.shipID);
-		Assert.Same(typeof(GameDataManager).GetField("baseequipment" + player.shipID).GetValue(Data), player.equipmentlist);
-		Assert.Equal(1, GameDataManager.enemyNumberofShips);
-		Vessel enemy = GameDataManager.enemyvesselsonlevel[0];
-		Assert.Equal(levels.enemy0OnLevel[0], enemy.shipID);
-		Assert.NotEqual(player.whichNavy, enemy.whichNavy);
+		foreach (bool twoPlayers in new[] { true, false })
+		{
+			Play.Start(0);
+			StartSkirmish(twoPlayers, IowaAndFletcherVsYamato);
+			Assert.Equal(0, Data.currentLevel);
+			Assert.Equal(7, GameDataManager.weathertype);
+			Assert.Equal(new[] { 5, 1, 12 }, new[] { GameDataManager.playervesselsonlevel[0].shipID, GameDataManager.playervesselsonlevel[1].shipID, GameDataManager.enemyvesselsonlevel[0].shipID });
+			Assert.Equal(twoPlayers ? 3 : 2, GameDataManager.playerNumberofShips);
+			Assert.Equal(1, GameDataManager.enemyNumberofShips);
+			Assert.Same(Data.baseequipment5, GameDataManager.playervesselsonlevel[0].equipmentlist);
+			// the empty enemy slots' camera buttons
+			Assert.Equal("", Host.Do("tap uiinfoButtons[6]") + Host.Do("tap uiinfoButtons[7]"));
+		}
 
 		// heavy damage to the only enemy: 3/4 of slot 0's maximum score
-		enemy.vesselTotalDamage = 3;
+		GameDataManager.enemyvesselsonlevel[0].vesselTotalDamage = 3;
 		QuitBattle();
 		Assert.Equal("Strategic Victory", Host.Get<SpriteText>("pointsDisplay[9]").Text);
 		Assert.Equal(Data.LevelMaxScores[0] - Data.LevelMaxScores[0] / 4, Data.tonnageTally);
@@ -66,7 +70,7 @@ public class SkirmishTests
 		Data.PlayerOwnedShips[0] = 3000;
 		Data.SaveGameData();
 
-		StartSkirmish(1, false);
+		StartSkirmish(false, IowaAndFletcherVsYamato);
 		Host.Do("tap ScuttleShip");
 		Assert.Equal("Scuttled", Host.Get<SpriteText>("statusDisplay[0]").Text);
 		Host.Do("tap CleanupLevel");
@@ -83,7 +87,7 @@ public class SkirmishTests
 	public void TwoPlayersCommandBothFleetsInTurn()
 	{
 		Play.Start(0);
-		StartSkirmish(3, true);
+		StartSkirmish(true, "ship Iowa", "escort1 Fletcher", "escort2 None", "enemy1 Yamato", "enemy2 Kongo", "enemy3 None");
 		Assert.Same(GameDataManager.enemyvesselsonlevel[0], GameDataManager.playervesselsonlevel[3]);
 		Assert.True(GameDataManager.playerSlots[3]);
 		int navy1 = GameDataManager.playervesselsonlevel[0].whichNavy;
@@ -106,7 +110,7 @@ public class SkirmishTests
 	public void TheCampaignAfterATwoPlayerSkirmishHasItsAIBack()
 	{
 		Play.Start(0);
-		StartSkirmish(3, true);
+		StartSkirmish(true, IowaAndFletcherVsYamato);
 		QuitBattle();
 		Host.Do("tap CleanupLevel");
 		Host.Do("tap BringInHelp");
