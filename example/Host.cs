@@ -164,7 +164,25 @@ public static class Host
 		T c = Get<T>(name);
 		if (c == null)
 			Console.WriteLine("no " + (typeof(T) == typeof(UIControl) ? "control" : typeof(T).Name) + " named " + name);
+		else if (!OnScreen(c.transform))
+		{
+			Console.WriteLine(name + " is not on screen");
+			return null;
+		}
 		return c;
+	}
+
+	// A touch reaches a control only on screen: it and its parents active and shown, and no panel it sits on dismissed.
+	static bool OnScreen(Transform t)
+	{
+		for (; t != null; t = t.parent)
+		{
+			SpriteRoot sprite = t.GetComponent<SpriteRoot>();
+			UIPanel panel = t.GetComponent<UIPanel>();
+			if (!t.gameObject.activeSelf || sprite != null && sprite.IsHidden() || panel != null && t.localPosition == panel.outPosition)
+				return false;
+		}
+		return true;
 	}
 
 	static string Show(string name)

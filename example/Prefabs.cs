@@ -42,10 +42,10 @@ public static class Prefabs
 		new Ship("kongo",      2.20f, 0.35f, 0.26f, "ffrr",     0, 0.8f),
 		new Ship("yamato",     2.60f, 0.45f, 0.28f, "ffr",      0, 1.5f),
 		new Ship("shokaku",    2.55f, 0.40f, 0.20f, "sssspppp", 0, 1.0f),
-		new Ship("transport",  1.40f, 0.20f, 0.12f, "",         0, 0.1f),
-		new Ship("oiler",      1.60f, 0.22f, 0.10f, "",         0, 0.1f),
+		new Ship("transport",  1.40f, 0.20f, 0.12f, "",         0, 0f),
+		new Ship("oiler",      1.60f, 0.22f, 0.10f, "",         0, 0f),
 		null, null, null, null, null, null, null, null, null, null,
-		new Ship("neosho",     1.60f, 0.22f, 0.10f, "",         0, 0.2f),
+		new Ship("neosho",     1.60f, 0.22f, 0.10f, "",         0, 0f),
 	};
 
 	// Islands 16..25 (shore targets): prefab name (SimpleEnemyResponse knows the Iwo Jima and Midway prefabs as

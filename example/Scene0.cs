@@ -1,4 +1,5 @@
 // The host that plays Unity's part: scene 0 (main menu, campaign map, fleet manager and battles) as its scene file would hold it.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
@@ -24,6 +25,7 @@ public static partial class Scenes
 		Obj("oceanplane").transform.position = new Vector3(0, 1000, 0);
 		Obj("oceanhigh", Obj("oceanplane").transform);
 		Obj("oceansmall", Obj("oceanplane").transform);
+		Obj("directionfinder", Obj("oceanplane").transform).transform.localPosition = Vector3.zero;
 
 		// The land pieces and the places they may go: z = +-740 on the far edges, x = +-740 at the sides.
 		Transform landscape = Obj("landscape").transform;
@@ -57,6 +59,15 @@ public static partial class Scenes
 		fleet.panelManager = panels;
 		fleet.panel = "Fleet Manager";
 		Obj("ObjectPoolManager").AddComponent<ObjectPoolManager>();
+		// The battle HUD: its panels and buttons under HUDholder (which EndLevel hides), the range readout on the
+		// radar button, each panel's buttons on their panel.
+		foreach (KeyValuePair<string, string> kv in Table("HUD=HUDholder CompleteActionButton=HUDholder EnemyActionDisplay=HUDholder "
+			+ "BombRelease=HUDholder rosterbutton=HUDholder followIJNButton=HUDholder radarbutton=HUDholder cancelprojectilebutton=HUDholder "
+			+ "QuitLevel=HUDholder firecontrol=radarbutton completeActionText=CompleteActionButton bombbutton=BombRelease fireActionButton=HUD "
+			+ "moveActionButton=HUD launchActionButton=HUD doneActionButton=HUD nextprevaction[0]=HUD nextprevaction[1]=HUD ElevationSlider=HUD "
+			+ "HeadingSlider=HUD ElevationSliderAircraft=HUD HeadingSliderAircraft=HUD RudderSlider=HUD telegraph=HUD finetunesliders=HUD "
+			+ "shotHistoryButton=HUD FineElevationUp=HUD FineElevationDown=HUD FineHeadingUp=HUD FineHeadingDown=HUD", s => s))
+			Obj(kv.Key, Obj(kv.Value).transform);
 
 		Prefabs.Build(gdm, llm, ui);
 		Wire(llm);

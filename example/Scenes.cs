@@ -39,7 +39,7 @@ public static partial class Scenes
 		+ "shotHistoryButton=FireControlHistory firecontrol=FireControl followIJNButton=FollowIJN fireActionButton=DoAction "
 		+ "moveActionButton=DoAction launchActionButton=DoAction doneActionButton=DoAction completeActionText=CompleteAction "
 		+ "bombbutton=DropBomb rosterbutton=EnemyRoster tutorialpanel=DismissTutorial nextprevaction[0]=NextAction "
-		+ "nextprevaction[1]=PrevAction cancelprojectilebutton=CancelProjectile", s => s);
+		+ "nextprevaction[1]=PrevAction cancelprojectilebutton=CancelProjectile buyButton=BringInFull", s => s);
 
 	// Toggle state names (autoNext's state number is its delay in seconds).
 	static readonly Dictionary<string, string[]> states = Table(

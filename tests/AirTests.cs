@@ -161,6 +161,7 @@ public class AirTests
 		Assert.False(plane.gameObject.activeSelf);
 		Assert.True(Damage(target) > 0);
 
+		Until(() => Shown("CompleteActionButton") == "CompleteActionButton = in", 5);
 		Host.Do("tap CompleteAction");
 		Until(() => Shown("CompleteActionButton") == "CompleteActionButton = in", 20);
 		Host.Do("tap CompleteAction");

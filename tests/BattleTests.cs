@@ -138,7 +138,7 @@ public class BattleTests
 		Assert.Equal(2, GameDataManager.enemyNumberofShips);
 		Host.Do("tap PrevAction");
 		Assert.Equal("None", Text("ActionDisplayBar"));
-		Host.Do("tap DoAction");
+		Host.Do("tap doneActionButton");
 		Complete();
 		Assert.StartsWith("USS Fletcher : ", Text("enemyactionText"));
 		Complete();
@@ -155,7 +155,7 @@ public class BattleTests
 		Battle(1, 1, 46);
 		Assert.Equal("Move Ahead", Text("ActionDisplayBar"));
 		Host.Do("toggle telegraph 3");
-		Host.Do("tap DoAction");
+		Host.Do("tap moveActionButton");
 		Host.Do("wait 8");
 		Assert.True(In("HUD"));
 		Assert.Equal("3.9\" Common Shell", Text("ActionDisplayBar"));
@@ -232,7 +232,7 @@ public class BattleTests
 	{
 		Battle(1, 1, 46);
 		Host.Do("toggle telegraph 3");
-		Host.Do("tap DoAction");
+		Host.Do("tap moveActionButton");
 		Host.Do("wait 8");
 		Host.Do("slide HeadingSlider 0.25");
 		Assert.Equal("270.0%", Text("HeadingDisplay"));
@@ -266,17 +266,17 @@ public class BattleTests
 		// The submarine (one forward gun) surfaces, then aims astern in full navigation.
 		Battle(0, 1, 1);
 		Host.Do("toggle telegraph 3");
-		Host.Do("tap DoAction");
+		Host.Do("tap moveActionButton");
 		Host.Do("wait 8");
 		Host.Do("tap NextAction");
 		Host.Do("tap NextAction");
 		Assert.Equal("Dive/Surface", Text("ActionDisplayBar"));
-		Host.Do("tap DoAction");
+		Host.Do("tap moveActionButton");
 		Complete();
 		Complete();
 		Complete();
 		Host.Do("toggle telegraph 3");
-		Host.Do("tap DoAction");
+		Host.Do("tap moveActionButton");
 		Host.Do("wait 8");
 		Host.Do("tap NextAction");
 		Host.Do("tap NextAction");
@@ -353,7 +353,7 @@ public class BattleTests
 	{
 		Battle(1, 1, 46);
 		Host.Do("toggle telegraph 3");
-		Host.Do("tap DoAction");
+		Host.Do("tap moveActionButton");
 		Host.Do("wait 8");
 		Host.Do("tap NextAction");
 		Host.Do("tap NextAction");
@@ -471,7 +471,9 @@ public class BattleTests
 		Assert.Contains(enemy.bouyancyCompartments, c => c.compartmentCurrentDamage > 0);
 		Host.Do("wait 2");
 		Assert.True(enemy.vesselTotalFlooding > 0);
-		Host.Do("tap rosterbutton");
+		// The roster button is back once the enemy has acted.
+		Host.Do("wait 15");
+		Assert.DoesNotContain("not on screen", Host.Do("tap rosterbutton"));
 		Host.Do("tap uiinfoButtons[5]");
 		Assert.True(In("shipPanel"));
 		Assert.Equal(enemy.vesselTotalDamage, Host.Get<UISlider>("shipStatBars[4]").Value);

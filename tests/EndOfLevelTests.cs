@@ -45,7 +45,7 @@ public class EndOfLevelTests
 	{
 		for (int n = 0; action != null && n < 25 && Text("ActionDisplayBar") != action; n++)
 			Host.Do("tap NextAction");
-		Host.Do("tap DoAction");
+		Host.Do(action == null ? "tap DoAction" : "tap moveActionButton");
 		Host.Do("wait 15");
 		string did = "";
 		for (int k = 0; k < 6; k++)
@@ -91,7 +91,7 @@ public class EndOfLevelTests
 		Campaign(8, 1, full: true);
 		Vessel agano = Enemy(0);
 		Vector3 at = agano.transform.position;
-		Host.Do("tap DoAction");
+		Host.Do("tap moveActionButton");
 		Host.Do("wait 15");
 		Assert.Equal("IJN Agano : Movement|IJN Agano : Main Guns|", Round());
 		Assert.True(Vector3.Distance(at, agano.transform.position) > 1f);
@@ -106,7 +106,7 @@ public class EndOfLevelTests
 		Campaign(8, 2);
 		for (int n = 0; n < 25 && Text("ActionDisplayBar") != "Move Closer"; n++)
 			Host.Do("tap NextAction");
-		Host.Do("tap DoAction");
+		Host.Do("tap moveActionButton");
 		Host.Do("wait 15");
 		Assert.True(Vector3.Distance(Enemy(0).transform.position, Mine(0).transform.position) < 14f);
 		Host.Do("tap CompleteAction");
@@ -139,6 +139,10 @@ public class EndOfLevelTests
 		Assert.Equal("IJN Akizuki : Disengage 1|IJN Akizuki : Disengage 2|IJN Akizuki : Disengaged|", did);
 		Assert.Equal("DONE", Text("completeActionText"));
 		Host.Do("tap CompleteAction");
+		int renown = Gdm.CurrentRenown;
+		// The end screen's tally counts once: the DONE button went with the HUD.
+		Assert.Contains("CompleteAction is not on screen", Host.Do("tap CompleteAction"));
+		Assert.Equal(renown, Gdm.CurrentRenown);
 		Assert.Equal("Heavy Damage", Text("statusDisplay[3]"));
 		Assert.Equal("2,026", Text("pointsDisplay[3]"));
 		Assert.Equal("Strategic Victory", Text("pointsDisplay[9]"));
@@ -212,6 +216,7 @@ public class EndOfLevelTests
 		Flood(Mine(0));
 		Host.Do("wait 20");
 		Assert.Equal("DONE", Text("completeActionText"));
+		Host.Do("tap DoAction");
 		Host.Do("tap CompleteAction");
 		Assert.Equal("Sunk", Text("statusDisplay[0]"));
 		Assert.Equal("-2,050", Text("pointsDisplay[0]"));
@@ -252,6 +257,7 @@ public class EndOfLevelTests
 		Campaign(47, 7, save: g => g.PlayerOwnedShips[7] = 5000);
 		Flood(Mine(0));
 		Host.Do("wait 20");
+		Host.Do("tap DoAction");
 		Host.Do("tap CompleteAction");
 		Assert.Equal("Sunk", Text("statusDisplay[0]"));
 		Assert.Equal(1, Gdm.PlayerOwnedShips[7]);

@@ -307,5 +307,11 @@ public class FrontEndTests
 		Host.Do("frames 1");
 		Vector3 wake = ship.GetComponent<Vessel>().wakesprite.transform.eulerAngles;
 		Assert.Equal(new[] { 0f, 30f, 0f }, new[] { wake.x, wake.y, wake.z }.Select(a => (float)System.Math.Round(a, 2)));
+
+		// A torpedo takes the camera out, the enemy's turn brings it back: the ocean tile keeps within its reach.
+		foreach (string c in new[] { "tap CompleteAction", "wait 15", "tap CompleteAction", "tap NextAction", "tap DoAction", "wait 15", "tap CompleteAction", "wait 15" })
+			Host.Do(c);
+		Vector3 tile = Host.Find("oceanplane").transform.position - Camera.main.transform.position;
+		Assert.True(new Vector2(tile.x, tile.z).magnitude < 36, "the ocean tile is " + tile + " from the camera");
 	}
 }

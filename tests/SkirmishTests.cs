@@ -92,6 +92,12 @@ public class SkirmishTests
 		for (int i = 0; i < 5; i++)
 		{
 			turns.Add(GameDataManager.activePlayerSlot + "/" + GameDataManager.playerNavy);
+			// A turn that opens with Move Ahead moves first; the HUD comes back for the second action.
+			if (Host.Get<SpriteText>("ActionDisplayBar").Text == "Move Ahead")
+			{
+				Host.Do("tap moveActionButton");
+				Host.Do("wait 10");
+			}
 			Host.Do("tap DoAction");
 			Host.Do("wait 6");
 			Host.Do("tap CompleteAction");

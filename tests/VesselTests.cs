@@ -99,7 +99,7 @@ public class VesselTests
 		Select("Move Ahead");
 		Host.Do("slide RudderSlider 1");
 		Host.Do("toggle telegraph 0");
-		string shown = Host.Do("tap DoAction") + Host.Do("wait 4");
+		string shown = Host.Do("tap moveActionButton") + Host.Do("wait 4");
 		Assert.True(Signed((sub.transform.eulerAngles.y + 90f) % 360f) > 45f);
 		Assert.True(Vector3.Distance(from, sub.transform.position) > 0.5f);
 		Assert.Contains("HUD: Bring In Forward", shown);
