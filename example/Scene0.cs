@@ -56,14 +56,18 @@ public static partial class Scenes
 		no.changeType = UIBtnChangePanel.ChangeType.Dismiss;
 		Obj("ObjectPoolManager").AddComponent<ObjectPoolManager>();
 		// The battle HUD: its panels and buttons under HUDholder (which EndLevel hides), the range readout on the
-		// radar button, each panel's buttons on their panel.
+		// radar button, each panel's buttons on their panel (an array's controls all of them).
 		foreach (KeyValuePair<string, string> kv in Table("HUD=HUDholder CompleteActionButton=HUDholder EnemyActionDisplay=HUDholder "
 			+ "BombRelease=HUDholder rosterbutton=HUDholder followIJNButton=HUDholder radarbutton=HUDholder cancelprojectilebutton=HUDholder "
 			+ "QuitLevel=HUDholder firecontrol=radarbutton completeActionText=CompleteActionButton bombbutton=BombRelease fireActionButton=HUD "
-			+ "moveActionButton=HUD launchActionButton=HUD doneActionButton=HUD nextprevaction[0]=HUD nextprevaction[1]=HUD ElevationSlider=HUD "
+			+ "moveActionButton=HUD launchActionButton=HUD doneActionButton=HUD nextprevaction=HUD ElevationSlider=HUD "
 			+ "HeadingSlider=HUD ElevationSliderAircraft=HUD HeadingSliderAircraft=HUD RudderSlider=HUD telegraph=HUD finetunesliders=HUD "
-			+ "shotHistoryButton=HUD FineElevationUp=HUD FineElevationDown=HUD FineHeadingUp=HUD FineHeadingDown=HUD", s => s))
-			Obj(kv.Key, Obj(kv.Value).transform);
+			+ "shotHistoryButton=HUD FineElevationUp=HUD FineElevationDown=HUD FineHeadingUp=HUD FineHeadingDown=HUD DismissInfo=shipPanel "
+			+ "optionButtons=Options_Panel OptionsAccept=Options_Panel levelButtons=Level_Selection LoadLevel=Level_Selection "
+			+ "BringInFleetManager=Level_Selection BackToMainRender=Level_Selection buyToggles=Fleet_Manager fleetinfoButtons=Fleet_Manager "
+			+ "forwardship=Fleet_Manager backship=Fleet_Manager LeaveShipyard=Fleet_Manager DismissShipyardError=Dialogue_Error_Box "
+			+ "buyButton=Dialogue_Error_Box", s => s.Replace('_', ' ')))
+			Under(kv.Key, kv.Value);
 
 		Prefabs.Build(gdm, llm, ui);
 		Wire(llm);

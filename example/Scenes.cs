@@ -108,6 +108,9 @@ public static partial class Scenes
 	static void Help(bool full)
 	{
 		HelpFunctions help = Script<HelpFunctions>("HelpFunctions");
+		foreach (string name in "VolumeSlider MusicSlider CameraSlider combatMusic graphicsQuality SaveOptions RestoreDefault ReturnToMain DismissMain".Split(' '))
+			Under(name, "helpoptions");
+		Under("DismissFullMain", "fullVersionMain");
 		Obj("GUICamera").AddComponent<Camera>().depth = 2;
 		Wire(help);
 		help.achievementvalues = Enumerable.Range(0, 47).Select(i => i == 33 || i == 44 || i == 45 ? 0 : 10).ToArray();
@@ -139,6 +142,16 @@ public static partial class Scenes
 		}
 		Named[name] = go;
 		return go;
+	}
+
+	// Places a control (each control of an array field) under the object the game hides or moves it with.
+	static void Under(string name, string parent)
+	{
+		int n;
+		if (!sizes.TryGetValue(name, out n))
+			Obj(name, Obj(parent).transform);
+		for (int i = 0; i < n; i++)
+			Obj(name + "[" + i + "]", Obj(parent).transform);
 	}
 
 	static bool IsNull(object o)

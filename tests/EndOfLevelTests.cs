@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J27 the enemy turn, J32 the end of a level, J33 clean-up and save.
+// J27 the enemy turn, J32 the end of a level, J33 clean-up and save, J7 the full-version scene from the zone-5 message.
 public class EndOfLevelTests
 {
 	static GameDataManager Gdm { get { return Host.Get<GameDataManager>("GameDataManager"); } }
@@ -191,15 +191,7 @@ public class EndOfLevelTests
 	[Fact]
 	public void ZoneFiveWinShowsTheFullVersionMessageAndSavesOnlyAfterItIsDismissed()
 	{
-		Campaign(5, 1);
-		Flood(Enemy(0));
-		Flood(Enemy(1));
-		Host.Do("wait 20");
-		Round();
-		Host.Do("tap CompleteAction");
-		Assert.Equal("Major Strategic Victory", Text("pointsDisplay[9]"));
-
-		Assert.Contains("Dialogue Error Box: Bring In Forward", Host.Do("tap CleanupLevel"));
+		WinZoneFive();
 		Assert.Contains("get the FULL VERSION", Text("shipyardError"));
 		Assert.True(Host.Find("buyButton").activeSelf);
 		Assert.Equal("0", PreviewLabs.PlayerPrefs.GetString("LevelsCompleted").Split(',')[5]);
@@ -207,6 +199,31 @@ public class EndOfLevelTests
 		Assert.Contains("Level Selection: Bring In Forward", Host.Do("tap DismissShipyardError"));
 		Assert.Equal(Gdm.LevelMaxScores[5].ToString(), PreviewLabs.PlayerPrefs.GetString("LevelsCompleted").Split(',')[5]);
 		Assert.False(Host.Find("buyButton").activeSelf);
+	}
+
+	// The full-version message's buy button shows the full-version scene; its panel's dismiss button closes it.
+	[Fact]
+	public void BringInFullShowsTheFullVersionSceneAndDismissFullMainClosesIt()
+	{
+		WinZoneFive();
+		Host.Do("tap buyButton");
+		Host.Do("wait 0.3");
+		Assert.Equal(3, Application.loadedLevel);
+		Assert.Contains("fullVersionMain = in", Host.Do("show fullVersionMain"));
+		Assert.Contains("fullVersionMain: Dismiss Back", Host.Do("tap DismissFullMain"));
+		Assert.Contains("DismissFullMain is not on screen", Host.Do("tap DismissFullMain"));
+	}
+
+	static void WinZoneFive()
+	{
+		Campaign(5, 1);
+		Flood(Enemy(0));
+		Flood(Enemy(1));
+		Host.Do("wait 20");
+		Round();
+		Host.Do("tap CompleteAction");
+		Assert.Equal("Major Strategic Victory", Text("pointsDisplay[9]"));
+		Assert.Contains("Dialogue Error Box: Bring In Forward", Host.Do("tap CleanupLevel"));
 	}
 
 	[Fact]

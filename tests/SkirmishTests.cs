@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J34 skirmish (scene 2), J26 two-player battles, J7 the full-version scene.
+// J34 skirmish (scene 2), J26 two-player battles.
 public class SkirmishTests
 {
 	static GameDataManager Data { get { return Host.Get<GameDataManager>("GameDataManager"); } }
@@ -122,17 +122,5 @@ public class SkirmishTests
 		Host.Do("tap LoadLevel");
 		Assert.False(GameDataManager.enemyvesselsonlevel[0].playercontrolled);
 		Assert.Equal(3, GameDataManager.playerSlots.Length);
-	}
-
-	[Fact]
-	public void BringInFullShowsTheFullVersionSceneAndDismissFullMainClosesIt()
-	{
-		Play.Start(0);
-		Host.Do("tap BringInFull");
-		Host.Do("wait 0.3");
-		Assert.Equal(3, Application.loadedLevel);
-		Assert.Contains("fullVersionMain = in", Host.Do("show fullVersionMain"));
-		Assert.Contains("fullVersionMain: Dismiss Back", Host.Do("tap DismissFullMain"));
-		Assert.Contains("fullVersionMain = out", Host.Do("show fullVersionMain"));
 	}
 }
