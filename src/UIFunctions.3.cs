@@ -26,7 +26,7 @@ public partial class UIFunctions : MonoBehaviour {
 		// Data is 100 + ship id for a ship, otherwise the upgrade's equipment slot; an upgrade is fitted to
 		// the ship on show, the atomic bomb (25) and Ohka (32) to every ship of the navy. What is owned
 		// already is not bought again.
-		if ((num > 99 ? gamedatamanager.PlayerOwnedShips[num - 100] : Fits()[GameDataManager.ActiveShip % 7][num]) == 0)
+		if (Owned(num) == 0)
 		{
 			int price = num > 99 ? gamedatamanager.shipdata_price[num - 100] : gamedatamanager.upgradeprices[num];
 			if (price > gamedatamanager.CurrentRenown)
@@ -115,10 +115,14 @@ public partial class UIFunctions : MonoBehaviour {
 		SetShipStats(GameDataManager.ActiveShip, 0, 0, 0, 0, 0, 0, false);
 		shipCostDisplay.Text = "Price\n" + string.Format("{0:#,0}", gamedatamanager.shipdata_price[GameDataManager.ActiveShip]);
 		foreach (UIStateToggleBtn btn in buyToggles)
-		{
-			int num = (int)btn.Data;
-			btn.SetToggleState((num > 99 ? gamedatamanager.PlayerOwnedShips[num - 100] : Fits()[GameDataManager.ActiveShip % 7][num]) == 0 ? 0 : 3);
-		}
+			btn.SetToggleState(Owned((int)btn.Data) == 0 ? 0 : 3);
+	}
+
+	// A fleet manager item (100 + ship id, or an equipment slot): the ship owned, or the upgrade fitted to the
+	// ship on show.
+	int Owned(int num)
+	{
+		return num > 99 ? gamedatamanager.PlayerOwnedShips[num - 100] : Fits()[GameDataManager.ActiveShip % 7][num];
 	}
 
 	// Whether a fleet manager item (100 + ship id, or an equipment slot) is the other navy's: US only are
