@@ -31,9 +31,7 @@ public class SetCameraTarget : MonoBehaviour
         // POINT TO SHIP
         if (ManualCameraZoom.target == transform)
         {
-            Vessel vessel = transform.parent.GetComponent<Vessel>();
-            if (GameDataManager.shipdata_island[vessel.shipID]) {uifunctions.SetIslandStats(true);}
-            else {vessel.CameraShipSelection();}
+            transform.parent.GetComponent<Vessel>().CameraShipSelection();
             uifunctions.bearinglabels[8].SetActive(false);
         }
         // POINT TO BUOY

@@ -278,6 +278,14 @@ public class VesselTests
 		Host.Do("tap EnemyRoster");
 		Assert.False(Host.Get<UIButton>("uiinfoButtons[2]").controlIsEnabled);
 		Assert.True(Host.Get<UIButton>("uiinfoButtons[3]").controlIsEnabled);
+
+		// Zone 10's island: a second tap shows its info on the ship panel too, and DismissInfo brings the HUD back.
+		Battle(10, 0);
+		Host.Do("tap " + Enemy(0).name);
+		Host.Do("tap " + Enemy(0).name);
+		Assert.Contains("Island (20,000 renown)", Host.Get<UIButton>("shipDisplay").Text);
+		Host.Do("tap DismissInfo");
+		Assert.Equal(Vector3.zero, Host.Find("HUDholder").transform.localPosition);
 	}
 
 	[Fact]
