@@ -56,11 +56,13 @@ public static class Host
 		});
 	}
 
+	// A name that several controls answer to (a method that several fields' controls invoke) finds the one on screen.
 	public static GameObject Find(string name)
 	{
 		GameObject go;
 		if (Scenes.Named.TryGetValue(name, out go) && go != null)
-			return go;
+			return OnScreen(go.transform) ? go : Scenes.Named.Values.FirstOrDefault(o => o != null && OnScreen(o.transform)
+				&& o.GetComponent<UIControl>() != null && o.GetComponent<UIControl>().methodToInvoke == name) ?? go;
 		return Engine.Objects.FirstOrDefault(o => o.name == name);
 	}
 
@@ -172,14 +174,17 @@ public static class Host
 		return c;
 	}
 
-	// A touch reaches a control only on screen: it and its parents active and shown, and no panel it sits on dismissed.
+	// A touch reaches a control only on screen: it and its parents active and shown, no panel it sits on dismissed,
+	// and no holder at the places the code puts them away (the dialogue box and end screen at y -250, the roster
+	// and the HUD at z -500).
 	static bool OnScreen(Transform t)
 	{
 		for (; t != null; t = t.parent)
 		{
 			SpriteRoot sprite = t.GetComponent<SpriteRoot>();
 			UIPanel panel = t.GetComponent<UIPanel>();
-			if (!t.gameObject.activeSelf || sprite != null && sprite.IsHidden() || panel != null && t.localPosition == panel.outPosition)
+			if (!t.gameObject.activeSelf || sprite != null && sprite.IsHidden() || panel != null && t.localPosition == panel.outPosition
+				|| t.position.y == -250 || t.localPosition.z == -500)
 				return false;
 		}
 		return true;

@@ -55,9 +55,10 @@ public static partial class Scenes
 		no.panelManager = panels;
 		no.changeType = UIBtnChangePanel.ChangeType.Dismiss;
 		Obj("ObjectPoolManager").AddComponent<ObjectPoolManager>();
-		// The battle HUD: its panels and buttons under HUDholder (which EndLevel hides), the range readout on the
-		// radar button, each panel's buttons on their panel (an array's controls all of them).
-		foreach (KeyValuePair<string, string> kv in Table("HUD=HUDholder CompleteActionButton=HUDholder EnemyActionDisplay=HUDholder "
+		// The battle HUD: its panels and buttons under HUDholder (which EndLevel hides) on the HUD camera (off outside a
+		// battle), the range readout on the radar button, each panel's buttons on their panel (an array's controls all
+		// of them), the quit dialogue's and end screen's on theirs, the roster's camera buttons on the roster.
+		foreach (KeyValuePair<string, string> kv in Table("HUDholder=HUDCamera HUD=HUDholder CompleteActionButton=HUDholder EnemyActionDisplay=HUDholder "
 			+ "BombRelease=HUDholder rosterbutton=HUDholder followIJNButton=HUDholder radarbutton=HUDholder cancelprojectilebutton=HUDholder "
 			+ "QuitLevel=HUDholder firecontrol=radarbutton completeActionText=CompleteActionButton bombbutton=BombRelease fireActionButton=HUD "
 			+ "moveActionButton=HUD launchActionButton=HUD doneActionButton=HUD nextprevaction=HUD ElevationSlider=HUD "
@@ -66,7 +67,10 @@ public static partial class Scenes
 			+ "optionButtons=Options_Panel OptionsAccept=Options_Panel levelButtons=Level_Selection LoadLevel=Level_Selection "
 			+ "BringInFleetManager=Level_Selection BackToMainRender=Level_Selection buyToggles=Fleet_Manager fleetinfoButtons=Fleet_Manager "
 			+ "forwardship=Fleet_Manager backship=Fleet_Manager LeaveShipyard=Fleet_Manager DismissShipyardError=Dialogue_Error_Box "
-			+ "buyButton=Dialogue_Error_Box", s => s.Replace('_', ' ')))
+			+ "buyButton=Dialogue_Error_Box QuitLevelYes=dialogueBox QuitLevelNo=dialogueBox ScuttleShip=dialogueBox "
+			+ "CleanupLevel=endLevelScreen uiinfoButtons[2]=enemyroster uiinfoButtons[3]=enemyroster uiinfoButtons[4]=enemyroster "
+			+ "uiinfoButtons[5]=enemyroster uiinfoButtons[6]=enemyroster uiinfoButtons[7]=enemyroster uiinfoButtons[8]=Fleet_Manager "
+			+ "uiinfoButtons[9]=Fleet_Manager", s => s.Replace('_', ' ')))
 			Under(kv.Key, kv.Value);
 
 		Prefabs.Build(gdm, llm, ui);
@@ -83,6 +87,10 @@ public static partial class Scenes
 			+ "FineElevationDown FineHeadingUp FineHeadingDown SetRotationOrigin SolutionUpdate QuitLevel QuitLevelYes QuitLevelNo "
 			+ "ScuttleShip TutorialRestart DismissTutorial CleanupLevel ManualGetShipStats DismissInfo SwapNavies");
 		Inspector();
+		// The web version's ad on the zone-5/50 message opens the store, as the main menu's OpenAppStore does.
+		UIButton store = ui.buyButton.AddComponent<UIButton>();
+		store.scriptWithMethodToInvoke = ui;
+		store.methodToInvoke = "OpenAppStore";
 		foreach (UIStateToggleBtn buy in ui.buyToggles)
 			buy.states = new[] { "Buy", "Buy", "Buy", "Owned", "Owned" };
 

@@ -39,7 +39,7 @@ public static partial class Scenes
 		+ "shotHistoryButton=FireControlHistory firecontrol=FireControl followIJNButton=FollowIJN fireActionButton=DoAction "
 		+ "moveActionButton=DoAction launchActionButton=DoAction doneActionButton=DoAction completeActionText=CompleteAction "
 		+ "bombbutton=DropBomb rosterbutton=EnemyRoster tutorialpanel=DismissTutorial nextprevaction[0]=NextAction "
-		+ "nextprevaction[1]=PrevAction cancelprojectilebutton=CancelProjectile buyButton=BringInFull", s => s);
+		+ "nextprevaction[1]=PrevAction cancelprojectilebutton=CancelProjectile", s => s);
 
 	// Toggle state names (autoNext's state number is its delay in seconds).
 	static readonly Dictionary<string, string[]> states = Table(
@@ -91,6 +91,9 @@ public static partial class Scenes
 		skirmish.navy.SetValueChangedDelegate(c => ShipNames(skirmish));
 		ShipNames(skirmish);
 		Buttons(skirmish, "StartSkirmish");
+		// The campaign's controls are not in the skirmish scene; the objects stay for the code that updates them.
+		foreach (string name in "NewGame ContinueGame LoadLevel BringInFleetManager".Split(' ').Concat(Enumerable.Range(0, 91).Select(i => "levelButtons[" + i + "]")))
+			Obj(name).SetActive(false);
 	}
 
 	// The ship toggles' states are the seven ships of the chosen navy (the enemies' of the other) by name.
@@ -108,7 +111,7 @@ public static partial class Scenes
 	static void Help(bool full)
 	{
 		HelpFunctions help = Script<HelpFunctions>("HelpFunctions");
-		foreach (string name in "VolumeSlider MusicSlider CameraSlider combatMusic graphicsQuality SaveOptions RestoreDefault ReturnToMain DismissMain".Split(' '))
+		foreach (string name in "VolumeSlider MusicSlider CameraSlider combatMusic graphicsQuality SaveOptions RestoreDefault DismissMain".Split(' '))
 			Under(name, "helpoptions");
 		Under("DismissFullMain", "fullVersionMain");
 		Obj("GUICamera").AddComponent<Camera>().depth = 2;

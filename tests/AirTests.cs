@@ -51,11 +51,12 @@ public class AirTests
 		return seen;
 	}
 
-	// Camera on the first enemy ship (roster, its info button), the strike heading straight at it.
+	// Camera on the first enemy ship (roster, its info button, the info put away), the strike heading straight at it.
 	static Vessel Aim()
 	{
 		Host.Do("tap EnemyRoster");
 		Host.Do("tap uiinfoButtons[5]");
+		Host.Do("tap DismissInfo");
 		Host.Do("slide HeadingSliderAircraft 0.5");
 		return GameDataManager.enemyvesselsonlevel[0];
 	}
@@ -317,7 +318,7 @@ public class AirTests
 	}
 
 	[Fact]
-	public void QuitLevelAsksNoBringsTheHudBackYesEndsTheLevel()
+	public void QuitLevelAsksAndNoBringsTheHudBack()
 	{
 		Battle(1, 6);
 		string shown = Host.Do("tap QuitLevel");

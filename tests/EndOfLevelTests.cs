@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J27 the enemy turn, J32 the end of a level, J33 clean-up and save, J7 the full-version scene from the zone-5 message.
+// J27 the enemy turn, J32 the end of a level, J33 clean-up and save, J7 the full-version scene and the zone-5 message.
 public class EndOfLevelTests
 {
 	static GameDataManager Gdm { get { return Host.Get<GameDataManager>("GameDataManager"); } }
@@ -167,6 +167,7 @@ public class EndOfLevelTests
 		Assert.Equal(new[] { "0", "8,400", "8,400", "0", "8,400", "Major Strategic Victory" },
 			new[] { 0, 3, 6, 7, 8, 9 }.Select(i => Text("pointsDisplay[" + i + "]")));
 		Assert.DoesNotContain(Enumerable.Range(0, 3), i => Host.Get<PackedSprite>("victoryStars[" + i + "]").IsHidden());
+		Assert.Contains("QuitLevelYes is not on screen", Host.Do("tap QuitLevelYes")); // no quit dialogue on the end screen
 		Assert.Equal(8400, Gdm.CurrentRenown);
 		Assert.Equal(8400, Gdm.LevelsCompleted[1]);
 		Assert.Equal(1 + 8400, Gdm.PlayerOwnedShips[0]);
@@ -195,18 +196,22 @@ public class EndOfLevelTests
 		Assert.Contains("get the FULL VERSION", Text("shipyardError"));
 		Assert.True(Host.Find("buyButton").activeSelf);
 		Assert.Equal("0", PreviewLabs.PlayerPrefs.GetString("LevelsCompleted").Split(',')[5]);
+		Assert.Contains("OpenURL: https://", Host.Do("tap buyButton"));
 
 		Assert.Contains("Level Selection: Bring In Forward", Host.Do("tap DismissShipyardError"));
 		Assert.Equal(Gdm.LevelMaxScores[5].ToString(), PreviewLabs.PlayerPrefs.GetString("LevelsCompleted").Split(',')[5]);
 		Assert.False(Host.Find("buyButton").activeSelf);
+		Play.Restart(0);
+		Assert.DoesNotContain("Exception", Host.Do("tap ContinueGame"));
+		Assert.True(Host.Get<UIButton>("levelButtons[6]").controlIsEnabled);
 	}
 
-	// The full-version message's buy button shows the full-version scene; its panel's dismiss button closes it.
+	// The main menu's full-version button shows the full-version scene; its panel's dismiss button closes it.
 	[Fact]
 	public void BringInFullShowsTheFullVersionSceneAndDismissFullMainClosesIt()
 	{
-		WinZoneFive();
-		Host.Do("tap buyButton");
+		Play.Start(0);
+		Host.Do("tap BringInFull");
 		Host.Do("wait 0.3");
 		Assert.Equal(3, Application.loadedLevel);
 		Assert.Contains("fullVersionMain = in", Host.Do("show fullVersionMain"));

@@ -76,10 +76,13 @@ public class HelpSceneTests
 
 		Host.Do("tap achievementinfoButtons[0]");
 		Assert.StartsWith("Sink 10,000t", Host.Get<SpriteText>("infoDisplay").Text);
+		Host.Do("tap ReturnToMain");
+		Host.Do("wait 0.3");
+		Assert.Equal(0, Application.loadedLevel);
 	}
 
 	[Fact]
-	public void NavigationLinksAndReturnToMain()
+	public void FacebookAndStoreLinksOpenTheirAddresses()
 	{
 		Play.Start(1);
 		Assert.Contains("OpenURL: https://", Host.Do("tap OpenFacebook"));

@@ -42,6 +42,7 @@ public class SkirmishTests
 			Assert.Equal(1, GameDataManager.enemyNumberofShips);
 			Assert.Same(Data.baseequipment5, GameDataManager.playervesselsonlevel[0].equipmentlist);
 			// the empty enemy slots' camera buttons
+			Host.Do("tap EnemyRoster");
 			Assert.Equal("", Host.Do("tap uiinfoButtons[6]") + Host.Do("tap uiinfoButtons[7]"));
 		}
 
@@ -64,9 +65,16 @@ public class SkirmishTests
 		Data.SaveGameData();
 
 		StartSkirmish(false, IowaAndFletcherVsYamato);
+		Host.Do("tap QuitLevel");
 		Host.Do("tap ScuttleShip");
 		Assert.Equal("Scuttled", Host.Get<SpriteText>("statusDisplay[0]").Text);
 		Host.Do("tap CleanupLevel");
+		// The skirmish scene has no campaign to continue; another skirmish starts from it.
+		Assert.Contains("ContinueGame is not on screen", Host.Do("tap ContinueGame"));
+		Vessel scuttled = GameDataManager.playervesselsonlevel[0];
+		Host.Do("tap StartSkirmish");
+		Assert.NotSame(scuttled, GameDataManager.playervesselsonlevel[0]);
+		Assert.False(GameDataManager.playervesselsonlevel[0].isSinking);
 
 		Play.Restart(0);
 		Host.Do("tap ContinueGame");

@@ -69,7 +69,7 @@ public class VesselTests
 		Vessel sub = Player(0);
 		Vector3 from = sub.transform.position;
 		Select("Move Closer");
-		string shown = Host.Do("tap moveActionButton") + Host.Do("wait 6");
+		string shown = Host.Do("tap DoAction") + Host.Do("wait 6"); // the action button on show, the move one
 		Assert.Equal(from.z + sub.shipSpeed.y, sub.transform.position.z, 3);
 		Assert.Equal(from.x, sub.transform.position.x, 3);
 		Assert.Contains("CompleteActionButton: Bring In Forward", shown);
@@ -262,6 +262,7 @@ public class VesselTests
 		Assert.Contains(gdm.shipdata_class[Enemy(0).shipID], Host.Get<UIButton>("shipDisplay").Text);
 		for (int i = 0; i < 6; i++)
 		{
+			Host.Do("tap DismissInfo"); // the info puts the HUD and its roster button away
 			Host.Do("tap EnemyRoster");
 			Host.Do("tap uiinfoButtons[" + (i + 2) + "]");
 			Assert.Same(ships[i].transform, ManualCameraZoom.target);
