@@ -92,7 +92,7 @@ public static partial class Scenes
 		ShipNames(skirmish);
 		Buttons(skirmish, "StartSkirmish");
 		// The campaign's controls are not in the skirmish scene; the objects stay for the code that updates them.
-		foreach (string name in "NewGame ContinueGame LoadLevel BringInFleetManager".Split(' ').Concat(Enumerable.Range(0, 91).Select(i => "levelButtons[" + i + "]")))
+		foreach (string name in "NewGame ContinueGame LoadLevel BringInFleetManager".Split(' ').Concat(Enumerable.Range(0, sizes["levelButtons"]).Select(i => "levelButtons[" + i + "]")))
 			Obj(name).SetActive(false);
 	}
 

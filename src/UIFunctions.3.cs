@@ -37,13 +37,13 @@ public partial class UIFunctions : MonoBehaviour {
 				return;
 			}
 			gamedatamanager.CurrentRenown -= price;
+			int[][] fits = gamedatamanager.InstalledUpgrades();
 			if (num > 99)
 			{
 				gamedatamanager.PlayerOwnedShips[num - 100] = 1;
 			}
 			else
 			{
-				int[][] fits = Fits();
 				for (int i = 0; i < 7; i++)
 				{
 					if (num == 25 || num == 32 || i == GameDataManager.ActiveShip % 7)
@@ -70,7 +70,7 @@ public partial class UIFunctions : MonoBehaviour {
 			foreach (int slot in upgradeorder)
 			{
 				bool fitted = OtherNavy(slot);
-				foreach (int[] fit in Fits())
+				foreach (int[] fit in fits)
 				{
 					if (fit[slot] != 0)
 						fitted = true;
@@ -122,7 +122,7 @@ public partial class UIFunctions : MonoBehaviour {
 	// ship on show.
 	int Owned(int num)
 	{
-		return num > 99 ? gamedatamanager.PlayerOwnedShips[num - 100] : Fits()[GameDataManager.ActiveShip % 7][num];
+		return num > 99 ? gamedatamanager.PlayerOwnedShips[num - 100] : gamedatamanager.InstalledUpgrades()[GameDataManager.ActiveShip % 7][num];
 	}
 
 	// Whether a fleet manager item (100 + ship id, or an equipment slot) is the other navy's: US only are
@@ -132,14 +132,6 @@ public partial class UIFunctions : MonoBehaviour {
 		if (num > 99)
 			return gamedatamanager.shipdata_navy[num - 100] != GameDataManager.playerNavy;
 		return GameDataManager.playerNavy == 0 ? num > 29 : num == 19 || num == 25;
-	}
-
-	// The upgrades fitted to the player's ships, USN{n} for ship n of the navy.
-	int[][] Fits()
-	{
-		return new int[][] {gamedatamanager.USN0InstalledUpgrades, gamedatamanager.USN1InstalledUpgrades, gamedatamanager.USN2InstalledUpgrades,
-			gamedatamanager.USN3InstalledUpgrades, gamedatamanager.USN4InstalledUpgrades, gamedatamanager.USN5InstalledUpgrades,
-			gamedatamanager.USN6InstalledUpgrades};
 	}
 
     /// <summary>
