@@ -227,8 +227,8 @@ public class Aircraft : MonoBehaviour
 			if (!aVessel.isSinking && !aVessel.isCapsizing)
 			{
 				enemyLocations[0] = aVessel.transform.position;
-				// isTrigger is set true here and then set false straight after, so only island
-				// stays set from this branch.
+				aircraftcollider.isTrigger = false;
+				// Against an island the collider is a trigger.
 				if (GameDataManager.shipdata_island[aVessel.shipID])
 				{
 					enemyLocations[0] = aVessel.pivotpoint.position;
@@ -236,7 +236,6 @@ public class Aircraft : MonoBehaviour
 					aircraftcollider.isTrigger = true;
 				}
 
-				aircraftcollider.isTrigger = false;
 				
 				enemyAAAStrength[0] = aVessel.currentAAA;
 			}
@@ -919,6 +918,7 @@ public class Aircraft : MonoBehaviour
 			{
 				xdirection /= 4f;
 				ydirection = -0.2f;
+				crashDown = new Vector3(xdirection, ydirection, 0f);
 			}
 			
 			rigidbody.AddRelativeForce(crashDown.x * Time.deltaTime * 40f,
@@ -988,6 +988,8 @@ public class Aircraft : MonoBehaviour
 					actionToTake = 6;
 				}
 				
+				Disableflak();
+				
 				if (!destroyed)
 				{
 				
@@ -1005,8 +1007,6 @@ public class Aircraft : MonoBehaviour
 				
 				GameDataManager.ActionDone = true;
 				ManualCameraZoom.distance = GameDataManager.lastcamerazoom;
-
-				Disableflak();
 			}
 		}
 		

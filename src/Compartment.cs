@@ -1015,7 +1015,7 @@ public class Compartment : MonoBehaviour
         {
             // Picks the buoyancy compartment with the highest flooding ratio. If none has flooded
             // above zero, the first buoyancy compartment is used.
-            calculatefp = item.floodingAmount/compartmentMaximumDamage;
+            calculatefp = item.floodingAmount/item.compartmentMaximumDamage;
             if(calculatefp > calculatelargestfp)
             {
                 calculatelargestfp = calculatefp;

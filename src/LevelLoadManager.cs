@@ -2676,9 +2676,9 @@ public class LevelLoadManager : MonoBehaviour
 			}
 			// Action 4 is always off for player ships.
 			spawnedvessel.capableactions[4] = false;
-			// Clears the radar flag. LoadLevel sets it again after spawning player ship 0, so that
-			// order must stay.
-			GameDataManager.hasradar = false;
+			// Clears the radar flag for player ship 0 only. LoadLevel sets it again after spawning
+			// that ship, so that order must stay; escorts and mirrored enemies spawn later.
+			if (spawnedvessel.tag == "USN0") {GameDataManager.hasradar = false;}
 
 			// Player submarine.
 			if (spawnedvessel.shipID == 0)
@@ -2687,10 +2687,12 @@ public class LevelLoadManager : MonoBehaviour
 				spawnedvessel.capableactions[0] = false;
 				// Action 1 is off.
 				spawnedvessel.capableactions[1] = false;
-				// radar equipment
-				radarbutton.SetActiveRecursively(false);
-				// No radar for the submarine.
-				GameDataManager.hasradar = false;
+				// radar equipment: none for the submarine, when it is the player's ship 0.
+				if (spawnedvessel.tag == "USN0")
+				{
+					radarbutton.SetActiveRecursively(false);
+					GameDataManager.hasradar = false;
+				}
 				
 				// On island levels 10, 20, 25, 36 and 37, a submarine player who owns fewer than
 				// two ships gets action 13.
@@ -3535,6 +3537,8 @@ public class LevelLoadManager : MonoBehaviour
 			sidemod = 4.0f;
 		}
 		
+		// An escort sits at its own ship's height.
+		shipDistance = GetShipY(activeShipID);
 		// distance between
 		if (GameDataManager.CurrentGameOptions[1]==1)
 		{sidemod = sidemod * 1.5f;}

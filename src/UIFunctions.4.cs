@@ -116,6 +116,7 @@ public partial class UIFunctions: MonoBehaviour
 			}
 			num7 *= num9;
 			int num10 = 0;
+			GameObject original = gameObject2;
 			Transform[] gunBarrels = component.gunBarrels;
 			// gunBarrels, gunMounts and gunfiringpattern are walked in step by num6. They must
 			// stay parallel, and gunfiringpattern has only 10 slots.
@@ -128,7 +129,7 @@ public partial class UIFunctions: MonoBehaviour
 				{
 					// num10 counts only the shells actually fired, so the name suffixes have no
 					// gaps.
-					gameObject2 = ObjectPoolManager.CreatePooled(gameObject2, transform.position, identity);
+					gameObject2 = ObjectPoolManager.CreatePooled(original, transform.position, identity);
 					gameObject2.rigidbody.AddRelativeForce(forward * num5);
 					gameObject2.rigidbody.AddRelativeForce(base.transform.TransformDirection(base.transform.right) * component.gunMounts[num6].localPosition.x * num7);
 					if (GameDataManager.playerNavy == 0)

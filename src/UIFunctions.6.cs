@@ -412,7 +412,7 @@ public partial class UIFunctions : MonoBehaviour {
 					// A hard turn (z = ±1) is only made when one side alone is blocked, and it
 					// turns away from that side. If both sides are blocked, there is no hard turn
 					// and only the speed reduction applies.
-					if (emergencydirection[0] + emergencydirection[1] < 2)
+					if (emergencydirection[0] + emergencydirection[1] == 1)
 					{
 						if (emergencydirection[0] != 1)
 						{
@@ -876,13 +876,14 @@ public partial class UIFunctions : MonoBehaviour {
 			if (IsAircraftCarrier(activeVessel.shipID) && elevationmodifier > 6.6f) elevationmodifier = 6.6f;
 			convergence *= elevationmodifier;
 			int shelllabel = 0;
+			GameObject shellmodel = shell;
 			foreach( Transform barrelposition in activeVessel.gunBarrels) 
 			{
 				// The same index selects the firing pattern and the gun mount, so both arrays need
 				// at least one entry per barrel.
 				if (gunfiringpattern[shellnumber] == 1)
 				{
-					shell = ObjectPoolManager.CreatePooled(shell, barrelposition.position,
+					shell = ObjectPoolManager.CreatePooled(shellmodel, barrelposition.position,
 					                                       weaponRotation) as GameObject;
 					shell.rigidbody.AddRelativeForce(forward * fireForce); 
 					shell.rigidbody.AddRelativeForce(transform.TransformDirection(transform.right) * 

@@ -6,7 +6,7 @@ public partial class UIFunctions : MonoBehaviour {
 	private float ConvertAngleToBearing(float degreestotarget, float currentheading) {
 	
 		// Gives a relative bearing folded into roughly -180 to 180. For example, a target at 350
-		// with heading 10 gives 340, and 340 folds to -(340 - 360) = 20.
+		// with heading 10 gives 340, and 340 folds to 340 - 360 = -20.
 		degreestotarget -= currentheading; //adjust base angle to target by current heading
 		
 		// A difference below -180 is wrapped by adding 360.
@@ -16,7 +16,7 @@ public partial class UIFunctions : MonoBehaviour {
 			degreestotarget -= 360;
 		}
 		if (degreestotarget > 180) {
-			degreestotarget = -1 * (degreestotarget -(180 + 180));
+			degreestotarget -= 180 + 180;
 		} 
 		
 		return degreestotarget;
@@ -40,7 +40,7 @@ public partial class UIFunctions : MonoBehaviour {
 		
 		if (actionToTake == 3) { base_correction_value *= 2; } //effect to make correction if in bad range
 		
-		degreesHeading = degreesHeading;
+		degreesHeading += base_correction_value;
 		
 		return degreesHeading;
 	}
@@ -649,10 +649,10 @@ public partial class UIFunctions : MonoBehaviour {
 		if (elevation < 9.95) {
 			space = "  ";
 		}
-		if (elevation < 45) {
-			firecontrol.Text = space + string.Format("{0:0.0}",elevation);
-		} else if (elevation < 3) {
+		if (elevation < 3) {
 			firecontrol.Text = "  0.0";
+		} else if (elevation < 45) {
+			firecontrol.Text = space + string.Format("{0:0.0}",elevation);
 		} else {
 			firecontrol.Text = ">45";
 		}

@@ -834,7 +834,7 @@ public partial class UIFunctions : MonoBehaviour
                 {
 
                     ychange /= 10;
-                    xoffset /= 3; 
+                    degreesHeading -= xoffset - xoffset / 3; 
                 }
 
                 if (activeVessel.lastShotHit)
