@@ -999,6 +999,7 @@ public partial class UIFunctions : MonoBehaviour
                 convergence *= elevationmodifier;
 
                 int shelllabel = 0;
+                GameObject shellmodel = shell;
 
                 // shellnumber indexes both gunfiringpattern and gunMounts for each barrel, so
                 // those arrays must be at least as long as gunBarrels.
@@ -1007,9 +1008,8 @@ public partial class UIFunctions : MonoBehaviour
                     if (gunfiringpattern[shellnumber] == 1)
                     {
 
-                        // The shell variable is reused for the pooled instance, so later barrels
-                        // pass a spawned shell as the prefab to copy.
-                        shell = ObjectPoolManager.CreatePooled(shell, barrelposition.transform.position, weaponRotation);
+                        // Every barrel's shell comes from the shell prefab's pool.
+                        shell = ObjectPoolManager.CreatePooled(shellmodel, barrelposition.transform.position, weaponRotation);
                         shell.rigidbody.AddRelativeForce(forward * fireForce);
                         shell.rigidbody.AddRelativeForce(transform.TransformDirection(transform.right) * activeVessel.gunMounts[shellnumber].transform.localPosition.x * convergence);
                         if (activeVessel.whichNavy == 0)

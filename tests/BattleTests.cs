@@ -262,8 +262,9 @@ public class BattleTests
 		Aim(Enemy, true);
 		string elevation = Text("ElevationDisplay");
 		Host.Do("tap DoAction");
+		Projectile[] salvo = Rounds();
 		Assert.Equal(new[] { "ijn_projectile(Clone)0", "ijn_projectile(Clone)1", "ijn_projectile(Clone)2", "ijn_projectile(Clone)3" },
-			Rounds().Select(p => p.name).OrderBy(n => n));
+			salvo.Select(p => p.name).OrderBy(n => n));
 		Complete();
 		Assert.True(Enemy.vesselTotalDamage > 0);
 		Complete();
@@ -272,6 +273,9 @@ public class BattleTests
 		Assert.True(Shown("bearinglabels[1]"));
 		Vector4 shot = Player.shotHistory[1];
 		Assert.InRange(shot.w, Enemy.transform.position.z - Player.transform.position.z - 0.6f, Enemy.transform.position.z - Player.transform.position.z + 0.6f);
+		Host.Do("wait 15");
+		// Every shell of the salvo goes back to the shell prefab's one pool.
+		Assert.All(salvo, p => Assert.Equal("ijn_projectile pool", p.transform.parent.name));
 	}
 
 	[Fact]

@@ -83,6 +83,8 @@ public class EndOfLevelTests
 		Assert.Equal("IJN Agano : Main Guns|", Round());
 		float second = agano.shotHistory[2].x;
 		Assert.True((second - first) * (d - fell) > 0, "long shots come down, short ones go up: " + first + " fell " + fell + " of " + d + ", then " + second);
+		Assert.All(Engine.Objects.Where(o => o.GetComponent<Projectile>() != null && o.name.StartsWith("ijn_projectile")),
+			o => Assert.Equal("ijn_projectile pool", o.transform.parent.name));
 	}
 
 	[Fact]
@@ -98,6 +100,9 @@ public class EndOfLevelTests
 		Assert.Equal(1, agano.shotsfired);
 		Assert.True(GameDataManager.PlayersTurn);
 		Assert.Equal(0, agano.takenaction);
+		Host.Do("wait 15");
+		Assert.All(Engine.Objects.Where(o => o.GetComponent<Projectile>() != null && o.name.StartsWith("ijn_projectile")),
+			o => Assert.Equal("ijn_projectile pool", o.transform.parent.name));
 	}
 
 	[Fact]
