@@ -318,6 +318,10 @@ public class BattleTests
 		Assert.InRange(shown, Elevation(Range(Enemy) * 0.975f) - 0.1f, Elevation(Range(Enemy) * 1.025f) + 0.1f);
 		Assert.Equal(0, Host.Get<UIStateToggleBtn>("firecontrol").StateNum);
 		Assert.Equal(2, GameDataManager.freeLookMode);
+
+		// A submarine escort spawned after the radar was set up leaves the flagship's radar on.
+		Battle(0, 0, 1, () => { Data.USN1InstalledUpgrades[21] = 1; Data.PlayerOwnedShips[1] = 1; GameDataManager.ActiveShip = 1; GameDataManager.escort1 = 0; });
+		Assert.True(Shown("radarbutton"));
 	}
 
 	[Fact]

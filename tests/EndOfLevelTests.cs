@@ -105,6 +105,35 @@ public class EndOfLevelTests
 			o => Assert.Equal("ijn_projectile pool", o.transform.parent.name));
 	}
 
+	// Level 5 in full navigation after the player's move: the enemy that steers first.
+	static Transform FirstToSteer()
+	{
+		Campaign(5, 1, full: true);
+		Host.Do("tap moveActionButton");
+		Host.Do("wait 15");
+		return Enemy(0).transform;
+	}
+
+	[Fact]
+	public void FullNavEnemyMakesNoHardTurnForAShipOutsideItsAvoidanceCones()
+	{
+		Transform e = FirstToSteer();
+		Enemy(1).transform.position = e.position - e.right * 6;
+		Mine(0).transform.position = e.position + e.right * 25;
+		Round();
+		Assert.Equal(0f, Enemy(0).navdata.z);
+	}
+
+	[Fact]
+	public void FullNavEnemyOutOfGunRangeTurnsTowardsAPlayerOnItsPortQuarter()
+	{
+		Transform e = FirstToSteer();
+		e.rotation = Quaternion.identity;
+		Mine(0).transform.position = e.position + Quaternion.Euler(0, -120, 0) * Vector3.right * 25;
+		Round();
+		Assert.True(Vector3.Angle(e.right, Mine(0).transform.position - e.position) < 120f);
+	}
+
 	[Fact]
 	public void EnemyUsesTorpedoesInsideFourteen()
 	{
