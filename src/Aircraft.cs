@@ -235,7 +235,6 @@ public class Aircraft : MonoBehaviour
 					island = true;
 					aircraftcollider.isTrigger = true;
 				}
-
 				
 				enemyAAAStrength[0] = aVessel.currentAAA;
 			}

@@ -3514,8 +3514,6 @@ public class LevelLoadManager : MonoBehaviour
 		// generate random positions
 		Vector2 randomOffset = Random.insideUnitCircle * 1.0f;
 	
-		// ship height constant
-		float shipDistance = GetShipY(GameDataManager.ActiveShip);
 		// Escorts sit 4 units to each side, or 6 with the advanced AI option. Escort 1 goes left
 		// and escort 2 right.
 		float sidemod = 0.0f;
@@ -3537,8 +3535,8 @@ public class LevelLoadManager : MonoBehaviour
 			sidemod = 4.0f;
 		}
 		
-		// An escort sits at its own ship's height.
-		shipDistance = GetShipY(activeShipID);
+		// ship height constant, the escort's own for an escort
+		float shipDistance = GetShipY(activeShipID);
 		// distance between
 		if (GameDataManager.CurrentGameOptions[1]==1)
 		{sidemod = sidemod * 1.5f;}

@@ -59,6 +59,13 @@ public class EndOfLevelTests
 		return did;
 	}
 
+	// Every enemy shell fired has gone back to the one pool of the shell prefab.
+	static void ShellsBackInThePrefabsPool()
+	{
+		Assert.All(Engine.Objects.Where(o => o.GetComponent<Projectile>() != null && o.name.StartsWith("ijn_projectile")),
+			o => Assert.Equal("ijn_projectile pool", o.transform.parent.name));
+	}
+
 	static float Elevation(Vector3 gun, float range)
 	{
 		return -(Mathf.Sqrt((Mathf.Min(range, gun.z) - gun.z) / gun.x) - gun.y);
@@ -83,8 +90,7 @@ public class EndOfLevelTests
 		Assert.Equal("IJN Agano : Main Guns|", Round());
 		float second = agano.shotHistory[2].x;
 		Assert.True((second - first) * (d - fell) > 0, "long shots come down, short ones go up: " + first + " fell " + fell + " of " + d + ", then " + second);
-		Assert.All(Engine.Objects.Where(o => o.GetComponent<Projectile>() != null && o.name.StartsWith("ijn_projectile")),
-			o => Assert.Equal("ijn_projectile pool", o.transform.parent.name));
+		ShellsBackInThePrefabsPool();
 	}
 
 	[Fact]
@@ -101,8 +107,7 @@ public class EndOfLevelTests
 		Assert.True(GameDataManager.PlayersTurn);
 		Assert.Equal(0, agano.takenaction);
 		Host.Do("wait 15");
-		Assert.All(Engine.Objects.Where(o => o.GetComponent<Projectile>() != null && o.name.StartsWith("ijn_projectile")),
-			o => Assert.Equal("ijn_projectile pool", o.transform.parent.name));
+		ShellsBackInThePrefabsPool();
 	}
 
 	// Level 5 in full navigation after the player's move: the enemy that steers first.
