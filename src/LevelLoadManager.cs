@@ -474,7 +474,7 @@ public class LevelLoadManager : MonoBehaviour
 			// store level index and hook up value changed delegate
 			levelButton.Data = i;
 			// Every button shares one handler, which reads the id back from Data.
-			levelButton.SetValueChangedDelegate(MyDelegate);
+			levelButton.SetValueChangedDelegate(LevelDelegate);
 			i++;
 			
 			// disable level buttons
@@ -520,7 +520,7 @@ public class LevelLoadManager : MonoBehaviour
 	}
 	
 	// event for upon value change from above with control of involved
-	void MyDelegate(IUIObject control)
+	void LevelDelegate(IUIObject control)
 	{
 		// Assumes the control is one of levelButtons, since Data was set to an int only there.
 		UIButton theButton = control as UIButton;
@@ -1606,55 +1606,55 @@ public class LevelLoadManager : MonoBehaviour
 		}
 		
 		// ship specific position recalculations
-		if (shipID == 17.0f)
+		if (shipID == 17)
 		{
 			// Ship 17: shifted 6 units left.
 			spawnx = spawnx -  6.0f;
 		}
-		else if (shipID == 18.0f)
+		else if (shipID == 18)
 		{
 			// Ship 18: shifted 2 units right.
 			spawnx = spawnx + 2.0f;
 			// Ship 18 is pushed out by 8 plus rowlimit times 4.
 			spawnz = spawnz + 8.0f + (rowlimit * 4.0f);
 		}
-		else if (shipID == 19.0f)
+		else if (shipID == 19)
 		{
 			// Ship 19: shifted 2 units right.
 			spawnx = spawnx + 2.0f;
 			// Ship 19 is pushed out by 4 plus rowlimit times 4.
 			spawnz = spawnz + 4.0f + (rowlimit * 4.0f);
 		}
-		else if (shipID == 20.0f)
+		else if (shipID == 20)
 		{
 			// Ship 20: shifted 6 units right.
 			spawnx = spawnx + 6.0f;
 			// Ship 20 is pushed out by 4 plus rowlimit times 4.
 			spawnz = spawnz + 4.0f + (rowlimit * 4.0f);
 		}
-		else if (shipID == 21.0f)
+		else if (shipID == 21)
 		{
 			// Ship 21: shifted 16 units left.
 			spawnx = spawnx - 16.0f;
 		}
-		else if (shipID == 22.0f)
+		else if (shipID == 22)
 		{
 			// Ship 22: shifted 5 units right.
 			spawnx = spawnx + 5.0f;
 		}
-		else if (shipID == 23.0f)
+		else if (shipID == 23)
 		{
 			// Ship 23: shifted 13 units right.
 			spawnx = spawnx + 13.0f;
 			// Ship 23 moves by minus 10 plus rowlimit times 4.
 			spawnz = spawnz - 10.0f + (rowlimit * 4.0f);
 		}
-		else if (shipID == 25.0f)
+		else if (shipID == 25)
 		{
 			// Ship 25: shifted 7 units right.
 			spawnx = spawnx + 7.0f; 
 		}
-		else if (shipID == 15.0f || shipID == 26.0f)
+		else if (shipID == 15 || shipID == 26)
 		{
 			// Ships 15 and 26 sit lower in the water.
 			baseposition = 999.9896f;
@@ -1718,27 +1718,27 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 18 faces heading 280.
 			EnemyShip.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0, 280, 0), 1);
 		}
-		else if (shipID == 19.0f || shipID == 20.0f)
+		else if (shipID == 19 || shipID == 20)
 		{
 			// Ships 19 and 20 face heading 200.
 			EnemyShip.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0, 200, 0), 1);
 		}
-		else if (shipID == 21.0f)
+		else if (shipID == 21)
 		{
 			// Ship 21 faces heading 150.
 			EnemyShip.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0, 150, 0), 1);
 		}
-		else if (shipID == 25.0f)
+		else if (shipID == 25)
 		{
 			// Ship 25 faces heading 40.
 			EnemyShip.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0, 40, 0), 1);
 		}
-		else if (shipID < 16 || shipID == 26.0f) // default with a bearing
+		else if (shipID < 16 || shipID == 26) // default with a bearing
 		{
 			// Ships below 16, and ship 26, use the random or zero rotation passed in.
 			EnemyShip.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0, rotation, 0), 1);
 		}
-		else if (shipID > 15.0f)
+		else if (shipID > 15)
 		{
 			// Other ships above 15 face heading 0.
 			EnemyShip.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0, 0, 0), 1);
@@ -2930,7 +2930,7 @@ public class LevelLoadManager : MonoBehaviour
 		Camera.main.backgroundColor = oceanfarcolors[landtype];
 		
 		// ship height and camera distance per ship type
-		float shipDistance = 1000.01f;
+		float shipHeight = 1000.01f;
 		// Default camera distance.
 		float distance = 5.0f;
 		// Height and distance by ship id.
@@ -2939,7 +2939,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 0.
 			case 0:
 				// Height for ship 0.
-				shipDistance = 1000.01f;
+				shipHeight = 1000.01f;
 				// Camera distance 2.
 				distance = 2.0f;
 				// Done.
@@ -2947,7 +2947,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 1.
 			case 1:
 				// Height for ship 1.
-				shipDistance = 1000.007f;
+				shipHeight = 1000.007f;
 				// Camera distance 3.
 				distance = 3.0f;
 				// Done.
@@ -2955,7 +2955,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 2.
 			case 2:
 				// Height for ship 2.
-				shipDistance = 999.9975f;
+				shipHeight = 999.9975f;
 				// Camera distance 4.
 				distance = 4.0f;
 				// Done.
@@ -2963,7 +2963,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 3.
 			case 3:
 				// Height for ship 3.
-				shipDistance = 1000.00f;
+				shipHeight = 1000.00f;
 				// Camera distance 4.5.
 				distance = 4.5f;
 				// Done.
@@ -2971,7 +2971,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 4.
 			case 4:
 				// Height for ship 4.
-				shipDistance = 1000.008f;
+				shipHeight = 1000.008f;
 				// Camera distance 5.
 				distance = 5.0f;
 				// Done.
@@ -2979,7 +2979,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 5.
 			case 5:
 				// Height for ship 5.
-				shipDistance = 1000.013f;
+				shipHeight = 1000.013f;
 				// Camera distance 6.
 				distance = 6.0f;
 				// Done.
@@ -2987,7 +2987,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 6.
 			case 6:
 				// Height for ship 6.
-				shipDistance = 1000.031f;
+				shipHeight = 1000.031f;
 				// Camera distance 6.
 				distance = 6.0f;
 				// Done.
@@ -2995,7 +2995,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 7.
 			case 7:
 				// Height for ship 7.
-				shipDistance = 1000.004f;
+				shipHeight = 1000.004f;
 				// Camera distance 3.
 				distance = 3.0f;
 				// Done.
@@ -3003,7 +3003,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 8.
 			case 8:
 				// Height for ship 8.
-				shipDistance = 1000.007f;
+				shipHeight = 1000.007f;
 				// Camera distance 3.5.
 				distance = 3.5f;
 				// Done.
@@ -3011,7 +3011,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 9.
 			case 9:
 				// Height for ship 9.
-				shipDistance = 1000.00f;
+				shipHeight = 1000.00f;
 				// Camera distance 4.5.
 				distance = 4.5f;
 				// Done.
@@ -3019,7 +3019,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 10.
 			case 10:
 				// Height for ship 10.
-				shipDistance = 1000.003f;
+				shipHeight = 1000.003f;
 				// Camera distance 4.
 				distance = 4.0f;
 				// Done.
@@ -3027,7 +3027,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 11.
 			case 11:
 				// Height for ship 11.
-				shipDistance = 1000.006f;
+				shipHeight = 1000.006f;
 				// Camera distance 5.
 				distance = 5.0f;
 				// Done.
@@ -3035,7 +3035,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 12.
 			case 12:
 				// Height for ship 12.
-				shipDistance = 999.9942f;
+				shipHeight = 999.9942f;
 				// Camera distance 6.
 				distance = 6.0f;
 				// Done.
@@ -3043,7 +3043,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 13.
 			case 13:
 				// Height for ship 13.
-				shipDistance = 1000.025f;
+				shipHeight = 1000.025f;
 				// Camera distance 6.
 				distance = 6.0f;
 				// Done.
@@ -3051,7 +3051,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 14.
 			case 14:
 				// Height for ship 14.
-				shipDistance = 1000.007f;
+				shipHeight = 1000.007f;
 				// Camera distance 3.
 				distance = 3.0f;
 				// Done.
@@ -3059,7 +3059,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 15.
 			case 15:
 				// Height for ship 15.
-				shipDistance = 999.9895f;
+				shipHeight = 999.9895f;
 				// Camera distance 4.
 				distance = 4.0f;
 				// Done.
@@ -3067,7 +3067,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Ship 26.
 			case 26:
 				// Height for ship 26.
-				shipDistance = 999.9895f;
+				shipHeight = 999.9895f;
 				// Camera distance 4.
 				distance = 4.0f;
 				// Done.
@@ -3076,7 +3076,7 @@ public class LevelLoadManager : MonoBehaviour
 		// The backdrop ship's prefab.
 		GameObject shipObject = gamedatamanager.shipdata_shipobjects[enemy0OnLevel[levelID]];
 		// Spawns the ship at x 1 and z 2.
-		GameObject enemyShip = ObjectPoolManager.CreatePooled(shipObject, new Vector3(1.0f, shipDistance, 2.0f), Quaternion.identity);
+		GameObject enemyShip = ObjectPoolManager.CreatePooled(shipObject, new Vector3(1.0f, shipHeight, 2.0f), Quaternion.identity);
 		// A Slerp with t equal to 1 returns the target rotation.
 		enemyShip.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0, rotation, 0), 1);
 		
@@ -3107,21 +3107,21 @@ public class LevelLoadManager : MonoBehaviour
 		else if (enemy0OnLevel[levelID] == 6)
 		{
 			// Ship 6 follows the same fighter rule.
-			Vessel enemy2 = enemyShip.GetComponent<Vessel>();
+			Vessel enemy = enemyShip.GetComponent<Vessel>();
 			// Fighters installed on ship 6.
 			if (gamedatamanager.USN6InstalledUpgrades[18] != 0)
 			{
 				// Hides airwing 1.
-				enemy2.airwing1.SetActive(false);
+				enemy.airwing1.SetActive(false);
 				// Shows airwing 2.
-				enemy2.airwing2.SetActive(true);
+				enemy.airwing2.SetActive(true);
 			}
 			else
 			{
 				// Shows airwing 1.
-				enemy2.airwing1.SetActive(true);
+				enemy.airwing1.SetActive(true);
 				// Hides airwing 2.
-				enemy2.airwing2.SetActive(false);
+				enemy.airwing2.SetActive(false);
 			}
 		}
 		
@@ -3518,38 +3518,38 @@ public class LevelLoadManager : MonoBehaviour
 		// and escort 2 right.
 		float sidemod = 0.0f;
 		// Vessel 0 is the player's active ship.
-		int activeShipID = GameDataManager.ActiveShip;
+		int shipID = GameDataManager.ActiveShip;
 		// Vessel 1 is escort 1.
 		if (vesselNumber == 1)
 		{
 			// Escort 1's ship id.
-			activeShipID = GameDataManager.escort1;
+			shipID = GameDataManager.escort1;
 			// Four units left.
 			sidemod = -4.0f;
 		}
 		else if (vesselNumber == 2)
 		{
 			// Escort 2's ship id.
-			activeShipID = GameDataManager.escort2;
+			shipID = GameDataManager.escort2;
 			// Four units right.
 			sidemod = 4.0f;
 		}
 		
 		// ship height constant, the escort's own for an escort
-		float shipDistance = GetShipY(activeShipID);
+		float shipHeight = GetShipY(shipID);
 		// distance between
 		if (GameDataManager.CurrentGameOptions[1]==1)
 		{sidemod = sidemod * 1.5f;}
 		
 		// instantiate the active player vessel
-		Vector3 spawnposition = new Vector3(randomOffset.x + sidemod, shipDistance, randomOffset.y);
+		Vector3 spawnposition = new Vector3(randomOffset.x + sidemod, shipHeight, randomOffset.y);
 		// Spawns the player ship.
-		GameObject playerShip = ObjectPoolManager.CreatePooled(gamedatamanager.shipdata_shipobjects[activeShipID], spawnposition, Quaternion.identity);
+		GameObject playerShip = ObjectPoolManager.CreatePooled(gamedatamanager.shipdata_shipobjects[shipID], spawnposition, Quaternion.identity);
 		// Moves the ship forward by DistanceModifier times 4. For example ship 0 by day moves 12
 		// units, and at night 4 units.
 		playerShip.transform.position = new Vector3(playerShip.transform.position.x, 
 													playerShip.transform.position.y,
-													playerShip.transform.position.z +  DistanceModifier(activeShipID) * 4.0f);
+													playerShip.transform.position.z +  DistanceModifier(shipID) * 4.0f);
 		// A Slerp with t equal to 1 returns the target rotation. The normal option then forces
 		// heading 0.
 		playerShip.transform.localRotation = Quaternion.Slerp(playerShip.transform.rotation, Quaternion.Euler(0, playerRotation, 0), 1);
@@ -3558,7 +3558,7 @@ public class LevelLoadManager : MonoBehaviour
 		{playerShip.transform.localRotation = Quaternion.Slerp(playerShip.transform.rotation, Quaternion.Euler(0, 0, 0), 1);}
 
 		// save reference for first player vessel
-		Vessel activePlayerVessel = playerShip.GetComponent<Vessel>();
+		Vessel playerVessel = playerShip.GetComponent<Vessel>();
 		// The vessel number picks the tag and the slot. Tags USN0 to USN2 are the player tags
 		// checked in SetVesselCapableActions.
 		switch (vesselNumber)
@@ -3568,7 +3568,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Tag for vessel 0.
 			playerShip.tag = "USN0";
 			// Stores the vessel in slot 0.
-			GameDataManager.playervesselsonlevel[0] = activePlayerVessel;
+			GameDataManager.playervesselsonlevel[0] = playerVessel;
 			// Stores the ship in slot 0.
 			GameDataManager.playershipsonlevel[0] = playerShip;
 			
@@ -3580,7 +3580,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Tag for vessel 1.
 			playerShip.tag = "USN1";
 			// Stores the vessel in slot 1.
-			GameDataManager.playervesselsonlevel[1] = activePlayerVessel;
+			GameDataManager.playervesselsonlevel[1] = playerVessel;
 			// Stores the ship in slot 1.
 			GameDataManager.playershipsonlevel[1] = playerShip;
 			
@@ -3592,7 +3592,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Tag for vessel 2.
 			playerShip.tag = "USN2";
 			// Stores the vessel in slot 2.
-			GameDataManager.playervesselsonlevel[2] = activePlayerVessel;
+			GameDataManager.playervesselsonlevel[2] = playerVessel;
 			// Stores the ship in slot 2.
 			GameDataManager.playershipsonlevel[2] = playerShip;
 			
@@ -3604,7 +3604,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Tag for vessel 3.
 			playerShip.tag = "USN3";
 			// Stores the vessel in slot 3.
-			GameDataManager.playervesselsonlevel[3] = activePlayerVessel;
+			GameDataManager.playervesselsonlevel[3] = playerVessel;
 			// Stores the ship in slot 3.
 			GameDataManager.playershipsonlevel[3] = playerShip;
 			
@@ -3616,7 +3616,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Tag for vessel 4.
 			playerShip.tag = "USN4";
 			// Stores the vessel in slot 4.
-			GameDataManager.playervesselsonlevel[4] = activePlayerVessel;
+			GameDataManager.playervesselsonlevel[4] = playerVessel;
 			// Stores the ship in slot 4.
 			GameDataManager.playershipsonlevel[4] = playerShip;
 			
@@ -3628,7 +3628,7 @@ public class LevelLoadManager : MonoBehaviour
 			// Tag for vessel 5.
 			playerShip.tag = "USN5";
 			// Stores the vessel in slot 5.
-			GameDataManager.playervesselsonlevel[5] = activePlayerVessel;
+			GameDataManager.playervesselsonlevel[5] = playerVessel;
 			// Stores the ship in slot 5.
 			GameDataManager.playershipsonlevel[5] = playerShip;
 			
@@ -3638,18 +3638,18 @@ public class LevelLoadManager : MonoBehaviour
 		}
 
 		// player ship
-		activePlayerVessel.playercontrolled = true;
+		playerVessel.playercontrolled = true;
 		// Control must be set before SetVesselCapableActions, which gives player ships their
 		// upgrades.
-		activePlayerVessel.ResetGuns();
+		playerVessel.ResetGuns();
 		// set capable actions
-		SetVesselCapableActions(activePlayerVessel);
+		SetVesselCapableActions(playerVessel);
 		
-		activePlayerVessel.lastSliderValues = new Vector4(0.5f, 0.0f, 0.5f, 0.5f); // startup 0 vector
+		playerVessel.lastSliderValues = new Vector4(0.5f, 0.0f, 0.5f, 0.5f); // startup 0 vector
 		// Restores AAA from the last battle.
-		activePlayerVessel.currentAAA = activePlayerVessel.actualAAA; // reset from last time
+		playerVessel.currentAAA = playerVessel.actualAAA; // reset from last time
 		// Sets AAA max to the actual value.
-		activePlayerVessel.maxAAA = activePlayerVessel.actualAAA;
+		playerVessel.maxAAA = playerVessel.actualAAA;
 		// Returns the spawned ship.
 		return playerShip;
 	}
