@@ -22,13 +22,13 @@ public partial class UIFunctions : MonoBehaviour {
             return;
         }
 
-		int num = (int)btn.Data;
+		int item = (int)btn.Data;
 		// Data is 100 + ship id for a ship, otherwise the upgrade's equipment slot; an upgrade is fitted to
 		// the ship on show, the atomic bomb (25) and Ohka (32) to every ship of the navy. What is owned
 		// already is not bought again.
-		if (Owned(num) == 0)
+		if (Owned(item) == 0)
 		{
-			int price = num > 99 ? gamedatamanager.shipdata_price[num - 100] : gamedatamanager.upgradeprices[num];
+			int price = item > 99 ? gamedatamanager.shipdata_price[item - 100] : gamedatamanager.upgradeprices[item];
 			if (price > gamedatamanager.CurrentRenown)
 			{
 				btn.SetToggleState(0);
@@ -38,26 +38,26 @@ public partial class UIFunctions : MonoBehaviour {
 			}
 			gamedatamanager.CurrentRenown -= price;
 			int[][] fits = gamedatamanager.InstalledUpgrades();
-			if (num > 99)
+			if (item > 99)
 			{
-				gamedatamanager.PlayerOwnedShips[num - 100] = 1;
+				gamedatamanager.PlayerOwnedShips[item - 100] = 1;
 			}
 			else
 			{
 				for (int i = 0; i < 7; i++)
 				{
-					if (num == 25 || num == 32 || i == GameDataManager.ActiveShip % 7)
-						fits[i][num] = 1;
+					if (item == 25 || item == 32 || i == GameDataManager.ActiveShip % 7)
+						fits[i][item] = 1;
 				}
 			}
 			renownDisplay.Text = "Renown\n" + string.Format("{0:#,0}", gamedatamanager.CurrentRenown);
 			// Purchase achievements: 7 atomic bomb, 32 kamikaze on a carrier, 37 Yamato, 16 every ship, 9 (USN)
 			// or 31 (IJN) every ship of the navy and each of its upgrades on one ship at least.
-			if (num == 25)
+			if (item == 25)
 				UnlockAchievement(7);
-			if (num == 30 && gamedatamanager.shipdata_designations[GameDataManager.ActiveShip].StartsWith("CV"))
+			if (item == 30 && gamedatamanager.shipdata_designations[GameDataManager.ActiveShip].StartsWith("CV"))
 				UnlockAchievement(32);
-			if (num == 112)
+			if (item == 112)
 				UnlockAchievement(37);
 			bool all = true;
 			for (int i = 0; i < 7; i++)
@@ -120,18 +120,18 @@ public partial class UIFunctions : MonoBehaviour {
 
 	// A fleet manager item (100 + ship id, or an equipment slot): the ship owned, or the upgrade fitted to the
 	// ship on show.
-	int Owned(int num)
+	int Owned(int item)
 	{
-		return num > 99 ? gamedatamanager.PlayerOwnedShips[num - 100] : gamedatamanager.InstalledUpgrades()[GameDataManager.ActiveShip % 7][num];
+		return item > 99 ? gamedatamanager.PlayerOwnedShips[item - 100] : gamedatamanager.InstalledUpgrades()[GameDataManager.ActiveShip % 7][item];
 	}
 
 	// Whether a fleet manager item (100 + ship id, or an equipment slot) is the other navy's: US only are
 	// 19 VT fuse and 25 atomic bomb, Japan only 30 kamikaze, 31 IJN anti-aircraft and 32 Ohka.
-	bool OtherNavy(int num)
+	bool OtherNavy(int item)
 	{
-		if (num > 99)
-			return gamedatamanager.shipdata_navy[num - 100] != GameDataManager.playerNavy;
-		return GameDataManager.playerNavy == 0 ? num > 29 : num == 19 || num == 25;
+		if (item > 99)
+			return gamedatamanager.shipdata_navy[item - 100] != GameDataManager.playerNavy;
+		return GameDataManager.playerNavy == 0 ? item > 29 : item == 19 || item == 25;
 	}
 
     /// <summary>
@@ -276,68 +276,68 @@ public partial class UIFunctions : MonoBehaviour {
         {
             return;
         }
-        int num = GameDataManager.CurrentAction;
-        int num2 = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].shipID;
+        int action = GameDataManager.CurrentAction;
+        int shipID = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].shipID;
 
         this.fireActionButton.Hide(true);
         this.moveActionButton.Hide(true);
         this.launchActionButton.Hide(true);
         this.doneActionButton.Hide(true);
 
-        if (num < 5)
+        if (action < 5)
         {
-            ActionDisplayBar.Text = GameDataManager.shipdata_gunsize[num2] + "\" " + gamedatamanager.ActionNames[num];
+            ActionDisplayBar.Text = GameDataManager.shipdata_gunsize[shipID] + "\" " + gamedatamanager.ActionNames[action];
             this.fireActionButton.Hide(false);
             return;
         }
-        this.ActionDisplayBar.Text = gamedatamanager.ActionNames[num];
-        if (num == 5)
+        this.ActionDisplayBar.Text = gamedatamanager.ActionNames[action];
+        if (action == 5)
         {
-            Vessel component = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot];
+            Vessel vessel = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot];
             // The torpedo count is the vessel's torpedo equipment slot minus torpsfired. The slot
             // depends on ActiveShip: 6 for ship 0, 7 for ship 1, 27 otherwise. For example, 8 in
             // slot 6 with 3 fired shows 5.
-            if (GameDataManager.ActiveShip == 0 && num == 5)
+            if (GameDataManager.ActiveShip == 0 && action == 5)
             {
-                this.ActionDisplayBar.Text = ActionDisplayBar.Text + "  " + (component.equipmentlist[6] - component.torpsfired).ToString();
+                this.ActionDisplayBar.Text = ActionDisplayBar.Text + "  " + (vessel.equipmentlist[6] - vessel.torpsfired).ToString();
             }
-            else if (GameDataManager.ActiveShip == 1 && num == 5)
+            else if (GameDataManager.ActiveShip == 1 && action == 5)
             {
-                this.ActionDisplayBar.Text = ActionDisplayBar.Text + "  " + (component.equipmentlist[7] - component.torpsfired).ToString();
+                this.ActionDisplayBar.Text = ActionDisplayBar.Text + "  " + (vessel.equipmentlist[7] - vessel.torpsfired).ToString();
             }
             else
             {
-                this.ActionDisplayBar.Text = ActionDisplayBar.Text + "  " + (component.equipmentlist[27] - component.torpsfired).ToString();
+                this.ActionDisplayBar.Text = ActionDisplayBar.Text + "  " + (vessel.equipmentlist[27] - vessel.torpsfired).ToString();
             }
             this.fireActionButton.Hide(false);
             return;
         }
 
-        if (num == 18)
+        if (action == 18)
         {
-            Vessel component2 = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot];
-            this.ActionDisplayBar.Text = ActionDisplayBar.Text + "  " + (component2.disengaging + 1).ToString();
+            Vessel vessel = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot];
+            this.ActionDisplayBar.Text = ActionDisplayBar.Text + "  " + (vessel.disengaging + 1).ToString();
             this.moveActionButton.Hide(false);
             return;
         }
 
         // Action 11 shows the fire button and then falls through, so it can also show the launch
         // or move button.
-        if (num == 11)
+        if (action == 11)
         {
             this.fireActionButton.Hide(false);
         }
-        if (IsAircraftAction(num))
+        if (IsAircraftAction(action))
         {
             this.launchActionButton.Hide(false);
             return;
         }
-        if (num > 14 && num < 20)
+        if (action > 14 && action < 20)
         {
             this.moveActionButton.Hide(false);
             return;
         }
-        if (num == 20)
+        if (action == 20)
         {
             this.doneActionButton.Hide(false);
         }
@@ -362,112 +362,111 @@ public partial class UIFunctions : MonoBehaviour {
     /// </summary>
     private void GetAction(int direction)
     {
-        Vessel component = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot];
-        if(component.disengaging != 0)
+        Vessel vessel = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot];
+        if(vessel.disengaging != 0)
         {
             return;
         }
-        // num ends up as the index of CurrentAction in actionorder. If CurrentAction is not in the
-        // array, num equals actionorder.Length and the forward step then starts past it.
-        int num = 0;
+        // orderIndex ends up as the index of CurrentAction in actionorder. If CurrentAction is not in the
+        // array, orderIndex equals actionorder.Length and the forward step then starts past it.
+        int orderIndex = 0;
         int[] actionOrder = this.actionorder;
         for (int i = 0; i < actionOrder.Length; i++)
         {
-            int num3 = actionOrder[i];
-            if (num3 == GameDataManager.CurrentAction)
+            if (actionOrder[i] == GameDataManager.CurrentAction)
             {
                 break;
             }
-            num++;
+            orderIndex++;
         }
 
         if (direction == 1)
         {
-            num++;
+            orderIndex++;
             // The forward scan reads actionorder by index up to 22, so actionorder needs at least
             // 23 entries. The scan stops at 23 when no capable action is found.
-            while (num < 23)
+            while (orderIndex < 23)
             {
-                if (component.capableactions[this.actionorder[num]])
+                if (vessel.capableactions[this.actionorder[orderIndex]])
                 {
                     break;
                 }
-                num++;
+                orderIndex++;
             }
             // Wrap-around. The values set here are indexes into actionorder, not action ids, and
             // each later rule overrides the one before it: submerged, then ActiveShip 9, then
             // merchant ships.
-            if (num == 23)
+            if (orderIndex == 23)
             {
-                num = 0;
-                if (component.submerged)
+                orderIndex = 0;
+                if (vessel.submerged)
                 {
-                    if (component.capableactions[5])
+                    if (vessel.capableactions[5])
                     {
-                        num = 5;
+                        orderIndex = 5;
                     }
                     else
                     {
                         // With CurrentGameOptions[1] == 1 a submerged vessel that cannot fire
                         // action 5 wraps to index 20 instead of 19.
-                        num = 19;
+                        orderIndex = 19;
                         if (GameDataManager.CurrentGameOptions[1] == 1)
                         {
-                            num = 20;
+                            orderIndex = 20;
                         }
                     }
                 }
 
                 if (GameDataManager.ActiveShip == 9)
                 {
-                    if (component.capableactions[12])
+                    if (vessel.capableactions[12])
                     {
-                        num = 12;
+                        orderIndex = 12;
                     } 
-                    else if (component.capableactions[13])
+                    else if (vessel.capableactions[13])
                     {
-                        num = 13;
+                        orderIndex = 13;
                             } 
-                        else if (component.capableactions[22])
+                        else if (vessel.capableactions[22])
                         {
-                        num = 16;
+                        orderIndex = 16;
                             }
                         else
                         {
-                        num = 21;
+                        orderIndex = 21;
                     }
                 }
 
                 if (this.IsMerchant(GameDataManager.ActiveShip))
                 {
-                    num = 21;
+                    orderIndex = 21;
                 }
             }
-            GameDataManager.CurrentAction = this.actionorder[num];
+            GameDataManager.CurrentAction = this.actionorder[orderIndex];
             // Both directions record lastActionTaken, which UpdateHUD reads for every action
             // except 17 and 18.
-            component.lastActionTaken = GameDataManager.CurrentAction;
+            vessel.lastActionTaken = GameDataManager.CurrentAction;
             this.ActionBarButtonDisplay();
         }
         else
         {
-            num--;
-            while (num > -1)
+            orderIndex--;
+            while (orderIndex > -1)
             {
-                if (component.capableactions[this.actionorder[num]])
+                if (vessel.capableactions[this.actionorder[orderIndex]])
                 {
                     break;
                 }
-                num--;
+                orderIndex--;
             }
             // Backward wrap goes to the last slot, index 22, even when that action is not capable.
-            if (num == -1)
+            if (orderIndex == -1)
             {
-                num = 22;
+                orderIndex = 22;
             }
 
-            GameDataManager.CurrentAction = this.actionorder[num];
-            component.lastActionTaken = GameDataManager.CurrentAction;
+            GameDataManager.CurrentAction = this.actionorder[orderIndex];
+            vessel.lastActionTaken = GameDataManager.CurrentAction;
             this.ActionBarButtonDisplay();
         }
         this.UpdateHUD();
@@ -481,19 +480,19 @@ public partial class UIFunctions : MonoBehaviour {
     public void UpdateHUD()
     {
 
-        int currentAction_pub = GameDataManager.CurrentAction;
+        int shownAction = GameDataManager.CurrentAction;
         // Actions 17 and 18 are shown as they are. For every other action the HUD follows the
         // vessel's lastActionTaken.
-        if (currentAction_pub != 17 && currentAction_pub != 18)
+        if (shownAction != 17 && shownAction != 18)
         {
-            currentAction_pub = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].lastActionTaken;
+            shownAction = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].lastActionTaken;
         }
 
         // Whenever the vessel can take action 17, that action is forced and CurrentAction is
         // overwritten with it.
         if(GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].capableactions[17])
         {
-            currentAction_pub = 17;
+            shownAction = 17;
             GameDataManager.CurrentAction = 17;
         }
 
@@ -533,79 +532,79 @@ public partial class UIFunctions : MonoBehaviour {
         // ship is a merchant. The flag is cleared below, so a recheck runs once per request.
         if (GameDataManager.updateactions || GameDataManager.ActiveShip == 0 || this.IsMerchant(GameDataManager.ActiveShip))
         {
-            Vessel component = activeShip.GetComponent<Vessel>();
+            Vessel vessel = activeShip.GetComponent<Vessel>();
 
-            if (!component.capableactions[currentAction_pub])
+            if (!vessel.capableactions[shownAction])
             {
                 // When neither the chosen action nor lastActionTaken is capable, a fallback is
                 // picked in order: action 0 by default, then submerged, shipID 9 or merchant
                 // overrides. shipID 2 with playerNavy 1 replaces all of these with 19.
-                if (!component.capableactions[component.lastActionTaken])
+                if (!vessel.capableactions[vessel.lastActionTaken])
                 {
                     GameDataManager.CurrentAction = 0;
-                    currentAction_pub = 0;
-                    if (component.submerged)
+                    shownAction = 0;
+                    if (vessel.submerged)
                     {
-                        if (component.capableactions[5])
+                        if (vessel.capableactions[5])
                         {
-                            currentAction_pub = 5;
+                            shownAction = 5;
                             GameDataManager.CurrentAction = 5;
                         }
                         else if (GameDataManager.CurrentGameOptions[1] == 0)
                         {
                             {
-                                currentAction_pub = 15;
+                                shownAction = 15;
                                 GameDataManager.CurrentAction = 15;
                             }
                         }
                         else
                         {
-                            currentAction_pub = 20;
+                            shownAction = 20;
                             GameDataManager.CurrentAction = 20;
                         }
                     }
-                    else if (component.shipID == 9)
+                    else if (vessel.shipID == 9)
                     {
                         // Ship 9 and merchant ships lose action 0 for good here, so later wraps
                         // cannot land on it.
-                        component.capableactions[0] = false;
-                        if (component.capableactions[12])
+                        vessel.capableactions[0] = false;
+                        if (vessel.capableactions[12])
                         {
-                            currentAction_pub = 12;
+                            shownAction = 12;
                             GameDataManager.CurrentAction = 12;
                         }
-                        else if (component.capableactions[13])
+                        else if (vessel.capableactions[13])
                         {
-                            currentAction_pub = 13;
+                            shownAction = 13;
                             GameDataManager.CurrentAction = 13;
                         }
-                        else if (component.capableactions[22])
+                        else if (vessel.capableactions[22])
                         {
-                            currentAction_pub = 22;
+                            shownAction = 22;
                             GameDataManager.CurrentAction = 22;
                         }
                         else
                         {
-                            currentAction_pub = 20;
+                            shownAction = 20;
                             GameDataManager.CurrentAction = 20;
                         }
                     }
-                    else if (IsMerchant(component.shipID))
+                    else if (IsMerchant(vessel.shipID))
                     {
-                        component.capableactions[0] = false;
-                        currentAction_pub = 20;
+                        vessel.capableactions[0] = false;
+                        shownAction = 20;
                         GameDataManager.CurrentAction = 20;
                     }
-                    if (component.shipID == 2 && GameDataManager.playerNavy == 1)
+                    if (vessel.shipID == 2 && GameDataManager.playerNavy == 1)
                     {
-                        currentAction_pub = 19;
+                        shownAction = 19;
                         GameDataManager.CurrentAction = 19;
                     }
                 }
                 else
                 {
-                    GameDataManager.CurrentAction = component.lastActionTaken;
-                    currentAction_pub = component.lastActionTaken;
+                    GameDataManager.CurrentAction = vessel.lastActionTaken;
+                    shownAction = vessel.lastActionTaken;
                 }
             }
             GameDataManager.updateactions = false;
@@ -613,28 +612,28 @@ public partial class UIFunctions : MonoBehaviour {
             // when surfaced. Action 1 comes back only with USN0InstalledUpgrades[1] set, and
             // action 0 never does for shipID 9. Radar follows the same surface rule as the check
             // above.
-            if (GameDataManager.ActiveShip == 0 && component.submerged)
+            if (GameDataManager.ActiveShip == 0 && vessel.submerged)
             {
-                component.capableactions[0] = false;
-                component.capableactions[1] = false;
-                if (component.equipmentlist[21] != 0)
+                vessel.capableactions[0] = false;
+                vessel.capableactions[1] = false;
+                if (vessel.equipmentlist[21] != 0)
                 {
                     radarbutton.SetActiveRecursively(false);
                     GameDataManager.hasradar = false;
                 }
             }
-            else if (GameDataManager.ActiveShip == 0 && !component.submerged)
+            else if (GameDataManager.ActiveShip == 0 && !vessel.submerged)
             {
-                component.capableactions[0] = true;
-                if (component.shipID == 9)
+                vessel.capableactions[0] = true;
+                if (vessel.shipID == 9)
                 {
-                    component.capableactions[0] = false;
+                    vessel.capableactions[0] = false;
                 }
                 if (gamedatamanager.USN0InstalledUpgrades[1] != 0)
                 {
-                    component.capableactions[1] = true;
+                    vessel.capableactions[1] = true;
                 }
-                if (component.equipmentlist[21] != 0)
+                if (vessel.equipmentlist[21] != 0)
                 {
                     radarbutton.SetActiveRecursively(true);
                     GameDataManager.hasradar = true;
@@ -645,7 +644,7 @@ public partial class UIFunctions : MonoBehaviour {
         // Actions below 5 and aircraft actions use both aiming sliders. The fine-tune state
         // (StateNum 1) only decides whether the numeric fine-tune displays appear. Aircraft
         // actions then swap in their own sliders and hide the fine-tune toggle.
-        if (currentAction_pub < 5 || IsAircraftAction(currentAction_pub))
+        if (shownAction < 5 || IsAircraftAction(shownAction))
         {
             if (finetunesliders.StateNum == 1)
             {
@@ -666,7 +665,7 @@ public partial class UIFunctions : MonoBehaviour {
             finetunesliders.Hide(false);
             telegraph.Hide(true);
             RudderSlider.Hide(true);
-            if (IsAircraftAction(currentAction_pub))
+            if (IsAircraftAction(shownAction))
             {
                 ElevationSlider.Hide(true);
                 HeadingSlider.Hide(true);
@@ -676,7 +675,7 @@ public partial class UIFunctions : MonoBehaviour {
                 fineTuneBackground.Hide(false);
             }
         }
-        else if (currentAction_pub < 15 || currentAction_pub == 11)
+        else if (shownAction < 15 || shownAction == 11)
         {
             if (finetunesliders.StateNum == 1)
             {
@@ -702,7 +701,7 @@ public partial class UIFunctions : MonoBehaviour {
                 bearinglabels[0].SetActive(true);
             }
         }
-        else if (currentAction_pub == 17)
+        else if (shownAction == 17)
         {
             shotHistoryButton.Hide(true);
             ShowHistory(false);
@@ -738,7 +737,7 @@ public partial class UIFunctions : MonoBehaviour {
         // SolutionUpdate runs before the heading and elevation texts are cleared for movement and
         // done actions 15, 16, 18, 19 and 20, so those texts stay blank after it.
         this.SolutionUpdate();
-        if (currentAction_pub == 15 || currentAction_pub == 16 || currentAction_pub == 18 || currentAction_pub == 19 || currentAction_pub == 20)
+        if (shownAction == 15 || shownAction == 16 || shownAction == 18 || shownAction == 19 || shownAction == 20)
         {
             ElevationDisplay.Text = string.Empty;
             HeadingDisplay.Text = string.Empty;

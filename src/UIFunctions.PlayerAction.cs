@@ -10,13 +10,13 @@ public partial class UIFunctions: MonoBehaviour
 		GameDataManager.lastcamerazoom = ManualCameraZoom.distance;
 		enemyroster.transform.localPosition = new Vector3(-69.07391f, 42.35901f, -500f);
 		turndisplay.Text = "<<";
-		GameObject gameObject = GameDataManager.playershipsonlevel[GameDataManager.activePlayerSlot];
-		Vessel component = gameObject.GetComponent<Vessel>();
+		GameObject activeShip = GameDataManager.playershipsonlevel[GameDataManager.activePlayerSlot];
+		Vessel vessel = activeShip.GetComponent<Vessel>();
 		// A ship that is sinking, capsizing or grounded is forced to pass (action 20). When every
 		// player ship is sunk, the turn ends at once and the complete button is shown.
-		if (component.isSinking || component.isCapsizing || component.grounded)
+		if (vessel.isSinking || vessel.isCapsizing || vessel.grounded)
 		{
-			component.takenaction = 2;
+			vessel.takenaction = 2;
 			GameDataManager.CurrentAction = 20;
 			if (GameDataManager.playerNumberofShips == GameDataManager.playersunk)
 			{
@@ -30,65 +30,65 @@ public partial class UIFunctions: MonoBehaviour
 		// Action 17 never overwrites lastActionTaken, so the previous real action is kept.
 		if (GameDataManager.CurrentAction != 17)
 		{
-			component.lastActionTaken = GameDataManager.CurrentAction;
+			vessel.lastActionTaken = GameDataManager.CurrentAction;
 		}
 		// takenaction goes up once, or twice unless game option 1 is 1.
-		component.takenaction++;
+		vessel.takenaction++;
 		if (GameDataManager.CurrentGameOptions[1] != 1)
 		{
-			component.takenaction++;
+			vessel.takenaction++;
 		}
-		this.currentPosition = gameObject.transform.position;
+		this.currentPosition = activeShip.transform.position;
 		int currentAction = GameDataManager.CurrentAction;
-		Quaternion identity;
+		Quaternion launchRotation;
 		Vector3 forward;
-		bool flag = false;
-		bool flag2 = false;
+		bool hasTDC = false;
+		bool hasDetonators = false;
 		// Only torpedo actions read these flags, and only case 5 uses them. Slot 10 of the
 		// equipment list sets the torpedo's TDC and slot 9 its detonators.
 		if (currentAction > 4 && currentAction < 11)
 		{
-			if (component.equipmentlist[10] != 0)
+			if (vessel.equipmentlist[10] != 0)
 			{
-				flag = true;
+				hasTDC = true;
 			}
-			if (component.equipmentlist[9] != 0)
+			if (vessel.equipmentlist[9] != 0)
 			{
-				flag2 = true;
+				hasDetonators = true;
 			}
 		}
 		// Actions 0..3 are gunfire. Every other value goes to the switch below, and any value with
 		// no case, such as 4, only falls through to the shared cleanup.
 		if (currentAction < 4)
 		{
-			GameDataManager.gunsontargetmodifier = this.CheckWeaponOnTarget(component, component.CurrentHeading, component.CurrentElevation, true);
+			GameDataManager.gunsontargetmodifier = this.CheckWeaponOnTarget(vessel, vessel.CurrentHeading, vessel.CurrentElevation, true);
 			if (GameDataManager.gunsontargetmodifier == 0f)
 			{
 				this.USNactionTextlocal.Text = "No Guns on Target";
 				return;
 			}
-			float num4 = GameDataManager.shipdata_gunsize[GameDataManager.ActiveShip];
-			float num5 = GetFireForce((int)num4);
-			identity = Quaternion.identity;
-			identity = Quaternion.Euler(-component.CurrentElevation, this.bearinglabels[0].transform.eulerAngles.y + 90f, 0f);
-			GameObject gameObject2 = this.Projectile;
+			float gunSize = GameDataManager.shipdata_gunsize[GameDataManager.ActiveShip];
+			float fireForce = GetFireForce((int)gunSize);
+			launchRotation = Quaternion.identity;
+			launchRotation = Quaternion.Euler(-vessel.CurrentElevation, this.bearinglabels[0].transform.eulerAngles.y + 90f, 0f);
+			GameObject shell = this.Projectile;
 			forward = base.transform.TransformDirection(base.transform.forward);
 			if (GameDataManager.playerNavy == 1)
 			{
-				gameObject2 = this.ijnProjectile;
+				shell = this.ijnProjectile;
 			}
-			int num6 = 0;
+			int gunIndex = 0;
 			// This is the lateral spread per unit of mount offset, and it falls as fire force
 			// rises. For example, a force of 100 gives -1.57 + 2.0701 = 0.5001.
-			float num7 = -0.0157f * num5 + 2.0701f;
-			float num8 = 1f;
+			float spread = -0.0157f * fireForce + 2.0701f;
+			float beamSign = 1f;
 			// The mount's yaw is folded into a 0..1 beam factor: 0 when trained fore or aft, 1 on
 			// the beam. Past 180 the sign flips, so the two sides push in opposite directions. For
 			// example, 270 gives sign -1 and 90/90 = 1, and 135 gives 1.5, which folds to 0.5.
-			float y = component.gunMounts[num6].transform.localEulerAngles.y;
+			float y = vessel.gunMounts[gunIndex].transform.localEulerAngles.y;
 			if (y > 180f)
 			{
-				num8 = -1f;
+				beamSign = -1f;
 				y -= 180f;
 			}
 			y /= 90f;
@@ -96,79 +96,79 @@ public partial class UIFunctions: MonoBehaviour
 			{
 				y = 2f - y;
 			}
-			num7 *= y * num8;
-			float num9 = 10f;
+			spread *= y * beamSign;
+			float elevationFactor = 10f;
 			// Elevation 0 is skipped because Pow(0, negative) is infinite, so level fire keeps the
 			// full factor of 10. Higher elevation gives less spread: elevation 1 gives about 8.09,
 			// and elevation 10 gives about 2.25.
-			if (component.CurrentElevation != 0f)
+			if (vessel.CurrentElevation != 0f)
 			{
-				num9 = 8.0905f * Mathf.Pow(component.CurrentElevation, -0.5564f);
-				if (num9 > 10f)
+				elevationFactor = 8.0905f * Mathf.Pow(vessel.CurrentElevation, -0.5564f);
+				if (elevationFactor > 10f)
 				{
-					num9 = 10f;
+					elevationFactor = 10f;
 				}
 			}
 			// Carriers never get more than 6.6, whatever the elevation.
-			if (this.IsAircraftCarrier(component.shipID) && num9 > 6.6f)
+			if (this.IsAircraftCarrier(vessel.shipID) && elevationFactor > 6.6f)
 			{
-				num9 = 6.6f;
+				elevationFactor = 6.6f;
 			}
-			num7 *= num9;
-			int num10 = 0;
-			GameObject original = gameObject2;
-			Transform[] gunBarrels = component.gunBarrels;
-			// gunBarrels, gunMounts and gunfiringpattern are walked in step by num6. They must
+			spread *= elevationFactor;
+			int shellsFired = 0;
+			GameObject shellPrefab = shell;
+			Transform[] gunBarrels = vessel.gunBarrels;
+			// gunBarrels, gunMounts and gunfiringpattern are walked in step by gunIndex. They must
 			// stay parallel, and gunfiringpattern has only 10 slots.
 			for (int i = 0; i < gunBarrels.Length; i++)
 			{
-				Transform transform = gunBarrels[i];
+				Transform barrel = gunBarrels[i];
 				// The pattern was filled by the CheckWeaponOnTarget call above with fireguns true.
 				// Only barrels whose mount bears on the target fire.
-				if (this.gunfiringpattern[num6] == 1)
+				if (this.gunfiringpattern[gunIndex] == 1)
 				{
-					// num10 counts only the shells actually fired, so the name suffixes have no
+					// shellsFired counts only the shells actually fired, so the name suffixes have no
 					// gaps.
-					gameObject2 = ObjectPoolManager.CreatePooled(original, transform.position, identity);
-					gameObject2.rigidbody.AddRelativeForce(forward * num5);
-					gameObject2.rigidbody.AddRelativeForce(base.transform.TransformDirection(base.transform.right) * component.gunMounts[num6].localPosition.x * num7);
+					shell = ObjectPoolManager.CreatePooled(shellPrefab, barrel.position, launchRotation);
+					shell.rigidbody.AddRelativeForce(forward * fireForce);
+					shell.rigidbody.AddRelativeForce(base.transform.TransformDirection(base.transform.right) * vessel.gunMounts[gunIndex].localPosition.x * spread);
 					if (GameDataManager.playerNavy == 0)
 					{
-						gameObject2.name = "usn_projectile(Clone)" + num10;
+						shell.name = "usn_projectile(Clone)" + shellsFired;
 					}
 					else
 					{
-						gameObject2.name = "ijn_projectile(Clone)" + num10;
+						shell.name = "ijn_projectile(Clone)" + shellsFired;
 					}
 					// The first barrel gets no random scatter, and none is added when
 					// multipleshells is 1. The scatter shrinks with the experience bonus: a bonus
-					// of 1 leaves 0.75 of the ±num5/25 range.
-					if (num6 != 0 && GameDataManager.multipleshells != 1)
+					// of 1 leaves 0.75 of the ±fireForce/25 range.
+					if (gunIndex != 0 && GameDataManager.multipleshells != 1)
 					{
-						float d = Random.Range(-1f, 1f);
-						d *= 1f - GameDataManager.playershipxpbonus / 4f;
-						gameObject2.rigidbody.AddRelativeForce(forward * (num5 / 25f) * d);
-						d = Random.Range(-1f, 1f);
-						d *= 1f - GameDataManager.playershipxpbonus / 4f;
-						gameObject2.rigidbody.AddRelativeForce(base.transform.TransformDirection(base.transform.right) * (num5 / 25f) * d);
+						float scatter = Random.Range(-1f, 1f);
+						scatter *= 1f - GameDataManager.playershipxpbonus / 4f;
+						shell.rigidbody.AddRelativeForce(forward * (fireForce / 25f) * scatter);
+						scatter = Random.Range(-1f, 1f);
+						scatter *= 1f - GameDataManager.playershipxpbonus / 4f;
+						shell.rigidbody.AddRelativeForce(base.transform.TransformDirection(base.transform.right) * (fireForce / 25f) * scatter);
 					}
-					num10++;
+					shellsFired++;
 				}
-				num6++;
+				gunIndex++;
 			}
-			this.ShotHistoryUpdate(component, component.CurrentElevation);
+			this.ShotHistoryUpdate(vessel, vessel.CurrentElevation);
 		}
 		else
 		{
 			// Non-gun launches are level. The +90 lines this yaw up with the bearing marker, in
 			// the same way as the gun rotation above.
-			identity = Quaternion.Euler(0f, this.bearinglabels[0].transform.eulerAngles.y + 90f, 0f);
-			int num11 = 0;
+			launchRotation = Quaternion.Euler(0f, this.bearinglabels[0].transform.eulerAngles.y + 90f, 0f);
+			int bomberAction = 0;
 			switch (currentAction)
 			{
 			case 5:
 			{
-				GameDataManager.gunsontargetmodifier = this.CheckWeaponOnTarget(component, component.CurrentHeading, component.CurrentElevation, false);
+				GameDataManager.gunsontargetmodifier = this.CheckWeaponOnTarget(vessel, vessel.CurrentHeading, vessel.CurrentElevation, false);
 				if (GameDataManager.gunsontargetmodifier == 0f)
 				{
 					this.USNactionTextlocal.Text = "No Torpedoes on Target";
@@ -177,48 +177,48 @@ public partial class UIFunctions: MonoBehaviour
 				// The launched torpedo becomes currentProjectile (type 0) so the camera and cancel
 				// button can follow it.
 				this.cancelprojectilebutton.active = true;
-				GameObject gameObject3 = this.Torpedo;
-				if (component.whichNavy == 1)
+				GameObject torpedo = this.Torpedo;
+				if (vessel.whichNavy == 1)
 				{
-					gameObject3 = this.ijnTorpedo;
+					torpedo = this.ijnTorpedo;
 				}
-				gameObject3 = ObjectPoolManager.CreatePooled(gameObject3, new Vector3(this.currentPosition.x, 1000.02f, this.currentPosition.z), identity);
+				torpedo = ObjectPoolManager.CreatePooled(torpedo, new Vector3(this.currentPosition.x, 1000.02f, this.currentPosition.z), launchRotation);
 				forward = base.transform.TransformDirection(base.transform.forward);
-				gameObject3.rigidbody.velocity = Vector3.zero;
-				gameObject3.rigidbody.AddRelativeForce(forward * 75f);
+				torpedo.rigidbody.velocity = Vector3.zero;
+				torpedo.rigidbody.AddRelativeForce(forward * 75f);
 				if (GameDataManager.playerNavy == 1)
 				{
-					gameObject3.rigidbody.AddRelativeForce(forward * 20f);
+					torpedo.rigidbody.AddRelativeForce(forward * 20f);
 				}
-				if (flag || flag2)
+				if (hasTDC || hasDetonators)
 				{
-					Projectile component2 = gameObject3.GetComponent<Projectile>();
-					if (flag)
+					Projectile projectile = torpedo.GetComponent<Projectile>();
+					if (hasTDC)
 					{
-						component2.hasTDC = true;
+						projectile.hasTDC = true;
 					}
 					else
 					{
-						component2.hasTDC = false;
+						projectile.hasTDC = false;
 					}
-					if (flag2)
+					if (hasDetonators)
 					{
-						component2.hasDetonators = true;
+						projectile.hasDetonators = true;
 					}
 					else
 					{
-						component2.hasDetonators = false;
+						projectile.hasDetonators = false;
 					}
 				}
-				GameDataManager.currentProjectile = gameObject3;
+				GameDataManager.currentProjectile = torpedo;
 				GameDataManager.currentProjectileType = 0;
 				this.followIJNButton.Hide(true);
-				this.TorpedoAmmo(component);
+				this.TorpedoAmmo(vessel);
 				break;
 			}
 			case 11:
 			{
-				GameDataManager.gunsontargetmodifier = this.CheckWeaponOnTarget(component, component.CurrentHeading, component.CurrentElevation, false);
+				GameDataManager.gunsontargetmodifier = this.CheckWeaponOnTarget(vessel, vessel.CurrentHeading, vessel.CurrentElevation, false);
 				// A zero modifier here means the bearing is not astern. CheckWeaponOnTarget
 				// accepts only 135..180 for action 11.
 				if (GameDataManager.gunsontargetmodifier == 0f)
@@ -226,149 +226,148 @@ public partial class UIFunctions: MonoBehaviour
 					this.USNactionTextlocal.Text = "Depth Charges deployed to rear only";
 					return;
 				}
-				ObjectPoolManager.CreatePooled(this.sonarping, this.currentPosition, gameObject.transform.rotation);
+				ObjectPoolManager.CreatePooled(this.sonarping, this.currentPosition, activeShip.transform.rotation);
 				forward = -base.transform.TransformDirection(base.transform.forward);
 				// Three charges are dropped at staggered heights with widening yaw jitter of ±2,
 				// ±4 and ±6 degrees. forward is negated so they roll off the stern.
-				identity = Quaternion.Euler(0f, this.bearinglabels[0].transform.eulerAngles.y + 270f + Random.Range(-2f, 2f), 0f);
-				GameObject gameObject4 = ObjectPoolManager.CreatePooled(this.ijnDepthCharge, new Vector3(this.currentPosition.x, 1000.5f, this.currentPosition.z), identity);
-				gameObject4.rigidbody.AddRelativeForce(forward * 15f);
-				identity = Quaternion.Euler(0f, this.bearinglabels[0].transform.eulerAngles.y + 270f + Random.Range(-4f, 4f), 0f);
-				GameObject gameObject5 = ObjectPoolManager.CreatePooled(this.ijnDepthCharge, new Vector3(this.currentPosition.x, 1002.1f, this.currentPosition.z), identity);
-				gameObject5.rigidbody.AddRelativeForce(forward * 15f);
-				identity = Quaternion.Euler(0f, this.bearinglabels[0].transform.eulerAngles.y + 270f + Random.Range(-6f, 6f), 0f);
-				GameObject gameObject6 = ObjectPoolManager.CreatePooled(this.ijnDepthCharge, new Vector3(this.currentPosition.x, 1004.1f, this.currentPosition.z), identity);
-				gameObject6.rigidbody.AddRelativeForce(forward * 15f);
-				gameObject4.name = "depthcharge1";
-				gameObject5.name = "depthcharge2";
-				gameObject6.name = "depthcharge2";
+				launchRotation = Quaternion.Euler(0f, this.bearinglabels[0].transform.eulerAngles.y + 270f + Random.Range(-2f, 2f), 0f);
+				GameObject charge1 = ObjectPoolManager.CreatePooled(this.ijnDepthCharge, new Vector3(this.currentPosition.x, 1000.5f, this.currentPosition.z), launchRotation);
+				charge1.rigidbody.AddRelativeForce(forward * 15f);
+				launchRotation = Quaternion.Euler(0f, this.bearinglabels[0].transform.eulerAngles.y + 270f + Random.Range(-4f, 4f), 0f);
+				GameObject charge2 = ObjectPoolManager.CreatePooled(this.ijnDepthCharge, new Vector3(this.currentPosition.x, 1002.1f, this.currentPosition.z), launchRotation);
+				charge2.rigidbody.AddRelativeForce(forward * 15f);
+				launchRotation = Quaternion.Euler(0f, this.bearinglabels[0].transform.eulerAngles.y + 270f + Random.Range(-6f, 6f), 0f);
+				GameObject charge3 = ObjectPoolManager.CreatePooled(this.ijnDepthCharge, new Vector3(this.currentPosition.x, 1004.1f, this.currentPosition.z), launchRotation);
+				charge3.rigidbody.AddRelativeForce(forward * 15f);
+				charge1.name = "depthcharge1";
+				charge2.name = "depthcharge2";
+				charge3.name = "depthcharge2";
 				break;
 			}
 			case 12:
 			{
 				// A non-carrier loses this action after one use. Carriers keep it.
-				if (!this.IsCarrier(component.shipID))
+				if (!this.IsCarrier(vessel.shipID))
 				{
-					component.capableactions[12] = false;
+					vessel.capableactions[12] = false;
 					GameDataManager.updateactions = true;
 				}
 				this.cancelprojectilebutton.active = true;
 				GameDataManager.currentProjectileType = 1;
 				this.followIJNButton.Hide(true);
-				identity = Quaternion.Euler(0f, this.bearinglabels[8].transform.eulerAngles.y + 180f, 0f);
-				GameObject gameObject7 = this.AircraftTorpedo;
+				launchRotation = Quaternion.Euler(0f, this.bearinglabels[8].transform.eulerAngles.y + 180f, 0f);
+				GameObject torpedoBomber = this.AircraftTorpedo;
 				if (GameDataManager.playerNavy == 1)
 				{
-					gameObject7 = this.ijnAircraftTorpedo;
+					torpedoBomber = this.ijnAircraftTorpedo;
 				}
-				gameObject7 = ObjectPoolManager.CreatePooled(gameObject7, new Vector3(this.bearinglabels[8].transform.position.x, 1000.2f, this.bearinglabels[8].transform.position.z), identity);
+				torpedoBomber = ObjectPoolManager.CreatePooled(torpedoBomber, new Vector3(this.bearinglabels[8].transform.position.x, 1000.2f, this.bearinglabels[8].transform.position.z), launchRotation);
 				forward = base.transform.TransformDirection(base.transform.forward);
-				gameObject7.rigidbody.velocity = Vector3.zero;
-				gameObject7.rigidbody.AddRelativeForce(forward * 75f);
-				GameDataManager.currentProjectile = gameObject7;
+				torpedoBomber.rigidbody.velocity = Vector3.zero;
+				torpedoBomber.rigidbody.AddRelativeForce(forward * 75f);
+				GameDataManager.currentProjectile = torpedoBomber;
 				this.BombRelease.StartTransition("Bring In Forward");
 				this.bombbutton.Text = "Release Torpedo";
-				this.AircraftCamera(gameObject7.transform, true, 0.5f, 14f, true);
+				this.AircraftCamera(torpedoBomber.transform, true, 0.5f, 14f, true);
 				break;
 			}
 			case 13:
 			{
-				identity = Quaternion.Euler(0f, this.bearinglabels[8].transform.eulerAngles.y + 180f, 0f);
-				if (!this.IsCarrier(component.shipID) && !this.IsSubmarine(component.shipID))
+				launchRotation = Quaternion.Euler(0f, this.bearinglabels[8].transform.eulerAngles.y + 180f, 0f);
+				if (!this.IsCarrier(vessel.shipID) && !this.IsSubmarine(vessel.shipID))
 				{
-					component.capableactions[13] = false;
+					vessel.capableactions[13] = false;
 					GameDataManager.updateactions = true;
 				}
 				this.cancelprojectilebutton.active = true;
 				GameDataManager.currentProjectileType = 1;
 				this.followIJNButton.Hide(true);
 				// Slots 12 or 14 of the equipment list switch the bomber to action 1 instead of 0.
-				if (component.equipmentlist[12] != 0 || component.equipmentlist[14] != 0)
+				if (vessel.equipmentlist[12] != 0 || vessel.equipmentlist[14] != 0)
 				{
-					num11 = 1;
+					bomberAction = 1;
 				}
 				else
 				{
-					num11 = 0;
+					bomberAction = 0;
 				}
-				GameObject gameObject8 = this.AircraftBomber;
+				GameObject bomber = this.AircraftBomber;
 				if (GameDataManager.playerNavy == 0)
 				{
-					if (component.equipmentlist[18] != 0 || this.gamedatamanager.USN3InstalledUpgrades[18] != 0)
+					if (vessel.equipmentlist[18] != 0 || this.gamedatamanager.USN3InstalledUpgrades[18] != 0)
 					{
-						gameObject8 = this.AircraftBomber2;
+						bomber = this.AircraftBomber2;
 					}
 				}
 				else
 				{
-					gameObject8 = this.ijnAircraftBomb;
+					bomber = this.ijnAircraftBomb;
 				}
-				gameObject8 = ObjectPoolManager.CreatePooled(gameObject8, new Vector3(this.bearinglabels[8].transform.position.x, 1008f, this.bearinglabels[8].transform.position.z), identity);
+				bomber = ObjectPoolManager.CreatePooled(bomber, new Vector3(this.bearinglabels[8].transform.position.x, 1008f, this.bearinglabels[8].transform.position.z), launchRotation);
 				forward = base.transform.TransformDirection(base.transform.forward);
-				gameObject8.rigidbody.velocity = Vector3.zero;
-				gameObject8.rigidbody.AddRelativeForce(forward * 75f);
-				Aircraft component3 = gameObject8.GetComponent<Aircraft>();
-				component3.actionToTake = num11;
-				GameDataManager.currentProjectile = gameObject8;
+				bomber.rigidbody.velocity = Vector3.zero;
+				bomber.rigidbody.AddRelativeForce(forward * 75f);
+				bomber.GetComponent<Aircraft>().actionToTake = bomberAction;
+				GameDataManager.currentProjectile = bomber;
 				this.BombRelease.StartTransition("Bring In Forward");
 				this.bombbutton.Text = "Dive";
 				GameDataManager.lastcameray = ManualCameraZoom.y;
-				this.AircraftCamera(gameObject8.transform, true, 0.5f, 45f, true);
+				this.AircraftCamera(bomber.transform, true, 0.5f, 45f, true);
 				break;
 			}
 			case 14:
 			{
 				// The nuclear strike is removed from the ship's actions before launch, so it can
 				// be used only once. The hbombdeployed flag marks the level.
-				this.DeactivateAction(component, 14);
+				this.DeactivateAction(vessel, 14);
 				GameDataManager.hbombdeployed = true;
 				this.cancelprojectilebutton.active = true;
-				identity = Quaternion.Euler(0f, this.bearinglabels[8].transform.eulerAngles.y + 180f, 0f);
-				GameObject gameObject9 = ObjectPoolManager.CreatePooled(this.AircraftNuclear, new Vector3(this.bearinglabels[8].transform.position.x, 1008f, this.bearinglabels[8].transform.position.z), identity);
+				launchRotation = Quaternion.Euler(0f, this.bearinglabels[8].transform.eulerAngles.y + 180f, 0f);
+				GameObject nuclearBomber = ObjectPoolManager.CreatePooled(this.AircraftNuclear, new Vector3(this.bearinglabels[8].transform.position.x, 1008f, this.bearinglabels[8].transform.position.z), launchRotation);
 				forward = base.transform.TransformDirection(base.transform.forward);
-				gameObject9.rigidbody.velocity = Vector3.zero;
-				gameObject9.rigidbody.AddRelativeForce(forward * 75f);
-				GameDataManager.currentProjectile = gameObject9;
+				nuclearBomber.rigidbody.velocity = Vector3.zero;
+				nuclearBomber.rigidbody.AddRelativeForce(forward * 75f);
+				GameDataManager.currentProjectile = nuclearBomber;
 				GameDataManager.currentProjectileType = 1;
 				this.followIJNButton.Hide(true);
 				this.BombRelease.StartTransition("Bring In Forward");
 				this.bombbutton.Text = "Release Bomb";
-				this.AircraftCamera(gameObject9.transform, true, 0.9f, 14f, false);
+				this.AircraftCamera(nuclearBomber.transform, true, 0.9f, 14f, false);
 				break;
 			}
 			case 15:
 				// The target is stored in newXLocation but taken from the z axis. Ships advance
 				// along world z by their speed's y component.
-				component.newXLocation = this.currentPosition.z + component.shipSpeed.y;
-				component.moveForward = true;
+				vessel.newXLocation = this.currentPosition.z + vessel.shipSpeed.y;
+				vessel.moveForward = true;
 				// Only ship type 0 swings to -90. All others swing to -45, and the heading slider
 				// is re-centred in both cases.
 				if (GameDataManager.ActiveShip != 0)
 				{
-					gameObject.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(gameObject.transform.eulerAngles.x, -45f, gameObject.transform.eulerAngles.z), 1f);
+					activeShip.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(activeShip.transform.eulerAngles.x, -45f, activeShip.transform.eulerAngles.z), 1f);
 					this.HeadingSlider.Value = 0.5f;
 				}
 				else
 				{
-					gameObject.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(gameObject.transform.eulerAngles.x, -90f, gameObject.transform.eulerAngles.z), 1f);
+					activeShip.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(activeShip.transform.eulerAngles.x, -90f, activeShip.transform.eulerAngles.z), 1f);
 					this.HeadingSlider.Value = 0.5f;
 				}
 				break;
 			case 16:
-				component.newXLocation = this.currentPosition.z - component.shipSpeed.y;
-				component.moveBack = true;
+				vessel.newXLocation = this.currentPosition.z - vessel.shipSpeed.y;
+				vessel.moveBack = true;
 				if (GameDataManager.ActiveShip != 0)
 				{
-					gameObject.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(gameObject.transform.eulerAngles.x, 45f, gameObject.transform.eulerAngles.z), 1f);
+					activeShip.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(activeShip.transform.eulerAngles.x, 45f, activeShip.transform.eulerAngles.z), 1f);
 					this.HeadingSlider.Value = 0.5f;
 				}
 				break;
 			case 17:
-				component.moveAhead = true;
+				vessel.moveAhead = true;
 				// Only player ships lose action 17 after using it.
-				if (component.playercontrolled)
+				if (vessel.playercontrolled)
 				{
-					component.capableactions[17] = false;
+					vessel.capableactions[17] = false;
 					GameDataManager.updateactions = true;
 				}
 				break;
@@ -382,12 +381,12 @@ public partial class UIFunctions: MonoBehaviour
 				}
 				// A ship on its second disengage or already submerged leaves the battle. It counts
 				// as sunk, is put to sleep, and is lifted out of play.
-				if (component.disengaging == 2 || component.submerged)
+				if (vessel.disengaging == 2 || vessel.submerged)
 				{
-					component.disengaging = 10;
-					component.SleepVessel();
+					vessel.disengaging = 10;
+					vessel.SleepVessel();
 					GameDataManager.playersunk++;
-					component.wakesprite.Hide(true);
+					vessel.wakesprite.Hide(true);
 					// The height grows with each ship that leaves, so parked ships do not overlap.
 					// For example, the first is placed at 1002 * 1 * 2 = 2004.
 					GameDataManager.playershipsonlevel[GameDataManager.activePlayerSlot].transform.position = new Vector3(GameDataManager.playershipsonlevel[GameDataManager.activePlayerSlot].transform.position.x, 1002f * GameDataManager.playersunk * 2f, GameDataManager.playershipsonlevel[GameDataManager.activePlayerSlot].transform.position.z);
@@ -400,31 +399,31 @@ public partial class UIFunctions: MonoBehaviour
 					return;
 				}
 				// A surface ship needs speed y of at least 1 to break off while enemies remain.
-				if (this.GetActiveEnemyShips() != 0 && component.shipSpeed.y < 1f && !component.submerged)
+				if (this.GetActiveEnemyShips() != 0 && vessel.shipSpeed.y < 1f && !vessel.submerged)
 				{
 					this.USNactionTextlocal.Text = "Ship max. speed of 10kt\nor all enemy ships sunk required.";
 					return;
 				}
-				component.disengaging++;
+				vessel.disengaging++;
 				GameDataManager.updateactions = true;
 				if (GameDataManager.CurrentGameOptions[1] == 0)
 				{
-					component.newXLocation = component.transform.position.z - component.shipSpeed.y;
-					component.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(component.transform.eulerAngles.x, 90f, component.transform.eulerAngles.z), 1f);
+					vessel.newXLocation = vessel.transform.position.z - vessel.shipSpeed.y;
+					vessel.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(vessel.transform.eulerAngles.x, 90f, vessel.transform.eulerAngles.z), 1f);
 				}
-				component.moveAhead = true;
+				vessel.moveAhead = true;
 				break;
 			}
 			case 19:
-				if (component.submerged)
+				if (vessel.submerged)
 				{
-					component.surfacing = true;
-					component.bowwave.Play();
+					vessel.surfacing = true;
+					vessel.bowwave.Play();
 				}
 				else
 				{
-					component.diving = true;
-					component.bowwave.Stop();
+					vessel.diving = true;
+					vessel.bowwave.Stop();
 				}
 				break;
 			case 20:
@@ -433,48 +432,48 @@ public partial class UIFunctions: MonoBehaviour
 				break;
 			case 21:
 			{
-				identity = Quaternion.Euler(0f, this.bearinglabels[8].transform.eulerAngles.y + 180f, 0f);
+				launchRotation = Quaternion.Euler(0f, this.bearinglabels[8].transform.eulerAngles.y + 180f, 0f);
 				this.cancelprojectilebutton.active = true;
 				GameDataManager.currentProjectileType = 1;
 				this.followIJNButton.Hide(true);
-				GameObject gameObject10 = this.ijnAircraftKamikaze;
-				gameObject10 = ObjectPoolManager.CreatePooled(gameObject10, new Vector3(this.bearinglabels[8].transform.position.x, 1002f, this.bearinglabels[8].transform.position.z), identity);
+				GameObject kamikaze = this.ijnAircraftKamikaze;
+				kamikaze = ObjectPoolManager.CreatePooled(kamikaze, new Vector3(this.bearinglabels[8].transform.position.x, 1002f, this.bearinglabels[8].transform.position.z), launchRotation);
 				forward = base.transform.TransformDirection(base.transform.forward);
-				gameObject10.rigidbody.velocity = Vector3.zero;
-				gameObject10.rigidbody.AddRelativeForce(forward * 75f);
-				GameDataManager.currentProjectile = gameObject10;
+				kamikaze.rigidbody.velocity = Vector3.zero;
+				kamikaze.rigidbody.AddRelativeForce(forward * 75f);
+				GameDataManager.currentProjectile = kamikaze;
 				this.bombbutton.Text = "Dive";
 				this.BombRelease.StartTransition("Bring In Forward");
-				this.AircraftCamera(gameObject10.transform, true, 0.5f, 14f, true);
+				this.AircraftCamera(kamikaze.transform, true, 0.5f, 14f, true);
 				break;
 			}
 			case 22:
 			{
-				this.DeactivateAction(component, 22);
+				this.DeactivateAction(vessel, 22);
 				this.cancelprojectilebutton.active = true;
 				GameDataManager.currentProjectileType = 1;
 				this.followIJNButton.Hide(true);
-				identity = Quaternion.Euler(10f, this.bearinglabels[8].transform.eulerAngles.y + 180f, 0f);
-				GameObject gameObject11 = this.ijnAircraftKamikazelow;
-				gameObject11 = ObjectPoolManager.CreatePooled(this.ijnAircraftKamikazelow, new Vector3(this.bearinglabels[8].transform.position.x, 1001f, this.bearinglabels[8].transform.position.z), identity);
+				launchRotation = Quaternion.Euler(10f, this.bearinglabels[8].transform.eulerAngles.y + 180f, 0f);
+				GameObject kamikazeLow = this.ijnAircraftKamikazelow;
+				kamikazeLow = ObjectPoolManager.CreatePooled(this.ijnAircraftKamikazelow, new Vector3(this.bearinglabels[8].transform.position.x, 1001f, this.bearinglabels[8].transform.position.z), launchRotation);
 				forward = base.transform.TransformDirection(base.transform.forward);
-				gameObject11.rigidbody.velocity = Vector3.zero;
-				gameObject11.rigidbody.AddRelativeForce(forward * 95f);
-				GameDataManager.currentProjectile = gameObject11;
+				kamikazeLow.rigidbody.velocity = Vector3.zero;
+				kamikazeLow.rigidbody.AddRelativeForce(forward * 95f);
+				GameDataManager.currentProjectile = kamikazeLow;
 				this.BombRelease.StartTransition("Bring In Forward");
 				this.bombbutton.Text = "Dive";
-				this.AircraftCamera(gameObject11.transform, true, 0.5f, 14f, true);
+				this.AircraftCamera(kamikazeLow.transform, true, 0.5f, 14f, true);
 				break;
 			}
 			}
 		}
 		this.HUD.StartTransition("Dismiss Back");
 		this.firecontrol.Text = string.Empty;
-		GameObject[] array = this.bearinglabels;
-		for (int j = 0; j < array.Length; j++)
+		GameObject[] labels = this.bearinglabels;
+		for (int j = 0; j < labels.Length; j++)
 		{
-			GameObject gameObject12 = array[j];
-			gameObject12.active = false;
+			GameObject label = labels[j];
+			label.active = false;
 		}
 		this.ShowHistory(false);
 		this.shotHistoryButton.Hide(true);
@@ -489,44 +488,42 @@ public partial class UIFunctions: MonoBehaviour
 		this.bearinglabels[9].SetActive(false);
 		// A burning ship, unless it only moved ahead, puts out its fire with chance 0.3 + 0.2 *
 		// slot 20 + 0.2 * xp bonus. For example, slot 20 = 1 and a bonus of 0.5 give 0.6.
-		if (!component.vesselIsBurning || GameDataManager.CurrentAction == 17 || Random.value >= 0.3f + component.equipmentlist[20] * 0.2f + 0.2f * GameDataManager.playershipxpbonus)
+		if (!vessel.vesselIsBurning || GameDataManager.CurrentAction == 17 || Random.value >= 0.3f + vessel.equipmentlist[20] * 0.2f + 0.2f * GameDataManager.playershipxpbonus)
 		{
 			return;
 		}
-		component.smokeDown = true;
-		component.vesselIsBurning = false;
-		if (!this.IsCarrier(component.shipID))
+		vessel.smokeDown = true;
+		vessel.vesselIsBurning = false;
+		if (!this.IsCarrier(vessel.shipID))
 		{
 			return;
 		}
 		// Once the fire is out, a carrier regains its air strikes. Slot 30 also brings back action
 		// 21.
-		component.capableactions[12] = true;
-		component.capableactions[13] = true;
-		if (component.equipmentlist[30] != 0)
+		vessel.capableactions[12] = true;
+		vessel.capableactions[13] = true;
+		if (vessel.equipmentlist[30] != 0)
 		{
-			component.capableactions[21] = true;
+			vessel.capableactions[21] = true;
 		}
 		// This also stores the level in levelID. The listed levels keep action 12 disabled.
-		int num2 = this.levelID = this.gamedatamanager.currentLevel;
-		if (num2 == 10 || num2 == 20 || num2 == 25 || num2 == 36 || num2 == 37 || num2 == 55 || num2 == 65 || num2 == 70 || num2 == 81 || num2 == 82)
+		int level = this.levelID = this.gamedatamanager.currentLevel;
+		if (level == 10 || level == 20 || level == 25 || level == 36 || level == 37 || level == 55 || level == 65 || level == 70 || level == 81 || level == 82)
 		{
-			component.capableactions[12] = false;
+			vessel.capableactions[12] = false;
 		}
 		// Full damage disables all air actions and hides the air wing. Otherwise the air wing is
 		// shown again.
-		if (component.vesselTotalDamage >= 1f)
+		if (vessel.vesselTotalDamage >= 1f)
 		{
-			component.capableactions[12] = false;
-			component.capableactions[13] = false;
-			component.capableactions[21] = false;
-			LOD component4 = component.gameObject.GetComponent<LOD>();
-			component4.HideAirwing();
+			vessel.capableactions[12] = false;
+			vessel.capableactions[13] = false;
+			vessel.capableactions[21] = false;
+			vessel.gameObject.GetComponent<LOD>().HideAirwing();
 		}
 		else
 		{
-			LOD component5 = component.gameObject.GetComponent<LOD>();
-			component5.ShowAirwing();
+			vessel.gameObject.GetComponent<LOD>().ShowAirwing();
 		}
 		GameDataManager.updateactions = true;
 	}
@@ -545,21 +542,21 @@ public partial class UIFunctions: MonoBehaviour
 			this.ElevationDisplay.Text = string.Empty;
 			this.HeadingDisplay.Text = string.Empty;
 		}
-		float num = 0f;
+		float heading = 0f;
 		if (this.finetunesliders.StateNum == 0)
 		{
 			// The heading slider maps 0..1 onto -180..180. Fine mode maps it onto ±5 around
-			// rotationorigin. num2 is the same angle moved into 0..360 for display.
-			num = 360f * (-0.5f + this.HeadingSlider.Value);
+			// rotationorigin. displayHeading is the same angle moved into 0..360 for display.
+			heading = 360f * (-0.5f + this.HeadingSlider.Value);
 		}
 		else
 		{
-			num = 10f * (-0.5f + this.HeadingSlider.Value) + this.rotationorigin;
+			heading = 10f * (-0.5f + this.HeadingSlider.Value) + this.rotationorigin;
 		}
-		float num2 = num;
-		if (num < 0f)
+		float displayHeading = heading;
+		if (heading < 0f)
 		{
-			num2 = 360f + num;
+			displayHeading = 360f + heading;
 		}
 		// Air actions with the HUD shown steer the strike marker, bearinglabels[8], from the
 		// aircraft sliders and return early. Elevation moves the marker ±5 sideways from the
@@ -567,13 +564,13 @@ public partial class UIFunctions: MonoBehaviour
 		if (this.IsAircraftAction(GameDataManager.CurrentAction) && GameDataManager.HUDActive)
 		{
 			float x = 10f * (-0.5f + this.ElevationSliderAircraft.Value);
-			num = 360f * (-0.5f + this.HeadingSliderAircraft.Value);
+			heading = 360f * (-0.5f + this.HeadingSliderAircraft.Value);
 			this.ElevationDisplay.Text = string.Empty;
 			this.HeadingDisplay.Text = string.Empty;
-			Vector3 vector = ManualCameraZoom.target.TransformPoint(x, 0f, 0f);
-			Quaternion to = Quaternion.Euler(0f, num, 0f);
-			this.bearinglabels[8].transform.position = new Vector3(vector.x, this.bearinglabels[8].transform.position.y, vector.z);
-			this.bearinglabels[8].transform.rotation = Quaternion.Slerp(base.transform.rotation, to, 1f);
+			Vector3 markerPosition = ManualCameraZoom.target.TransformPoint(x, 0f, 0f);
+			Quaternion markerRotation = Quaternion.Euler(0f, heading, 0f);
+			this.bearinglabels[8].transform.position = new Vector3(markerPosition.x, this.bearinglabels[8].transform.position.y, markerPosition.z);
+			this.bearinglabels[8].transform.rotation = Quaternion.Slerp(base.transform.rotation, markerRotation, 1f);
 			GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].CurrentAircraftHeading = this.HeadingSliderAircraft.Value;
 			GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].CurrentAircraftElevation = this.ElevationSliderAircraft.Value;
 			return;
@@ -582,71 +579,70 @@ public partial class UIFunctions: MonoBehaviour
 		{
 			// When moving ahead, the slider is a rudder of ±30 degrees. The rudder value and
 			// telegraph state are stored on the vessel.
-			num = 60f * (-0.5f + this.RudderSlider.Value);
-			num2 = num;
-			GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].RudderAngle = num;
+			heading = 60f * (-0.5f + this.RudderSlider.Value);
+			displayHeading = heading;
+			GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].RudderAngle = heading;
 			GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].Telegraphvalue = this.telegraph.StateNum;
 		}
-		string text = string.Format("{0:0.0}", num2);
+		string headingText = string.Format("{0:0.0}", displayHeading);
 		// With option 1 at 0, heading is held to 225..315. Ship type 0 gets an extra 90, which is
 		// taken off again when stored. CheckWeaponOnTarget then adds 90 again under the same
 		// condition.
 		if (GameDataManager.CurrentGameOptions[1] == 0)
 		{
-			num = 90f * this.HeadingSlider.Value + 225f;
+			heading = 90f * this.HeadingSlider.Value + 225f;
 			if (this.finetunesliders.StateNum == 0)
 			{
-				num = 90f * this.HeadingSlider.Value + 225f;
+				heading = 90f * this.HeadingSlider.Value + 225f;
 			}
 			else
 			{
-				num = 10f * this.HeadingSlider.Value + this.rotationorigin;
+				heading = 10f * this.HeadingSlider.Value + this.rotationorigin;
 			}
-			if (num >= 360f)
+			if (heading >= 360f)
 			{
-				num -= 360f;
+				heading -= 360f;
 			}
-			if (num < 225f)
+			if (heading < 225f)
 			{
-				num = 225f;
+				heading = 225f;
 			}
-			else if (num > 315f)
+			else if (heading > 315f)
 			{
-				num = 315f;
+				heading = 315f;
 			}
-			text = string.Format("{0:0.0}", num);
+			headingText = string.Format("{0:0.0}", heading);
 			if (GameDataManager.ActiveShip == 0)
 			{
-				num += 90f;
+				heading += 90f;
 			}
 		}
-		float num3 = 0f;
+		float elevation = 0f;
 		if (this.finetunesliders.StateNum == 0)
 		{
 			// Elevation maps onto 0..45, or onto ±2.5 around elevationorigin in fine mode. Only
 			// the upper limit of 45 is enforced.
-			num3 = 45f * this.ElevationSlider.Value;
+			elevation = 45f * this.ElevationSlider.Value;
 		}
 		else
 		{
-			num3 = 5f * this.ElevationSlider.Value + this.elevationorigin - 2.5f;
+			elevation = 5f * this.ElevationSlider.Value + this.elevationorigin - 2.5f;
 		}
-		if (num3 > 45f)
+		if (elevation > 45f)
 		{
-			num3 = 45f;
+			elevation = 45f;
 		}
-		string text2 = string.Format("{0:0.0}", num3);
-		this.ElevationDisplay.Text = text2 + "%";
-		this.HeadingDisplay.Text = text + "%";
-		GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].CurrentElevation = num3;
+		this.ElevationDisplay.Text = string.Format("{0:0.0}", elevation) + "%";
+		this.HeadingDisplay.Text = headingText + "%";
+		GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].CurrentElevation = elevation;
 		// Moving ahead leaves the stored heading untouched, so the firing solution survives rudder
 		// changes.
 		if (GameDataManager.CurrentAction != 17)
 		{
-			GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].CurrentHeading = num;
+			GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].CurrentHeading = heading;
 			if (GameDataManager.CurrentGameOptions[1] == 0 && GameDataManager.ActiveShip == 0)
 			{
-				GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].CurrentHeading = num - 90f;
+				GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].CurrentHeading = heading - 90f;
 			}
 		}
 		if (GameDataManager.CurrentAction > 4)
@@ -655,15 +651,14 @@ public partial class UIFunctions: MonoBehaviour
 		}
 		if (GameDataManager.HUDActive)
 		{
-			GameObject gameObject = GameDataManager.playershipsonlevel[GameDataManager.activePlayerSlot];
-			Quaternion to2 = Quaternion.Euler(0f, gameObject.transform.eulerAngles.y + num, 0f);
-			this.bearinglabels[0].transform.rotation = gameObject.transform.rotation;
-			this.bearinglabels[0].transform.rotation = Quaternion.Slerp(base.transform.rotation, to2, 1f);
-			Vessel component = gameObject.GetComponent<Vessel>();
+			GameObject activeShip = GameDataManager.playershipsonlevel[GameDataManager.activePlayerSlot];
+			Quaternion bearingRotation = Quaternion.Euler(0f, activeShip.transform.eulerAngles.y + heading, 0f);
+			this.bearinglabels[0].transform.rotation = activeShip.transform.rotation;
+			this.bearinglabels[0].transform.rotation = Quaternion.Slerp(base.transform.rotation, bearingRotation, 1f);
+			Vessel vessel = activeShip.GetComponent<Vessel>();
 			// The marker is swapped from 9 to 7 when any weapon bears. Moving ahead always shows
 			// 7.
-			float num4 = this.CheckWeaponOnTarget(component, component.CurrentHeading, component.CurrentElevation, false);
-			if (num4 == 0f)
+			if (this.CheckWeaponOnTarget(vessel, vessel.CurrentHeading, vessel.CurrentElevation, false) == 0f)
 			{
 				this.bearinglabels[7].SetActive(false);
 				this.bearinglabels[9].SetActive(true);
@@ -679,18 +674,18 @@ public partial class UIFunctions: MonoBehaviour
 				this.bearinglabels[9].SetActive(false);
 			}
 			// The elevation is saved as a 0..1 slider value, for example 22.5 / 45 = 0.5.
-			GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].lastSliderValues.y = num3 / 45f;
+			GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].lastSliderValues.y = elevation / 45f;
 			return;
 		}
 		// Without the HUD, the markers reset to neutral: bearinglabels[0] goes to -90 when option
 		// 1 is 0.
-		Quaternion quaternion = Quaternion.Euler(0f, 0f, 0f);
-		this.bearinglabels[8].transform.rotation = Quaternion.Slerp(base.transform.rotation, quaternion, 1f);
+		Quaternion neutralRotation = Quaternion.Euler(0f, 0f, 0f);
+		this.bearinglabels[8].transform.rotation = Quaternion.Slerp(base.transform.rotation, neutralRotation, 1f);
 		if (GameDataManager.CurrentGameOptions[1] == 0)
 		{
-			quaternion = Quaternion.Euler(0f, -90f, 0f);
+			neutralRotation = Quaternion.Euler(0f, -90f, 0f);
 		}
-		this.bearinglabels[0].transform.rotation = Quaternion.Slerp(base.transform.rotation, quaternion, 1f);
+		this.bearinglabels[0].transform.rotation = Quaternion.Slerp(base.transform.rotation, neutralRotation, 1f);
 	}
 	private void RudderUpdate()
 	{
@@ -710,10 +705,10 @@ public partial class UIFunctions: MonoBehaviour
 		// The pattern is rebuilt on every call, and DoAction reads it right after calling with
 		// fireguns true.
 		this.gunfiringpattern = new int[10];
-		float num = rotation;
-		float num2 = 0f;
-		int num3 = 0;
-		// rotation is folded into the 0..180 angle off the bow. num keeps the signed heading for
+		float heading = rotation;
+		float modifier = 0f;
+		int mountIndex = 0;
+		// rotation is folded into the 0..180 angle off the bow. heading keeps the signed heading for
 		// training the mounts and finders.
 		if (rotation < 0f)
 		{
@@ -728,80 +723,80 @@ public partial class UIFunctions: MonoBehaviour
 			Transform[] finders = activevessel.finders;
 			for (int i = 0; i < finders.Length; i++)
 			{
-				Transform transform = finders[i];
-				transform.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, num, 0f), 1f);
+				Transform finder = finders[i];
+				finder.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, heading, 0f), 1f);
 			}
 			Transform[] gunMounts = activevessel.gunMounts;
 			for (int j = 0; j < gunMounts.Length; j++)
 			{
-				Transform transform2 = gunMounts[j];
-				bool flag2 = false;
+				Transform mount = gunMounts[j];
+				bool bears = false;
 				// Mount names set the arcs. Most mounts cover the beam (45..135). gunr also covers
 				// astern, and gunf covers ahead. gunhf and gunhr cover the beam only. gunsh covers
 				// 0..180 and gunph the other side.
 				if (rotation >= 45f && rotation <= 135f)
 				{
-					flag2 = true;
+					bears = true;
 				}
 				else if (rotation >= 135f)
 				{
-					if (transform2.name == "gunr")
+					if (mount.name == "gunr")
 					{
-						flag2 = true;
+						bears = true;
 					}
 				}
-				else if (transform2.name == "gunf")
+				else if (mount.name == "gunf")
 				{
-					flag2 = true;
+					bears = true;
 				}
-				if (transform2.name == "gunhf" || transform2.name == "gunhr")
+				if (mount.name == "gunhf" || mount.name == "gunhr")
 				{
-					flag2 = false;
+					bears = false;
 					if (rotation >= 45f && rotation <= 135f)
 					{
-						flag2 = true;
+						bears = true;
 					}
 				}
-				if (transform2.name == "gunsh" || transform2.name == "gunph")
+				if (mount.name == "gunsh" || mount.name == "gunph")
 				{
-					flag2 = false;
-					if (transform2.name == "gunsh")
+					bears = false;
+					if (mount.name == "gunsh")
 					{
-						if (num >= 0f && num <= 180f)
+						if (heading >= 0f && heading <= 180f)
 						{
-							flag2 = true;
+							bears = true;
 						}
 					}
-					else if (transform2.name == "gunph" && (num <= 0f || num >= 180f))
+					else if (mount.name == "gunph" && (heading <= 0f || heading >= 180f))
 					{
-						flag2 = true;
+						bears = true;
 					}
 				}
-				if (flag2)
+				if (bears)
 				{
-					this.gunfiringpattern[num3] = 1;
-					transform2.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, num, 0f), 1f);
-					activevessel.gunBarrels[num3].transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, 0f, elevation), 1f);
-					num2 += 1f;
+					this.gunfiringpattern[mountIndex] = 1;
+					mount.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, heading, 0f), 1f);
+					activevessel.gunBarrels[mountIndex].transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, 0f, elevation), 1f);
+					modifier += 1f;
 					if (fireguns)
 					{
-						ObjectPoolManager.CreatePooled(activevessel.muzzleFlash, activevessel.muzzleflashes[num3].transform.position, activevessel.muzzleflashes[num3].transform.rotation);
+						ObjectPoolManager.CreatePooled(activevessel.muzzleFlash, activevessel.muzzleflashes[mountIndex].transform.position, activevessel.muzzleflashes[mountIndex].transform.rotation);
 					}
 				}
 				else
 				{
 					float y = 0f;
-					if (transform2.name == "gunr" || transform2.name == "gunhr")
+					if (mount.name == "gunr" || mount.name == "gunhr")
 					{
 						y = 180f;
 					}
 					// Rear mounts are stowed facing aft, and barrels are levelled.
-					transform2.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, y, 0f), 1f);
-					activevessel.gunBarrels[num3].transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, 0f, 0f), 1f);
+					mount.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, y, 0f), 1f);
+					activevessel.gunBarrels[mountIndex].transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, 0f, 0f), 1f);
 				}
-				num3++;
+				mountIndex++;
 			}
-			num2 /= num3;
+			modifier /= mountIndex;
 		}
 		else if (GameDataManager.CurrentAction == 5)
 		{
@@ -811,33 +806,33 @@ public partial class UIFunctions: MonoBehaviour
 				// the beam only and train their launchers to match.
 				if (rotation <= 45f)
 				{
-					num2 = 1f;
+					modifier = 1f;
 				}
 				else
 				{
-					num2 = 0f;
+					modifier = 0f;
 				}
 			}
 			else if (this.HasTorpedoes(GameDataManager.ActiveShip))
 			{
 				if (rotation >= 45f && rotation <= 135f)
 				{
-					num2 = 1f;
+					modifier = 1f;
 					Transform[] torpedoLaunchers = activevessel.torpedoLaunchers;
 					for (int k = 0; k < torpedoLaunchers.Length; k++)
 					{
-						Transform transform3 = torpedoLaunchers[k];
-						transform3.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, num, 0f), 1f);
+						Transform launcher = torpedoLaunchers[k];
+						launcher.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, heading, 0f), 1f);
 					}
 				}
 				else
 				{
-					num2 = 0f;
+					modifier = 0f;
 					Transform[] torpedoLaunchers2 = activevessel.torpedoLaunchers;
 					for (int l = 0; l < torpedoLaunchers2.Length; l++)
 					{
-						Transform transform4 = torpedoLaunchers2[l];
-						transform4.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, 0f, 0f), 1f);
+						Transform launcher = torpedoLaunchers2[l];
+						launcher.transform.localRotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(0f, 0f, 0f), 1f);
 					}
 				}
 			}
@@ -846,64 +841,64 @@ public partial class UIFunctions: MonoBehaviour
 		{
 			if (rotation >= 135f)
 			{
-				num2 = 1f;
+				modifier = 1f;
 			}
 			else
 			{
-				num2 = 0f;
+				modifier = 0f;
 			}
 		}
-		return num2;
+		return modifier;
 	}
 	private void FineElevationUp()
 	{
-		float num = 45f;
+		float range = 45f;
 		if (this.finetunesliders.StateNum == 1)
 		{
-			num = 5f;
+			range = 5f;
 		}
 		// Each press moves 0.1 degree: 0.1/45 of a 45-degree slider, or 0.1/5 in fine mode.
-		this.ElevationSlider.Value = this.ElevationSlider.Value + 0.1f / num;
+		this.ElevationSlider.Value = this.ElevationSlider.Value + 0.1f / range;
 		this.SolutionUpdate();
 	}
 	private void FineElevationDown()
 	{
-		float num = 45f;
+		float range = 45f;
 		if (this.finetunesliders.StateNum == 1)
 		{
-			num = 5f;
+			range = 5f;
 		}
-		this.ElevationSlider.Value = this.ElevationSlider.Value - 0.1f / num;
+		this.ElevationSlider.Value = this.ElevationSlider.Value - 0.1f / range;
 		this.SolutionUpdate();
 	}
 	private void FineHeadingUp()
 	{
 		// The heading range is 90 degrees, 360 when option 1 is 1, or 10 in fine mode, so each
 		// press is about 0.1 degree.
-		float num = 90f;
+		float range = 90f;
 		if (GameDataManager.CurrentGameOptions[1] == 1)
 		{
-			num *= 4f;
+			range *= 4f;
 		}
 		if (this.finetunesliders.StateNum == 1)
 		{
-			num = 10f;
+			range = 10f;
 		}
-		this.HeadingSlider.Value = this.HeadingSlider.Value + 0.1f / num;
+		this.HeadingSlider.Value = this.HeadingSlider.Value + 0.1f / range;
 		this.SolutionUpdate();
 	}
 	private void FineHeadingDown()
 	{
-		float num = 90f;
+		float range = 90f;
 		if (GameDataManager.CurrentGameOptions[1] == 1)
 		{
-			num *= 4f;
+			range *= 4f;
 		}
 		if (this.finetunesliders.StateNum == 1)
 		{
-			num = 10f;
+			range = 10f;
 		}
-		this.HeadingSlider.Value = this.HeadingSlider.Value - 0.1f / num;
+		this.HeadingSlider.Value = this.HeadingSlider.Value - 0.1f / range;
 		this.SolutionUpdate();
 	}
 }

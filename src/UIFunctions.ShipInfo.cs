@@ -10,10 +10,10 @@ public partial class UIFunctions : MonoBehaviour
     void InfoDelegate(IUIObject control)
     {
         // Set the text on the InfoDescription UIButton
-        UIButton b = control as UIButton;
+        UIButton button = control as UIButton;
         // Data is cast straight to int, so every control wired to this delegate must be a UIButton
         // whose Data holds a boxed int. Any other control or Data value throws here.
-        int buttonid = (int)b.Data;
+        int buttonid = (int)button.Data;
         // The branches are upper bounds tested in order, so ids 99 and 100 both fall into the ship
         // branch. Id 99 gives ship index -1.
         if (buttonid < 99)

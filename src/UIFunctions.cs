@@ -462,14 +462,14 @@ public partial class UIFunctions : MonoBehaviour
 
 	void MigrateAchievements()
 	{
-		int[] running = new int[30];
+		int[] arcade = new int[30];
 		int[] casual = new int[30];
 		int[] easy = new int[30];
 		
 		// The three saved achievement lists are copied in place by position. A saved list longer
 		// than the target array throws.
 		casual = GameDataManager.Unpack(PreviewLabs.PlayerPrefs.GetString("Achievements"), ",");
-		running = GameDataManager.Unpack(PreviewLabs.PlayerPrefs.GetString("Achievementsarcade"), ",");
+		arcade = GameDataManager.Unpack(PreviewLabs.PlayerPrefs.GetString("Achievementsarcade"), ",");
 		easy = GameDataManager.Unpack(PreviewLabs.PlayerPrefs.GetString("Achievementseasy"), ",");
 		
 		int counter = 0;
@@ -479,7 +479,7 @@ public partial class UIFunctions : MonoBehaviour
 			counter++;
 		}
 		counter = 0;
-		foreach(int value in running)
+		foreach(int value in arcade)
 		{
 			gamedatamanager.achievementscompletedarcade[counter] = value;
 			counter++;
