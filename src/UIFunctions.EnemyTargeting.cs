@@ -256,27 +256,26 @@ public partial class UIFunctions : MonoBehaviour
 			return GameDataManager.playervesselsonlevel[0];
 		}
 		
-		// This mirrors ClosestEnemyVessel with >=, so ties also go to the higher slot. The
-		// variable names say "closest" but here they hold the farthest distance and slot.
-		float closestDistance = 0;
-		int closestPlayerSlot = 0;
+		// This mirrors ClosestEnemyVessel with >=, so ties also go to the higher slot.
+		float farthestDistance = 0;
+		int farthestPlayerSlot = 0;
 		
-		closestDistance = Vector3.Distance(ijnVessel.transform.position, GameDataManager.playershipsonlevel[0].transform.position);
+		farthestDistance = Vector3.Distance(ijnVessel.transform.position, GameDataManager.playershipsonlevel[0].transform.position);
 		
 		if(GameDataManager.escort1 != -1)
-		if(Vector3.Distance(ijnVessel.transform.position, GameDataManager.playershipsonlevel[1].transform.position) >= closestDistance)
+		if(Vector3.Distance(ijnVessel.transform.position, GameDataManager.playershipsonlevel[1].transform.position) >= farthestDistance)
 		{
-			closestDistance = Vector3.Distance(ijnVessel.transform.position, GameDataManager.playershipsonlevel[1].transform.position);
-			closestPlayerSlot = 1;
+			farthestDistance = Vector3.Distance(ijnVessel.transform.position, GameDataManager.playershipsonlevel[1].transform.position);
+			farthestPlayerSlot = 1;
 		}
 		if(GameDataManager.escort2 != -1)
-		if(Vector3.Distance(ijnVessel.transform.position, GameDataManager.playershipsonlevel[2].transform.position) >= closestDistance)
+		if(Vector3.Distance(ijnVessel.transform.position, GameDataManager.playershipsonlevel[2].transform.position) >= farthestDistance)
 		{
-			closestDistance = Vector3.Distance(ijnVessel.transform.position, GameDataManager.playershipsonlevel[2].transform.position);
-			closestPlayerSlot = 2;
+			farthestDistance = Vector3.Distance(ijnVessel.transform.position, GameDataManager.playershipsonlevel[2].transform.position);
+			farthestPlayerSlot = 2;
 		}
 		
-		return GameDataManager.playervesselsonlevel[closestPlayerSlot];
+		return GameDataManager.playervesselsonlevel[farthestPlayerSlot];
 	}
 	
 	//check which player ship is in the middle distance from the AI ship
@@ -420,35 +419,35 @@ public partial class UIFunctions : MonoBehaviour
 		else//assume 3 vessels, the highest number capable
 		{
 			//calculate the one player vessel that is deployed, that we are not aiming for
-			Vector3 a = playerVessel.transform.position;
-			Vector3 b = Vector3.zero;
-			Vector3 c = Vector3.zero;
+			Vector3 ourTarget = playerVessel.transform.position;
+			Vector3 firstOtherTarget = Vector3.zero;
+			Vector3 secondOtherTarget = Vector3.zero;
 			//if our target is the player's flag, ignore it, 
-			if(Vector3.Distance(a, GameDataManager.playervesselsonlevel[0].transform.position) < 0.01f)
+			if(Vector3.Distance(ourTarget, GameDataManager.playervesselsonlevel[0].transform.position) < 0.01f)
 			{
-				b = GameDataManager.playervesselsonlevel[1].transform.position;
-				c = GameDataManager.playervesselsonlevel[2].transform.position;
+				firstOtherTarget = GameDataManager.playervesselsonlevel[1].transform.position;
+				secondOtherTarget = GameDataManager.playervesselsonlevel[2].transform.position;
 			}
 			//otherwise if our target isn't the first escort and is depoyed, ignore it
-			else if(Vector3.Distance(a, GameDataManager.playervesselsonlevel[1].transform.position) < 0.01f)
+			else if(Vector3.Distance(ourTarget, GameDataManager.playervesselsonlevel[1].transform.position) < 0.01f)
 			{
-				b = GameDataManager.playervesselsonlevel[0].transform.position;
-				c = GameDataManager.playervesselsonlevel[2].transform.position;
+				firstOtherTarget = GameDataManager.playervesselsonlevel[0].transform.position;
+				secondOtherTarget = GameDataManager.playervesselsonlevel[2].transform.position;
 			}
 			//otherwise if our target isn't the second escort, it MUST be the third
 			else
 			{
-				b = GameDataManager.playervesselsonlevel[0].transform.position;
-				c = GameDataManager.playervesselsonlevel[1].transform.position;
+				firstOtherTarget = GameDataManager.playervesselsonlevel[0].transform.position;
+				secondOtherTarget = GameDataManager.playervesselsonlevel[1].transform.position;
 			}
 			
 			//find the midpoint of the two ships we don't target
-			Vector3 d = Vector3.Lerp(b, c, 0.5f);
+			Vector3 otherTargetsMidpoint = Vector3.Lerp(firstOtherTarget, secondOtherTarget, 0.5f);
 			
 			//find the angle of the ship we are targeting to the midpoint of the other two ships we do not target
 			//and set the angle to that vector
-			panCam.position = a;
-			panCam.LookAt(d);
+			panCam.position = ourTarget;
+			panCam.LookAt(otherTargetsMidpoint);
 			return panCam.eulerAngles.y;
 		}
 		

@@ -427,7 +427,7 @@ public partial class UIFunctions : MonoBehaviour {
 		return activeEnemyShips;
 	}
 	
-	public void AircraftCamera(Transform position, bool follow, float distance, float y, bool checkmessage) {
+	public void AircraftCamera(Transform target, bool follow, float distance, float y, bool checkmessage) {
 		if (GameDataManager.followIJN || follow) {
 			// The current zoom is saved before it is overwritten, so it can be put back after the
 			// aircraft view.
@@ -435,11 +435,11 @@ public partial class UIFunctions : MonoBehaviour {
 			ManualCameraZoom.distance = distance;
 			ManualCameraZoom.minAircraftDistance = distance;
 			ManualCameraZoom.y = y;
-			ManualCameraZoom.target = position;
+			ManualCameraZoom.target = target;
 			ManualCameraZoom.followingAircraft = true;
 
 			if (GameDataManager.followIJNAutoRotate || follow) {
-				ManualCameraZoom.x = position.eulerAngles.y;
+				ManualCameraZoom.x = target.eulerAngles.y;
 			}
 		}
 
@@ -709,25 +709,25 @@ public partial class UIFunctions : MonoBehaviour {
 	}
 	
 	bool AllEnemyDone() {
-		int numberremaining=0;
+		int numberdone=0;
 		
 		// A ship counts as done after two actions, when sinking or capsizing, or when above y
 		// 1500. The round ends when all ships are done.
 		if (GameDataManager.enemyvesselsonlevel[0].takenaction > 1 || GameDataManager.enemyvesselsonlevel[0].isSinking || GameDataManager.enemyvesselsonlevel[0].isCapsizing || GameDataManager.enemyvesselsonlevel[0].transform.position.y > 1500) {
-			numberremaining++;
+			numberdone++;
 		}
 		if (GameDataManager.enemyNumberofShips > 2) {
 			if (GameDataManager.enemyvesselsonlevel[2].takenaction > 1 || GameDataManager.enemyvesselsonlevel[2].isSinking || GameDataManager.enemyvesselsonlevel[2].isCapsizing || GameDataManager.enemyvesselsonlevel[2].transform.position.y > 1500) {
-				numberremaining++;
+				numberdone++;
 			}
 		}
 		if (GameDataManager.enemyNumberofShips > 1) {
 			if (GameDataManager.enemyvesselsonlevel[1].takenaction > 1 || GameDataManager.enemyvesselsonlevel[1].isSinking || GameDataManager.enemyvesselsonlevel[1].isCapsizing || GameDataManager.enemyvesselsonlevel[1].transform.position.y > 1500) {
-				numberremaining++;
+				numberdone++;
 			}
 		}
 		
-		if (numberremaining == GameDataManager.enemyNumberofShips ){
+		if (numberdone == GameDataManager.enemyNumberofShips ){
 			return true;
 		} else { 
 			return false;

@@ -142,7 +142,7 @@ public partial class UIFunctions : MonoBehaviour
 
             // Armor is halved in the outer quarter of the gun range, so shells at long range count
             // as penetrating more easily.
-            float usnArmor = gamedatamanager.shipdata_beltarmor[(int)usnShipID];
+            float usnArmor = gamedatamanager.shipdata_beltarmor[usnShipID];
             if (distance / gunparameters.z > 0.75f)
             {
                 usnArmor /= 2;
@@ -765,8 +765,6 @@ public partial class UIFunctions : MonoBehaviour
 
         degreesHeading += xoffset;
 
-        Vector3 targetDir = usnLocation - transform.position;
-        Vector3 forwarddir = transform.forward;
 
 
 
@@ -1121,7 +1119,7 @@ public partial class UIFunctions : MonoBehaviour
                 break;
             case 6:
 
-                GameObject Aircraft2 = ijnAircraftBomb;
+                GameObject bomberModel = ijnAircraftBomb;
 
 
                 // Bombers spawn at height 1008; kamikazes spawn at 1001. Islands never send
@@ -1133,7 +1131,7 @@ public partial class UIFunctions : MonoBehaviour
                 }
                 if (kamikaze)
                 {
-                    Aircraft2 = ijnAircraftKamikaze;
+                    bomberModel = ijnAircraftKamikaze;
                     altitude = 1001;
                 }
 
@@ -1141,17 +1139,17 @@ public partial class UIFunctions : MonoBehaviour
                 {
                     if (IsAircraftCarrier(shipID))
                     {
-                        Aircraft2 = AircraftBomber2;
+                        bomberModel = AircraftBomber2;
                     }
                     else
                     {
-                        Aircraft2 = AircraftBomber;
+                        bomberModel = AircraftBomber;
                     }
                 }
 
 
 
-                GameObject aerialBomber = ObjectPoolManager.CreatePooled(Aircraft2, new Vector3(playerVessel.transform.position.x, altitude, playerVessel.transform.position.z), Quaternion.Euler(0, playerVessel.transform.rotation.eulerAngles.y + 90f, 0));
+                GameObject aerialBomber = ObjectPoolManager.CreatePooled(bomberModel, new Vector3(playerVessel.transform.position.x, altitude, playerVessel.transform.position.z), Quaternion.Euler(0, playerVessel.transform.rotation.eulerAngles.y + 90f, 0));
                 aerialBomber.transform.Translate(Vector3.forward * Random.Range(-aircrafttargetarea, aircrafttargetarea));
                 weaponRotation = Quaternion.Euler(0, Random.Range(0f, 360f), 0);
                 aerialBomber.transform.localRotation = Quaternion.Slerp(transform.rotation, weaponRotation, 1);
