@@ -496,8 +496,6 @@ public class Aircraft : MonoBehaviour
 			shotDownPercent -= (shotDownPercent / 10f * GameDataManager.playershipxpbonus);
 		}
 	
-		int currentAction = GameDataManager.CurrentAction;
-		
 		if (whichNavy == GameDataManager.playerNavy)
 		{
 			// Player aircraft spawn 15 units behind, or 30 units for action 14, which lengthens
@@ -683,7 +681,7 @@ public class Aircraft : MonoBehaviour
 							currentPosition,
 							currentRotation);
 
-						Projectile projectile = aBomb.GetComponent<Projectile>();
+						Projectile bombProjectile = aBomb.GetComponent<Projectile>();
 
 						aBomb.rigidbody.AddRelativeForce(Vector3.forward * 75f);
 
@@ -696,14 +694,14 @@ public class Aircraft : MonoBehaviour
 						
 						if (actionToTake == 1)
 						{
-							projectile.projectileCalibre = 7f;
-							projectile.projectileDamageModifier = 2f;
+							bombProjectile.projectileCalibre = 7f;
+							bombProjectile.projectileDamageModifier = 2f;
 							actionToTake = 0;
 						}
 						else
 						{
-							projectile.projectileCalibre = 5f;
-							projectile.projectileDamageModifier = 1.34f;
+							bombProjectile.projectileCalibre = 5f;
+							bombProjectile.projectileDamageModifier = 1.34f;
 							actionToTake = 0;
 						}
 
@@ -716,7 +714,7 @@ public class Aircraft : MonoBehaviour
 							currentPosition,
 							currentRotation);
 
-						Projectile projectile = aBomb.GetComponent<Projectile>();
+						Projectile bombProjectile = aBomb.GetComponent<Projectile>();
 
 						aBomb.rigidbody.AddRelativeForce(Vector3.forward * 75f);
 
@@ -729,14 +727,14 @@ public class Aircraft : MonoBehaviour
 						
 						if (actionToTake == 1)
 						{
-							projectile.projectileCalibre = 12f;
-							projectile.projectileDamageModifier = 4f;
+							bombProjectile.projectileCalibre = 12f;
+							bombProjectile.projectileDamageModifier = 4f;
 							actionToTake = 0;
 						}
 						else
 						{
-							projectile.projectileCalibre = 9f;
-							projectile.projectileDamageModifier = 3f;
+							bombProjectile.projectileCalibre = 9f;
+							bombProjectile.projectileDamageModifier = 3f;
 							actionToTake = 0;
 						}
 
@@ -822,10 +820,10 @@ public class Aircraft : MonoBehaviour
 						currentPosition,
 						currentRotation);
 
-					Projectile projectile = aBomb.GetComponent<Projectile>();
-					projectile.projectileArmorPiercing = 2f;
-					projectile.projectileCalibre = 7f;
-					projectile.projectileDamageModifier = 2f;
+					Projectile bombProjectile = aBomb.GetComponent<Projectile>();
+					bombProjectile.projectileArmorPiercing = 2f;
+					bombProjectile.projectileCalibre = 7f;
+					bombProjectile.projectileDamageModifier = 2f;
 					
 					aBomb.rigidbody.AddRelativeForce(Vector3.forward * 75f);
 					
@@ -842,10 +840,10 @@ public class Aircraft : MonoBehaviour
 						currentPosition,
 						currentRotation);
 
-					Projectile projectile = aBomb.GetComponent<Projectile>();
-					projectile.projectileArmorPiercing = 1f;
-					projectile.projectileCalibre = 10.5f;
-					projectile.projectileDamageModifier = 3f;
+					Projectile bombProjectile = aBomb.GetComponent<Projectile>();
+					bombProjectile.projectileArmorPiercing = 1f;
+					bombProjectile.projectileCalibre = 10.5f;
+					bombProjectile.projectileDamageModifier = 3f;
 					
 					aBomb.rigidbody.AddRelativeForce(Vector3.forward * 75f);
 					
@@ -1142,12 +1140,12 @@ public class Aircraft : MonoBehaviour
 			Vector3 randomPoint = Random.insideUnitSphere;
 			
 			float randomX = position.x + randomPoint.x;
-			float aircraftY = position.y + randomPoint.y;
+			float randomY = position.y + randomPoint.y;
 			float randomZ = position.z + randomPoint.z;
 
 			// Near the waterline and not over an island target, the burst is shown as a small
 			// water splash instead of an airburst.
-			if (aircraftY < 1000.1 &&
+			if (randomY < 1000.1 &&
 			    !island)
 			{
 				ObjectPoolManager.CreatePooled(tinysplash, new Vector3(randomX, 999.55f + Random.value * 0.2f, randomZ),
@@ -1155,7 +1153,7 @@ public class Aircraft : MonoBehaviour
 			}
 			else
 			{
-				ObjectPoolManager.CreatePooled(flakburst, new Vector3(randomX, aircraftY, randomZ), transform.rotation);
+				ObjectPoolManager.CreatePooled(flakburst, new Vector3(randomX, randomY, randomZ), transform.rotation);
 			}
 		}
 	}
@@ -1190,15 +1188,8 @@ public class Aircraft : MonoBehaviour
 	/// </summary>
 	private void DisableAAA(Vessel activeVessel)
 	{
-		bool disableAAA = false;
-		
-		disableAAA = true;
-		
-		if (disableAAA)
-		{
-			activeVessel.tracerEmitter.emit = false;
-			activeVessel.tracerEmitter.audio.Stop();
-		}
+		activeVessel.tracerEmitter.emit = false;
+		activeVessel.tracerEmitter.audio.Stop();
 	}
 	
 	/// <summary>
@@ -1264,11 +1255,11 @@ public class Aircraft : MonoBehaviour
 	{
 		float xValue = Random.value / 2f;
 		float yValue = 5.172f * Mathf.Pow(distance, -2.0612f);
-		float yValue2 = Random.value / 4f;
+		float ySpread = Random.value / 4f;
 		
 		if (Random.value < 0.5f)
 		{
-			yValue2 *= -1f;
+			ySpread *= -1f;
 		}
 		
 		if (Random.value < 0.5f)
@@ -1283,7 +1274,7 @@ public class Aircraft : MonoBehaviour
 			yValue /= 2f;
 		}
 
-		yValue = yValue + yValue * yValue2;
+		yValue = yValue + yValue * ySpread;
 		
 		if (GameDataManager.playerNavy != whichNavy)
 		{

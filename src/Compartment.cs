@@ -142,7 +142,6 @@ public class Compartment : MonoBehaviour
         bool superstructurehit = false;
         bool bouyancyhit = false;
         float modifiedDamage = 0;
-        float modifiedDamageBACKUP = 0;
         float finalModifiedDamage = 0;
         Transform projectilelocation = otherObject.transform;
 
@@ -247,19 +246,19 @@ public class Compartment : MonoBehaviour
             }
             if(otherProjectileNavy != GameDataManager.playerNavy && otherProjectile.weaponType == 1) //told are they under attack
             {
-                Vessel colliderVessel = GameObject.FindGameObjectWithTag(GameDataManager.enemyshootertag).GetComponent<Vessel>();
-                colliderVessel.lastShotHit = true;
+                Vessel shooterVessel = GameObject.FindGameObjectWithTag(GameDataManager.enemyshootertag).GetComponent<Vessel>();
+                shooterVessel.lastShotHit = true;
                 if(activeVessel.tag == "USN0" || activeVessel.tag == "IJN0")
                 {
-                    colliderVessel.lastPlayerSlotAttacked = 0;
+                    shooterVessel.lastPlayerSlotAttacked = 0;
                 }
                 else if(activeVessel.tag == "USN1" || activeVessel.tag == "IJN1")
                 {
-                    colliderVessel.lastPlayerSlotAttacked = 1;
+                    shooterVessel.lastPlayerSlotAttacked = 1;
                 }
                 else if(activeVessel.tag == "USN2" || activeVessel.tag == "IJN2")
                 {
-                    colliderVessel.lastPlayerSlotAttacked = 2;
+                    shooterVessel.lastPlayerSlotAttacked = 2;
                 }
             } //end told are they under attack
             otherProjectile.alreadyHit++;
@@ -269,7 +268,6 @@ public class Compartment : MonoBehaviour
         else if(otherObject.name == "ijn_kamikaze(Clone)" || otherObject.name == "ijn_okha(Clone)" || otherObject.name == "ijn_aircraft bomb(Clone)" || otherObject.name == "ijn_aircraft torpedo(Clone)" || otherObject.name == "usn_aircraft bomb(Clone)" || otherObject.name == "usn_aircraft torpedo(Clone)" || otherObject.name == "usn_aircraft2 bomb(Clone)" || otherObject.name == "usn_aircraft2 torpedo(Clone)")
         {
             Aircraft otherAircraft = otherObject.GetComponent<Aircraft>();
-            int otherAircraftNavy = otherAircraft.whichNavy;
             if(compartmentType == 4)
             {
                 otherAircraft.projectile.projectileThroughDeck = compartmentArmor;
@@ -299,7 +297,7 @@ public class Compartment : MonoBehaviour
             }
             blastradius = otherBlastzone.collisionvolume.radius;
             // Blasts from water hits still count as having dealt damage, which switches on the
-            // distance penalty at line 373.
+            // distance penalty below.
             if(!otherBlastzone.parentprojectile.waterHit)
             {
                 bouyancyhit = true;
@@ -310,19 +308,19 @@ public class Compartment : MonoBehaviour
             }
             if(otherBlastzone.parentprojectile.whichNavy != GameDataManager.playerNavy && otherBlastzone.parentprojectile.weaponType == 1) //told ai is under attack
             {
-                Vessel colliderVessel = GameObject.FindGameObjectWithTag(GameDataManager.enemyshootertag).GetComponent<Vessel>();
-                colliderVessel.lastShotHit = true;
+                Vessel shooterVessel = GameObject.FindGameObjectWithTag(GameDataManager.enemyshootertag).GetComponent<Vessel>();
+                shooterVessel.lastShotHit = true;
                 if(activeVessel.tag == "USN0" || activeVessel.tag == "IJN0")
                 {
-                    colliderVessel.lastPlayerSlotAttacked = 0;
+                    shooterVessel.lastPlayerSlotAttacked = 0;
                 }
                 else if(activeVessel.tag == "USN1" || activeVessel.tag == "IJN1")
                 {
-                    colliderVessel.lastPlayerSlotAttacked = 1;
+                    shooterVessel.lastPlayerSlotAttacked = 1;
                 }
                 else if(activeVessel.tag == "USN2" || activeVessel.tag == "IJN2")
                 {
-                    colliderVessel.lastPlayerSlotAttacked = 2;
+                    shooterVessel.lastPlayerSlotAttacked = 2;
                 }
             }
 		
@@ -411,7 +409,7 @@ public class Compartment : MonoBehaviour
             {
                 // The radius is normalised to the shell size: radius/(calibre/25)*100. With
                 // calibre 50, radius 0.5 gives 25 and takes no penalty. Radius 1.0 gives 50, which
-                // halves the damage at line 375.
+                // halves the damage below.
                 blastradius = blastradius/(otherBlastzone.parentprojectile.projectileCalibre/25)*100;
                 if(blastradius > 30f)
                 {
@@ -445,8 +443,8 @@ public class Compartment : MonoBehaviour
                 if(otherBlastzone.parentprojectile.projectileThroughDeck == 0) //normal fire
                 {
                     // Normal fire: angle 0 gives 2x, 37.5 gives 1x and 75 gives 0. Angles beyond
-                    // 75 go negative, and line 523 then replaces the result with a tiny random
-                    // minimum.
+                    // 75 go negative, and the minimum-damage check below then replaces the result
+                    // with a tiny random minimum.
                     modangle = (150 - tempaoi*2)/75;
                 }
                 else //plunging fire
@@ -468,26 +466,26 @@ public class Compartment : MonoBehaviour
             }
             if(otherBlastzone.parentprojectile.whichNavy != GameDataManager.playerNavy && otherBlastzone.parentprojectile.weaponType == 1) //told ai is under attack
             {
-                Vessel colliderVessel = GameObject.FindGameObjectWithTag(GameDataManager.enemyshootertag).GetComponent<Vessel>();
+                Vessel shooterVessel = GameObject.FindGameObjectWithTag(GameDataManager.enemyshootertag).GetComponent<Vessel>();
                 // Under 0.1 damage the enemy AI treats its shot as a miss.
                 if(finalModifiedDamage < 0.1f) //too little damage counts as a miss for the ai
                 {
-                    colliderVessel.lastShotHit = false;
+                    shooterVessel.lastShotHit = false;
                 }
                 else
                 {
-                    colliderVessel.lastShotHit = true;
+                    shooterVessel.lastShotHit = true;
                     if(activeVessel.tag == "USN0" || activeVessel.tag == "IJN0")
                     {
-                        colliderVessel.lastPlayerSlotAttacked = 0;
+                        shooterVessel.lastPlayerSlotAttacked = 0;
                     }
                     else if(activeVessel.tag == "USN1" || activeVessel.tag == "IJN1")
                     {
-                        colliderVessel.lastPlayerSlotAttacked = 1;
+                        shooterVessel.lastPlayerSlotAttacked = 1;
                     }
                     else if(activeVessel.tag == "USN2" || activeVessel.tag == "IJN2")
                     {
-                        colliderVessel.lastPlayerSlotAttacked = 2;
+                        shooterVessel.lastPlayerSlotAttacked = 2;
                     }
                 }
             } //end told are they under attack
@@ -611,7 +609,6 @@ public class Compartment : MonoBehaviour
                 finalModifiedDamage = 0.3f + Random.value*0.3f;
             }
         }
-        modifiedDamageBACKUP = finalModifiedDamage;
 
         float currentDamage = 0;
         // Turns the fraction into damage points, so 0.5 on a compartment with max 2 gives 1.
@@ -644,26 +641,22 @@ public class Compartment : MonoBehaviour
             {
                 currentDamage *= 2;
             }
-            bool calculateLowestY = false;
-            // The hull case adds damage without a cap here; line 740 clamps it afterwards.
+            // The hull case adds damage without a cap here; the maximum check after the switch
+            // clamps it afterwards.
             compartmentCurrentDamage += currentDamage;
-            calculateLowestY = true;
             float projectileLandingY = otherObject.transform.position.y;
-            if(calculateLowestY)
-            {
-                lowestYValue = projectileLandingY - 1000; //offset by 1000
-                // Every hull hit slows the ship by half of the damage it dealt, so 0.4 damage
-                // leaves 80% speed.
-                activeVessel.shipSpeed.y *= (1-currentDamage/2);
-            }
+            lowestYValue = projectileLandingY - 1000; //offset by 1000
+            // Every hull hit slows the ship by half of the damage it dealt, so 0.4 damage
+            // leaves 80% speed.
+            activeVessel.shipSpeed.y *= (1-currentDamage/2);
             if(compartmentCurrentDamage > compartmentMaximumDamage/4)
             {
                 if(!superstructurehit)
                 {
                     SetAblaze(projectilelocation, bouyancyhit);
                 }
-                // Adds to the fraction that feeds vessel total damage at line 753, not to this
-                // compartment.
+                // Adds to the fraction that feeds vessel total damage after the switch, not to
+                // this compartment.
                 finalModifiedDamage += 0.05f;
             }
             break;
@@ -746,7 +739,7 @@ public class Compartment : MonoBehaviour
                         magazineY = 1000.15f;
                         compartmentCurrentDamage = compartmentMaximumDamage;
                     }
-                    GameObject newClone = ObjectPoolManager.CreatePooled(activeVessel.magazineExplosion, new Vector3(transform.position.x, magazineY, transform.position.z), Quaternion.identity);
+                    ObjectPoolManager.CreatePooled(activeVessel.magazineExplosion, new Vector3(transform.position.x, magazineY, transform.position.z), Quaternion.identity);
                     if(activeVessel.name == "yamato(Clone)" || activeVessel.name == "kongo(Clone)" || activeVessel.name == "iowa(Clone)")
                     {
                         GameDataManager.maghit = true;
@@ -828,11 +821,11 @@ public class Compartment : MonoBehaviour
                 {
                     if(compartmentType == 3)
                     {
-                        GameObject newClone = ObjectPoolManager.CreatePooled(activeVessel.magazineExplosion, transform.position, Quaternion.identity);
+                        ObjectPoolManager.CreatePooled(activeVessel.magazineExplosion, transform.position, Quaternion.identity);
                     }
                     else
                     {
-                        GameObject newClone = ObjectPoolManager.CreatePooled(activeVessel.secondaryExplosion, transform.position, Quaternion.identity);
+                        ObjectPoolManager.CreatePooled(activeVessel.secondaryExplosion, transform.position, Quaternion.identity);
                     }
                 }
                 // A ground target sinks only once every one of its other compartments is at
@@ -937,7 +930,7 @@ public class Compartment : MonoBehaviour
         // A 35% chance of a secondary explosion, only on direct hull hits to real ships.
         if(Random.value < 0.35f && !isdestructible && compartmentType == 0 && directhit)
         {
-            GameObject newAblaze = ObjectPoolManager.CreatePooled(activeVessel.secondaryExplosion, transform.position, Quaternion.identity);
+            ObjectPoolManager.CreatePooled(activeVessel.secondaryExplosion, transform.position, Quaternion.identity);
         }
         // Only the first fire on a vessel places and starts its smoke. Later fires change nothing.
         if(!activeVessel.vesselIsBurning)
@@ -1026,7 +1019,7 @@ public class Compartment : MonoBehaviour
         // when the caller asks for it.
         if(!finalCompartment.isSinking && explosion) //if a magazine blowout above water
         {
-            GameObject newClone = ObjectPoolManager.CreatePooled(activeVessel.magazineExplosion, new Vector3(finalCompartment.transform.position.x, finalCompartment.transform.position.y, finalCompartment.transform.position.z), Quaternion.identity);
+            ObjectPoolManager.CreatePooled(activeVessel.magazineExplosion, new Vector3(finalCompartment.transform.position.x, finalCompartment.transform.position.y, finalCompartment.transform.position.z), Quaternion.identity);
         }
         finalCompartment.isSinking = true;
         // Both values are set equal to 1.1, so this compartment counts as full. Because isSinking

@@ -302,7 +302,6 @@ public class Projectile : MonoBehaviour
 
 
 		currentPosition = transform.position;
-		int CurrentAction = GameDataManager.CurrentAction;
 
 		//Points forward while following path, even after hitting target
 		Quaternion rotation = transform.rotation;
@@ -524,15 +523,15 @@ public void CreateExplosionEffect(float calibre)
 	// Explosion size is chosen by calibre: above 12, above 7, or otherwise.
 	if(calibre > 12)
 	{
-		GameObject explosion = ObjectPoolManager.CreatePooled(Explosion[0], currentPosition, Quaternion.identity);
+		ObjectPoolManager.CreatePooled(Explosion[0], currentPosition, Quaternion.identity);
 	}
 	else if(calibre > 7)
 	{
-		GameObject explosion = ObjectPoolManager.CreatePooled(Explosion[1], currentPosition, Quaternion.identity);
+		ObjectPoolManager.CreatePooled(Explosion[1], currentPosition, Quaternion.identity);
 	}
 	else
 	{
-		GameObject explosion = ObjectPoolManager.CreatePooled(Explosion[2], currentPosition, Quaternion.identity);
+		ObjectPoolManager.CreatePooled(Explosion[2], currentPosition, Quaternion.identity);
 	}
 
 	if(isaircraft && aircraft.smoke[0].isPlaying)
@@ -595,11 +594,11 @@ public void CreateSplashEffect(float calibre)
 			Vector3 RaycastPosition = Vector3.zero;
 			RaycastHit hit;
 			// Every layer except layer 13 is hit.
-			int layerMask2 = 1 << 13;
-			layerMask2 = ~layerMask2;
+			int layerMask = 1 << 13;
+			layerMask = ~layerMask;
 			// The ray is cast down from y = 1005 for 20 units. It snaps the round to the ground it
 			// hits; if nothing is hit, the effect spawns at the world origin.
-			if (Physics.Raycast( new Vector3 (transform.position.x, 1005, transform.position.z) , (-Vector3.up), out hit, 20f, layerMask2))
+			if (Physics.Raycast( new Vector3 (transform.position.x, 1005, transform.position.z) , (-Vector3.up), out hit, 20f, layerMask))
 			{
 				RaycastPosition = hit.point;
 				transform.position = RaycastPosition;
@@ -673,14 +672,14 @@ public void CreateBlastEffect(Vector3 location)
 				{
 					//Save to playervessel vars
 					GameObject player = GameDataManager.playershipsonlevel[GameDataManager.activePlayerSlot];
-					Vessel players = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot];
+					Vessel playerVessel = GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot];
 									
 					float dX = transform.position.x - player.transform.position.x;
 					float dY = transform.position.z - player.transform.position.z;
 
 					// Stores the impact offset from the player's ship (x and z) with the range, so
 					// the aiming aid can use it.
-					players.shotHistory[players.shotsfired] = new Vector4(players.shotHistory[players.shotsfired].x, distanceTraveled, dX, dY);
+					playerVessel.shotHistory[playerVessel.shotsfired] = new Vector4(playerVessel.shotHistory[playerVessel.shotsfired].x, distanceTraveled, dX, dY);
 				}
 			}
 		}
