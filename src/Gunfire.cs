@@ -25,7 +25,6 @@ public class Gunfire: MonoBehaviour
 	
 	void FixedUpdate()
 	{
-		Vector3 previousposition = transform.position;
 		transform.Translate(Vector3.right * 0.02f * Time.deltaTime);
 		
 		if(timer < 0)

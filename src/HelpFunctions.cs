@@ -58,17 +58,13 @@ public class HelpFunctions : MonoBehaviour
 		
 		if(PreviewLabs.PlayerPrefs.GetFloat("GameVersion") >= 2)
 		{		
-		string opts = PreviewLabs.PlayerPrefs.GetString("Options");
-		CurrentGameOptions = Unpack(opts, ",");
+		CurrentGameOptions = Unpack(PreviewLabs.PlayerPrefs.GetString("Options"), ",");
 			
-		string achesStr = PreviewLabs.PlayerPrefs.GetString("Achievements");
-		achievementscompleted = Unpack(achesStr, ",");
+		achievementscompleted = Unpack(PreviewLabs.PlayerPrefs.GetString("Achievements"), ",");
 			
-		string achesStrE = PreviewLabs.PlayerPrefs.GetString("Achievementseasy");
-		achievementscompletedeasy = Unpack(achesStrE, ",");
+		achievementscompletedeasy = Unpack(PreviewLabs.PlayerPrefs.GetString("Achievementseasy"), ",");
 			
-		string achesStrA = PreviewLabs.PlayerPrefs.GetString("Achievementsarcade");
-		achievementscompletedarcade = Unpack(achesStrA, ",");
+		achievementscompletedarcade = Unpack(PreviewLabs.PlayerPrefs.GetString("Achievementsarcade"), ",");
 		
 		}
 		
@@ -84,10 +80,10 @@ public class HelpFunctions : MonoBehaviour
 		PreviewLabs.PlayerPrefs.SetFloat("camerasensitivity", CameraSlider.Value);
 		PreviewLabs.PlayerPrefs.SetInt("graphicsdetail", graphicsQuality.StateNum);
 		PreviewLabs.PlayerPrefs.SetInt("windState", 1);
-		bool temp = true;
+		bool playcombatmusic = true;
 		if(combatMusic.StateNum != 0)
-			temp = false;
-		PreviewLabs.PlayerPrefs.SetBool("combatmusic", temp);
+			playcombatmusic = false;
+		PreviewLabs.PlayerPrefs.SetBool("combatmusic", playcombatmusic);
         PreviewLabs.PlayerPrefs.Flush();
 	}
 
@@ -111,18 +107,18 @@ public class HelpFunctions : MonoBehaviour
 	
 	void VolumeUpdate()
 	{
-		float temp = VolumeSlider.Value;
-		if (temp > 0.74)
+		float volume = VolumeSlider.Value;
+		if (volume > 0.74)
 		{
 			volumedisplay.StopAnim();
 			volumedisplay.PlayAnim(0);
 		}
-		else if (temp > 0.49)
+		else if (volume > 0.49)
 		{
 			volumedisplay.StopAnim();
 			volumedisplay.PlayAnim(1);	
 		}
-		else if (temp > 0.24)
+		else if (volume > 0.24)
 		{
 			volumedisplay.StopAnim();
 			volumedisplay.PlayAnim(2);										
@@ -136,18 +132,18 @@ public class HelpFunctions : MonoBehaviour
 	
 	void MusicUpdate()
 	{
-		float temp = MusicSlider.Value;
-		if (temp > 0.74)
+		float volume = MusicSlider.Value;
+		if (volume > 0.74)
 		{
 			musicdisplay.StopAnim();
 			musicdisplay.PlayAnim(0);
 		}
-		else if (temp > 0.49)
+		else if (volume > 0.49)
 		{
 			musicdisplay.StopAnim();
 			musicdisplay.PlayAnim(1);	
 		}
-		else if (temp > 0.24)
+		else if (volume > 0.24)
 		{
 			musicdisplay.StopAnim();
 			musicdisplay.PlayAnim(2);										
@@ -457,33 +453,33 @@ public class HelpFunctions : MonoBehaviour
 	
 	public string Pack(int[] arraytopack, string delimiter) 
 	{
-		string tmp = string.Empty;
+		string packed = string.Empty;
 		
 		for (int i = 0; i < arraytopack.Length; i++) 
 		{
 			if (i < (arraytopack.Length-1))
 			{
-				tmp += arraytopack[i] + delimiter;
+				packed += arraytopack[i] + delimiter;
 			}
 			else 
 			{
-				tmp += arraytopack[i];
+				packed += arraytopack[i];
 			}
 		}
 		
-		return tmp;
+		return packed;
 	}
 	
 	public static int[] Unpack(string str, string delimiter) 
 	{
         string[] unpacked = Regex.Split(str, delimiter);
-		int[] tmp = new int[unpacked.Length];
+		int[] values = new int[unpacked.Length];
 		
 		
 		for (int i = 0; i < unpacked.Length; i++) {				
-		tmp[i] = System.Convert.ToInt32(unpacked[i]); 
+		values[i] = System.Convert.ToInt32(unpacked[i]); 
 		}
-        return tmp;
+        return values;
 	}	
 	
 	void OpenFacebook()

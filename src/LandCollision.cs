@@ -12,7 +12,7 @@ public class LandCollision : MonoBehaviour
 				thiscoll.KillAircraft();
 				thiscoll.projectile.alreadyHit++;
 				thiscoll.projectile.explodeSprite++;
-				GameObject tempExplosion = ObjectPoolManager.CreatePooled(thiscoll.projectile.Explosion[0], thiscoll.transform.position, Quaternion.identity);
+				ObjectPoolManager.CreatePooled(thiscoll.projectile.Explosion[0], thiscoll.transform.position, Quaternion.identity);
 				return;
 		}
 		
@@ -67,8 +67,7 @@ public class LandCollision : MonoBehaviour
 			thechosenone.takenaction = 2;
 			thechosenone.vesselTotalDamage = 5;
 			
-			GameObject playeractualarmor = thechosenone.gameObject;
-				playeractualarmor.audio.PlayOneShot(thechosenone.screech1);
+			thechosenone.gameObject.audio.PlayOneShot(thechosenone.screech1);
 			
 			thechosenone.vesselTotalFlooding = 2;
 			

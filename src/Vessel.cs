@@ -351,14 +351,14 @@ public class Vessel : MonoBehaviour
 		}
 		float sx = 0, sz = 0, sd = 0, sxx = 0, szz = 0, sxd = 0, szd = 0, flood = 0;
 		bool rising = false;
-		foreach(Compartment item in bouyancyCompartments)
+		foreach(Compartment compartment in bouyancyCompartments)
 		{
-			Vector3 p = item.transform.localPosition;
-			float d = item.floodingAmount * item.compartmentHeight;
+			Vector3 p = compartment.transform.localPosition;
+			float d = compartment.floodingAmount * compartment.compartmentHeight;
 			sx += p.x; sz += p.z; sd += d;
 			sxx += p.x * p.x; szz += p.z * p.z; sxd += p.x * d; szd += p.z * d;
-			flood += item.floodingAmount;
-			if(item.floodingAmount < item.compartmentCurrentDamage && item.floodingAmount < item.compartmentMaximumDamage)
+			flood += compartment.floodingAmount;
+			if(compartment.floodingAmount < compartment.compartmentCurrentDamage && compartment.floodingAmount < compartment.compartmentMaximumDamage)
 			{
 				rising = true;
 			}
@@ -394,13 +394,13 @@ public class Vessel : MonoBehaviour
 
 	public void WakeVessel(float seconds)
 	{
-		foreach(Compartment item in bouyancyCompartments)
+		foreach(Compartment compartment in bouyancyCompartments)
 		{
-			item.isSleeping = false;
+			compartment.isSleeping = false;
 		}
-		foreach(Compartment item in otherCompartments)
+		foreach(Compartment compartment in otherCompartments)
 		{
-			item.isSleeping = false;
+			compartment.isSleeping = false;
 		}
 		isSleeping = false;
 		sleepTimer = seconds;
