@@ -42,7 +42,6 @@ public partial class UIFunctions : MonoBehaviour {
 			return;
 		}
 		
-		int whoIfAny = GameDataManager.activePlayerSlot;
 		// Once every player ship is sunk, -5 is stored and the method returns; the end of the
 		// level comes on the next call through the check above.
 		if(GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].isSinking && GameDataManager.PlayersTurn && GameDataManager.playersunk==GameDataManager.playerNumberofShips)
@@ -107,8 +106,7 @@ public partial class UIFunctions : MonoBehaviour {
 			
 			if(GameDataManager.followIJN)
 			{
-				Transform followTarget = eVessel.transform;
-				ManualCameraZoom.target = followTarget;
+				ManualCameraZoom.target = eVessel.transform;
 				if(IsIsland(eVessel.shipID)) ManualCameraZoom.target = eVessel.pivotpoint;
 				
 				if(GameDataManager.followIJNAutoRotate) {

@@ -16,7 +16,7 @@ public partial class UIFunctions : MonoBehaviour {
 			degreestotarget -= 360;
 		}
 		if (degreestotarget > 180) {
-			degreestotarget -= 180 + 180;
+			degreestotarget -= 360;
 		} 
 		
 		return degreestotarget;
@@ -125,7 +125,7 @@ public partial class UIFunctions : MonoBehaviour {
 		// of 10,000 gives 65, which is only a Tactical Victory because Strategic needs more than
 		// 65. A level maximum of 0 makes the float division give infinity or NaN. NaN fails every
 		// comparison below and so falls through to Indecisive.
-		float U3dbias = ((float)tally / (float)levelmax ) * 100.0f; //overall team captian score, in percentage of total possible score
+		float scorepercent = ((float)tally / levelmax ) * 100.0f; //overall team captian score, in percentage of total possible score
 		victoryStars[0].Hide(true);
 		victoryStars[1].Hide(true);
 		victoryStars[2].Hide(true);
@@ -133,22 +133,22 @@ public partial class UIFunctions : MonoBehaviour {
 		if (GameDataManager.aiDisabled) {
 			pointsDisplay[9].Text = "Player 1: ";
 		}
-		if (U3dbias >= 100f) {
+		if (scorepercent >= 100f) {
 			pointsDisplay[9].Text += "Major Strategic Victory";
 			victoryStars[0].Hide(false);
 			victoryStars[1].Hide(false);
 			victoryStars[2].Hide(false);
-		} else if (U3dbias > 65f) {
+		} else if (scorepercent > 65f) {
 			pointsDisplay[9].Text += "Strategic Victory";
 			victoryStars[0].Hide(true);
 			victoryStars[1].Hide(false);
 			victoryStars[2].Hide(false);
-		} else if (U3dbias > 32) {
+		} else if (scorepercent > 32) {
 			pointsDisplay[9].Text += "Tactical Victory";
 			victoryStars[0].Hide(false);
 			victoryStars[1].Hide(true);
 			victoryStars[2].Hide(true);
-		} else if (U3dbias < 0) {
+		} else if (scorepercent < 0) {
 			pointsDisplay[9].Text += "Defeat";
 		} else {
 			pointsDisplay[9].Text += "Indecisive";
@@ -156,11 +156,11 @@ public partial class UIFunctions : MonoBehaviour {
 		
 		//check for campaign victory
 		if (GameDataManager.zoneNumber == 5) {
-			if (U3dbias > 32) {
+			if (scorepercent > 32) {
 				warwon = true;
 			}
 		} else if (GameDataManager.zoneNumber == 50) {
-			if (U3dbias > 32) {
+			if (scorepercent > 32) {
 				warwon = true;
 			}
 		}
@@ -175,17 +175,17 @@ public partial class UIFunctions : MonoBehaviour {
 		
 		//check for 'specialist' achievements
 		if (gamedatamanager.currentLevel == 45 || gamedatamanager.currentLevel == 90) {
-			if (U3dbias > 32) {
+			if (scorepercent > 32) {
 				if (GameDataManager.playerNavy == 0) {
 					UnlockAchievement(8); //military success
 				}
 				//unlocks if only one owned ship remains
 				if (GameDataManager.ActiveShip == 0 && GameDataManager.playerNavy == 0 && gamedatamanager.USN0InstalledUpgrades[25] != 1) {
-					int countto3 = 0;
+					int ownedcount = 0;
 					foreach(int state in gamedatamanager.PlayerOwnedShips){
-						if (state != 0) { countto3++; }
+						if (state != 0) { ownedcount++; }
 					}
-					if (countto3 == 1) {
+					if (ownedcount == 1) {
 						UnlockAchievement(13);
 					}
 				}
@@ -197,16 +197,15 @@ public partial class UIFunctions : MonoBehaviour {
 		}
 		
 		//check for 'master commander' and 'admiral of the fleet' achievements
-		if (U3dbias >= 100) {
+		if (scorepercent >= 100) {
 			int zones = 0;
 			// Index 0 is skipped. A level counts only when its stored score equals its maximum
 			// exactly, which gives a ratio of exactly 1.
 			for (int z = 1; z < gamedatamanager.LevelsCompleted.Length; z++){
 				int levelmaxz = gamedatamanager.LevelMaxScores[z];
 				int prevz = gamedatamanager.LevelsCompleted[z];
-				float U3dbiasz = 0f;
-				U3dbiasz = ((float)prevz / (float)levelmaxz);
-				if (U3dbiasz == 1) { zones++; }
+				float levelratio = ((float)prevz / levelmaxz);
+				if (levelratio == 1) { zones++; }
 			}
 			// All 45 levels of a campaign must be at full score.
 			if (zones == 45) {
@@ -231,27 +230,27 @@ public partial class UIFunctions : MonoBehaviour {
 			UnlockAchievement(26);
 		}
 		//check for ship upgrade specialist achievements
-		float ixp = 1; bool ixpb = true;
+		float xpbonus = 1; bool allveterans = true;
 		if (GameDataManager.playerNavy == 0) { 
 			// Navy 0 owns ship slots 0 to 6 and the other navy owns 7 to 13. The veteran award
 			// needs every ship in that range to have an XP bonus of exactly 1.
 			for (int i = 0; i < 7; i++) { 
-				ixp = GetShipXPBonus(i, gamedatamanager.PlayerOwnedShips[i]);
-				if (ixp != 1) {
-					ixpb = false;
+				xpbonus = GetShipXPBonus(i, gamedatamanager.PlayerOwnedShips[i]);
+				if (xpbonus != 1) {
+					allveterans = false;
 					break;
 				}
 			}
 		} else { 
 			for (int i = 7; i < 14; i++) { 
-				ixp = GetShipXPBonus(i, gamedatamanager.PlayerOwnedShips[i]);
-				if (ixp != 1) {
-					ixpb = false;
+				xpbonus = GetShipXPBonus(i, gamedatamanager.PlayerOwnedShips[i]);
+				if (xpbonus != 1) {
+					allveterans = false;
 					break;
 				}
 			}
 		}
-		if (ixpb) {
+		if (allveterans) {
 			if (GameDataManager.playerNavy == 0) {
 				UnlockAchievement(35); //US Veteran
 			} else {
@@ -261,7 +260,7 @@ public partial class UIFunctions : MonoBehaviour {
 	}
 	
 	//get ship status for statusDisplay
-	private string GetShipStatus(int shipindex, int tonnage, int switchValue, int shipID, bool playernavy) { 
+	private string GetShipStatus(int shipindex, int tonnage, int displayslot, int shipID, bool playernavy) { 
 		
 		string status = "Undamaged";
 		Vessel activeship = GameDataManager.enemyvesselsonlevel[shipindex];
@@ -347,7 +346,7 @@ public partial class UIFunctions : MonoBehaviour {
 		// Every call adds to the shared tally. Each ship must therefore be graded exactly once per
 		// end of level, or its points count twice.
 		gamedatamanager.tonnageTally += tonnage;
-		switch (switchValue) {
+		switch (displayslot) {
 			case 0:
 				pointsDisplay[0].Text = string.Format("{0:#,0}", tonnage);
 				break;
@@ -476,8 +475,7 @@ public partial class UIFunctions : MonoBehaviour {
 		HUDCamera.active = false;
 		MainCamera.active = false;
 		
-		AudioListener LeftEar = MainCamera.GetComponent<AudioListener>();
-		LeftEar.enabled = false;
+		MainCamera.GetComponent<AudioListener>().enabled = false;
 		
 		HUDholder.SetActive(true);
 		enemyroster.transform.localPosition = new Vector3(-69.07391f,42.35901f,-500f);
@@ -571,8 +569,7 @@ public partial class UIFunctions : MonoBehaviour {
 		guimaterial.color = new Color(0.5f,0.5f,0.5f,1);
 		hudmaterial.color = new Color(0.5f,0.5f,0.5f,1);
 		
-		AudioListener LeftEar = MainCamera.GetComponent<AudioListener>();
-		LeftEar.enabled = false;
+		MainCamera.GetComponent<AudioListener>().enabled = false;
 		
 		GUICamera.active = true;
 		DismissScreen();
@@ -634,11 +631,11 @@ public partial class UIFunctions : MonoBehaviour {
 		firecontrol.ToggleState();
 		Vector3 gunptype = GameDataManager.shipdata_gunparameters[GameDataManager.playervesselsonlevel[GameDataManager.activePlayerSlot].shipID];
 		float elevation = 50;
-		float spotshore = 0.025f; //crew turret efficiency
-		spotshore *= (1-GameDataManager.playershipxpbonus);
+		float rangespread = 0.025f; //crew turret efficiency
+		rangespread *= (1-GameDataManager.playershipxpbonus);
 		// The range is randomly spread by 2.5 percent, reduced by the crew XP bonus. For example,
 		// 1,000 with a bonus of 0.2 gives plus or minus 20.
-		distance += Random.Range((-distance * spotshore), (distance * spotshore));
+		distance += Random.Range((-distance * rangespread), (distance * rangespread));
 		// At or beyond the gun's maximum range in z, elevation stays at 50 and the readout shows
 		// ">45".
 		if (distance < gunptype.z) {
@@ -721,16 +718,16 @@ public partial class UIFunctions : MonoBehaviour {
 			// above 0 marks a filled slot, and z and w are the impact offsets from the ship.
 			for (int histIndex = 6; histIndex > 0; histIndex--) {
 				string spaces = string.Empty;
-				if (((Vector4)activeVessel.shotHistory[histIndex]).y > 0) {
+				if (activeVessel.shotHistory[histIndex].y > 0) {
 					bearinglabels[histIndex].active = true; 
-					bearinglabels[histIndex].transform.position = new Vector3(ship.transform.position.x + ((Vector4)activeVessel.shotHistory[histIndex]).z, 1000, ship.transform.position.z + ((Vector4)activeVessel.shotHistory[histIndex]).w);
-					if (((Vector4)activeVessel.shotHistory[histIndex]).x < 9.95) {
+					bearinglabels[histIndex].transform.position = new Vector3(ship.transform.position.x + activeVessel.shotHistory[histIndex].z, 1000, ship.transform.position.z + activeVessel.shotHistory[histIndex].w);
+					if (activeVessel.shotHistory[histIndex].x < 9.95) {
 						spaces += "  ";
 					}
 					if (activeVessel.shotsfired == histIndex) {
-						spaces += string.Format("{0:0.0}", ((Vector4)activeVessel.shotHistory[histIndex]).x) + "%\n";
+						spaces += string.Format("{0:0.0}", activeVessel.shotHistory[histIndex].x) + "%\n";
 					} else {
-						spaces += string.Format("{0:0.0}", ((Vector4)activeVessel.shotHistory[histIndex]).x) + "%\n";
+						spaces += string.Format("{0:0.0}", activeVessel.shotHistory[histIndex].x) + "%\n";
 					}
 				historyReadout[histIndex - 1].Text = spaces;
 				} else {
@@ -758,9 +755,9 @@ public partial class UIFunctions : MonoBehaviour {
 		}
 		// This vessel only puffs smoke at its first four barrels, so its barrel list needs at
 		// least four entries.
-		if (((Object)activeVessel).name != "shokaku(Clone)") {
+		if (activeVessel.name != "shokaku(Clone)") {
 			foreach (Transform barrel in activeVessel.gunBarrels) {
-				GameObject gunsmoke = (GameObject)ObjectPoolManager.CreatePooled(gunSmokeToUse, barrel.transform.position, barrel.transform.rotation);
+				GameObject gunsmoke = ObjectPoolManager.CreatePooled(gunSmokeToUse, barrel.transform.position, barrel.transform.rotation);
 				gunsmoke.transform.Translate(Vector3.right * burstangle);
 				// With t set to 1, Slerp returns the second rotation outright. The base rotation
 				// has no effect, and only the random roll varies.
@@ -769,7 +766,7 @@ public partial class UIFunctions : MonoBehaviour {
 			}
 		} else {
 			for (int b = 0; b < 4; b++) {
-				GameObject gunsmoke = (GameObject)ObjectPoolManager.CreatePooled(gunSmokeToUse, activeVessel.gunBarrels[b].transform.position, activeVessel.gunBarrels[b].transform.rotation);
+				GameObject gunsmoke = ObjectPoolManager.CreatePooled(gunSmokeToUse, activeVessel.gunBarrels[b].transform.position, activeVessel.gunBarrels[b].transform.rotation);
 				gunsmoke.transform.Translate(Vector3.right * burstangle * 1.5f);
 				gunsmoke.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.Euler(gunsmoke.transform.eulerAngles.x, gunsmoke.transform.eulerAngles.y, (Random.value * 360)), 1);
 				
@@ -798,8 +795,7 @@ public partial class UIFunctions : MonoBehaviour {
 				if (ManualCameraZoom.followingAircraft == true) {
 					// Turning follow off returns the camera to the active player ship at the zoom
 					// saved before following.
-					Transform IJNaircraft = GameDataManager.playershipsonlevel[GameDataManager.activePlayerSlot].transform;
-					ManualCameraZoom.target = IJNaircraft;
+					ManualCameraZoom.target = GameDataManager.playershipsonlevel[GameDataManager.activePlayerSlot].transform;
 					ManualCameraZoom.distance = GameDataManager.lastcamerazoom;
 					ManualCameraZoom.followingAircraft = false;
 				}

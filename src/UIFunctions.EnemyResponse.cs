@@ -46,7 +46,6 @@ public partial class UIFunctions : MonoBehaviour {
 		{
 			ijnLocation = activeVessel.pivotpoint.position;
 		}
-		float windY = (GameDataManager.windY * 2);
 		// Besides the codes listed, -1 is no action, -2 is a disengage step, -3 is fully
 		// disengaged, 7 is a search and 8 is depth charges, as the closing display switch shows.
 		int actionToTake = 3; //1 = Move Back, 2 = Move Forward, 3 = Guns, 4 = Torpedo, 5 = Aircraft, 6 = Bomb
@@ -724,8 +723,6 @@ public partial class UIFunctions : MonoBehaviour {
 		// The first shot can be up to twice as wide, with a random sign.
 		if (activeVessel.shotsfired == 0) xoffset *= UnityEngine.Random.Range(-2f, 2f);
 		degreesHeading += xoffset;
-		Vector3 targetDir = usnLocation - transform.position;
-		Vector3 forwarddir = transform.forward; 
 		float rotationx = ijnVessel.transform.eulerAngles.x;
 		float rotationz = ijnVessel.transform.eulerAngles.z;
 		float aircrafttargetarea = 2f;
@@ -796,8 +793,8 @@ public partial class UIFunctions : MonoBehaviour {
 					float percentatechange = distance/highestdistance;
 					// Linear interpolation between the brackets. For example, short at 10° landing
 					// at 12 and long at 20° landing at 18, for a distance of 15, gives 15°.
-					float difference = (highestelevation-lowestelevation)*percentatechange+lowestelevation;
-					degreesElevation = difference + UnityEngine.Random.Range(elevationdifference/-2f, elevationdifference/2f);
+					float interpolatedelevation = (highestelevation-lowestelevation)*percentatechange+lowestelevation;
+					degreesElevation = interpolatedelevation + UnityEngine.Random.Range(elevationdifference/-2f, elevationdifference/2f);
 				}
 				else if (lowestelevation == 0f)
 				{
@@ -809,10 +806,10 @@ public partial class UIFunctions : MonoBehaviour {
 				{
 					degreesElevation += ychange * 2f;
 				}
-				float elevationratio = Mathf.Abs(wantedelevation-degreesElevation);
+				float elevationerror = Mathf.Abs(wantedelevation-degreesElevation);
 				// A guess far from the computed elevation at a low angle falls back to the
 				// computed value.
-				if (elevationratio > 15f && degreesElevation < 10f)
+				if (elevationerror > 15f && degreesElevation < 10f)
 				{
 					degreesElevation = wantedelevation;
 				}
@@ -884,7 +881,7 @@ public partial class UIFunctions : MonoBehaviour {
 				if (gunfiringpattern[shellnumber] == 1)
 				{
 					shell = ObjectPoolManager.CreatePooled(shellmodel, barrelposition.position,
-					                                       weaponRotation) as GameObject;
+					                                       weaponRotation);
 					shell.rigidbody.AddRelativeForce(forward * fireForce); 
 					shell.rigidbody.AddRelativeForce(transform.TransformDirection(transform.right) * 
 					                                 activeVessel.gunMounts[shellnumber].localPosition.x * convergence); 
@@ -921,14 +918,14 @@ public partial class UIFunctions : MonoBehaviour {
 			// The count is capped at 5 by the torpedo checks above.
 			activeVessel.torpsfired++;
 
-			Quaternion TweenQuaternion = Quaternion.Euler(180, degreesHeading + 180, 0);
+			Quaternion torpedoRotation = Quaternion.Euler(180, degreesHeading + 180, 0);
 			GameObject torpedomodel = ijnTorpedo;
 			if (activeVessel.whichNavy == 0)
 			{
 				torpedomodel = Torpedo;
 			}
 			GameObject torpedo = ObjectPoolManager.CreatePooled(
-				torpedomodel, new Vector3(ijnLocation.x, 1000.02f, ijnLocation.z),  TweenQuaternion) as GameObject; 
+				torpedomodel, new Vector3(ijnLocation.x, 1000.02f, ijnLocation.z),  torpedoRotation); 
 			forward = transform.TransformDirection(transform.forward); 
 			torpedo.rigidbody.velocity = Vector3.zero;
 			torpedo.rigidbody.AddRelativeForce(forward * 75f); 
@@ -939,19 +936,19 @@ public partial class UIFunctions : MonoBehaviour {
 			break;
 			
 		case 5:
-			GameObject Aircraft1 = ijnAircraftTorpedo;
+			GameObject torpedobombermodel = ijnAircraftTorpedo;
 			if (activeVessel.whichNavy == 0) 
 			{
 				if (gamedatamanager.currentLevel < 65)
 				{
-					Aircraft1 = AircraftTorpedo as GameObject; 
+					torpedobombermodel = AircraftTorpedo; 
 				}
-				else Aircraft1 = AircraftTorpedo2 as GameObject;
+				else torpedobombermodel = AircraftTorpedo2;
 			}
-			GameObject torpedoBomber = ObjectPoolManager.CreatePooled(Aircraft1, 
+			GameObject torpedoBomber = ObjectPoolManager.CreatePooled(torpedobombermodel, 
 			                                                          new Vector3(
 				playerVessel.transform.position.x, 1000.2f, playerVessel.transform.position.z), 
-			                                                          Quaternion.Euler(0, playerVessel.transform.rotation.eulerAngles.y + 90f, 0)) as GameObject;
+			                                                          Quaternion.Euler(0, playerVessel.transform.rotation.eulerAngles.y + 90f, 0));
 			// The bomber starts at the target's position, is offset along the target's beam within
 			// the drop area, and then backs 10 units off its new heading.
 			torpedoBomber.transform.Translate(Vector3.forward * UnityEngine.Random.Range(-aircrafttargetarea/1.5f, aircrafttargetarea/1.5f));
@@ -969,30 +966,30 @@ public partial class UIFunctions : MonoBehaviour {
 			break;
 			
 		case 6:
-			GameObject Aircraft2 = ijnAircraftBomb;
+			GameObject bombermodel = ijnAircraftBomb;
 			float altitude = 1008f;
 			if (IsIsland(shipID)) kamikaze = false;
 			if (kamikaze) 
 			{
-				Aircraft2 = ijnAircraftKamikaze;
+				bombermodel = ijnAircraftKamikaze;
 				altitude = 1001f;
 			}
 			if (activeVessel.whichNavy == 0) 
 			{
 				if (gamedatamanager.currentLevel < 65)
 				{
-					Aircraft2 = AircraftBomber as GameObject; 
+					bombermodel = AircraftBomber; 
 				}
 				else 
 				{
-					Aircraft2 = AircraftBomber2 as GameObject;
+					bombermodel = AircraftBomber2;
 				}
 			}
 			GameObject aerialBomber = ObjectPoolManager.CreatePooled(
-				Aircraft2, 
+				bombermodel, 
 				new Vector3(
 				playerVessel.transform.position.x, altitude, playerVessel.transform.position.z), 
-				Quaternion.Euler(0, playerVessel.transform.rotation.eulerAngles.y + 90f, 0)) as GameObject;
+				Quaternion.Euler(0, playerVessel.transform.rotation.eulerAngles.y + 90f, 0));
 			aerialBomber.transform.Translate(Vector3.forward * UnityEngine.Random.Range(-aircrafttargetarea, aircrafttargetarea));
 			weaponRotation = Quaternion.Euler(0, UnityEngine.Random.Range(0f, 360f), 0);
 			aerialBomber.transform.localRotation = Quaternion.Slerp(transform.rotation, weaponRotation, 1f);
@@ -1037,17 +1034,17 @@ public partial class UIFunctions : MonoBehaviour {
 			// ±6°.
 			GameObject depthcharge1 = ObjectPoolManager.CreatePooled(
 				ijnDepthCharge, new Vector3(ijnVessel.transform.position.x, 1000.5f, ijnVessel.transform.position.z), 
-				weaponRotation) as GameObject;
+				weaponRotation);
 			depthcharge1.rigidbody.AddRelativeForce(forward * 15f); 
 			weaponRotation = Quaternion.Euler(0f, angletotarget + 90f  + UnityEngine.Random.Range(-4f, 4f), 0f);
 			GameObject depthcharge2 = ObjectPoolManager.CreatePooled(
 				ijnDepthCharge, new Vector3(ijnVessel.transform.position.x, 1002.1f, ijnVessel.transform.position.z), 
-				weaponRotation) as GameObject;
+				weaponRotation);
 			depthcharge2.rigidbody.AddRelativeForce(forward * 15f); 
 			weaponRotation = Quaternion.Euler(0f, angletotarget + 90f  + UnityEngine.Random.Range(-6f, 6f), 0f);
 			GameObject depthcharge3 = ObjectPoolManager.CreatePooled(
 				ijnDepthCharge, new Vector3(ijnVessel.transform.position.x, 1004.1f, ijnVessel.transform.position.z), 
-				weaponRotation) as GameObject;
+				weaponRotation);
 			depthcharge3.rigidbody.AddRelativeForce(forward * 15f); 
 			depthcharge1.name = "depthcharge1";
 			depthcharge2.name = "depthcharge2";

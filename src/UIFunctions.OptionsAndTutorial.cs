@@ -47,9 +47,7 @@ public partial class UIFunctions : MonoBehaviour
 	}
 	public void CameraSensUpdate () // Camera sensitivity slider function
 	{
-		float camerasensitivity;
-		camerasensitivity = CameraSlider.Value;
-		GameDataManager.camerasensitivity = camerasensitivity;
+		GameDataManager.camerasensitivity = CameraSlider.Value;
 	}
 	public void SaveOptions () // Exit from options menu saves all PlayerPrefs
 	{

@@ -900,10 +900,10 @@ public partial class UIFunctions : MonoBehaviour
                         highestdistance -= lowestdistance;
                         distance -= lowestdistance;
                         float percentatechange = distance / highestdistance;
-                        float difference = (highestelevation - lowestelevation) * percentatechange + lowestelevation;
+                        float interpolatedelevation = (highestelevation - lowestelevation) * percentatechange + lowestelevation;
 
 
-                        degreesElevation = difference + Random.Range((elevationdifference / -2), (elevationdifference / 2));
+                        degreesElevation = interpolatedelevation + Random.Range((elevationdifference / -2), (elevationdifference / 2));
                     }
                     else if (lowestelevation == 0)
                     {
@@ -914,10 +914,10 @@ public partial class UIFunctions : MonoBehaviour
                         degreesElevation += ychange * 2;
                     }
 
-                    float elevationratio = Mathf.Abs(wantedelevation - degreesElevation);
+                    float elevationerror = Mathf.Abs(wantedelevation - degreesElevation);
 
                     // A far-off low aim snaps to the calculated elevation.
-                    if (elevationratio > 15f && degreesElevation < 10)
+                    if (elevationerror > 15f && degreesElevation < 10)
                     {
                         degreesElevation = wantedelevation;
                     }
@@ -1119,7 +1119,7 @@ public partial class UIFunctions : MonoBehaviour
                 break;
             case 6:
 
-                GameObject bomberModel = ijnAircraftBomb;
+                GameObject bombermodel = ijnAircraftBomb;
 
 
                 // Bombers spawn at height 1008; kamikazes spawn at 1001. Islands never send
@@ -1131,7 +1131,7 @@ public partial class UIFunctions : MonoBehaviour
                 }
                 if (kamikaze)
                 {
-                    bomberModel = ijnAircraftKamikaze;
+                    bombermodel = ijnAircraftKamikaze;
                     altitude = 1001;
                 }
 
@@ -1139,17 +1139,17 @@ public partial class UIFunctions : MonoBehaviour
                 {
                     if (IsAircraftCarrier(shipID))
                     {
-                        bomberModel = AircraftBomber2;
+                        bombermodel = AircraftBomber2;
                     }
                     else
                     {
-                        bomberModel = AircraftBomber;
+                        bombermodel = AircraftBomber;
                     }
                 }
 
 
 
-                GameObject aerialBomber = ObjectPoolManager.CreatePooled(bomberModel, new Vector3(playerVessel.transform.position.x, altitude, playerVessel.transform.position.z), Quaternion.Euler(0, playerVessel.transform.rotation.eulerAngles.y + 90f, 0));
+                GameObject aerialBomber = ObjectPoolManager.CreatePooled(bombermodel, new Vector3(playerVessel.transform.position.x, altitude, playerVessel.transform.position.z), Quaternion.Euler(0, playerVessel.transform.rotation.eulerAngles.y + 90f, 0));
                 aerialBomber.transform.Translate(Vector3.forward * Random.Range(-aircrafttargetarea, aircrafttargetarea));
                 weaponRotation = Quaternion.Euler(0, Random.Range(0f, 360f), 0);
                 aerialBomber.transform.localRotation = Quaternion.Slerp(transform.rotation, weaponRotation, 1);
