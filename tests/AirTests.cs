@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Battle: air strikes (J20), the atomic bomb (J21), the camera (J23), quit and scuttle (J25), anti-aircraft fire (J31).
+// Battle: air strikes, the atomic bomb, the camera, quit and scuttle, anti-aircraft fire.
 public class AirTests
 {
 	// A saved campaign (basic navigation) that owns `ship` with equipment `slots` installed and has won the zones

@@ -3,13 +3,15 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J13-J19, J28, J29: a battle from the player's first action to rounds landing and ships taking damage.
+// A battle from the player's first action to rounds landing and ships taking damage.
 public class BattleTests
 {
 	// A new campaign (navy 0 USN / 1 IJN, navigation 0 basic / 1 full) with zone `level` loaded; `bought` runs
 	// before the zone is loaded.
 	static void Battle(int navy, int nav, int level, System.Action bought = null)
 	{
+		// Seeded before the start too: the start screen's backdrop ship goes back to the pool the battle takes ships from.
+		Random.seed = 1;
 		Play.Start(0);
 		Host.Do("tap NewGame");
 		Host.Do("toggle optionButtons[1] " + nav);
@@ -113,7 +115,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J13_AfterTheActionTheEnemyMovesThenThePlayer()
+	public void AfterTheActionTheEnemyMovesThenThePlayer()
 	{
 		Battle(1, 0, 46);
 		Assert.True(GameDataManager.PlayersTurn);
@@ -131,7 +133,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J13_EachEnemyActsInTurnThenThePlayer()
+	public void EachEnemyActsInTurnThenThePlayer()
 	{
 		// IJN zone 3: two enemies.
 		NextZoneOfASave(1, 47);
@@ -150,7 +152,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J13_FullNavigationMovesFirstThenAttacks()
+	public void FullNavigationMovesFirstThenAttacks()
 	{
 		Battle(1, 1, 46);
 		Assert.Equal("Move Ahead", Text("ActionDisplayBar"));
@@ -163,7 +165,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J13_AllPlayerShipsSunkEndsTheLevel()
+	public void AllPlayerShipsSunkEndsTheLevel()
 	{
 		Battle(1, 0, 46);
 		foreach (Compartment hull in Player.bouyancyCompartments)
@@ -177,7 +179,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J14_NextAndPreviousWalkTheCapableActions()
+	public void NextAndPreviousWalkTheCapableActions()
 	{
 		Battle(1, 0, 46);
 		Assert.Equal("3.9\" Common Shell", Text("ActionDisplayBar"));
@@ -201,7 +203,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J15_SlidersFineButtonsAndFineTuneAimTheGuns()
+	public void SlidersFineButtonsAndFineTuneAimTheGuns()
 	{
 		Battle(1, 0, 46);
 		Host.Do("slide HeadingSlider 0.3");
@@ -242,7 +244,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J15_FullNavigationHeadingCoversTheCircle()
+	public void FullNavigationHeadingCoversTheCircle()
 	{
 		Battle(1, 1, 46);
 		Host.Do("toggle telegraph 3");
@@ -256,7 +258,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J16_FireHitsTheEnemyAndTheShotHistoryShowsIt()
+	public void FireHitsTheEnemyAndTheShotHistoryShowsIt()
 	{
 		Battle(1, 0, 46);
 		Aim(Enemy, true);
@@ -279,7 +281,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J16_NoGunsOnTargetWhenNoMountBears()
+	public void NoGunsOnTargetWhenNoMountBears()
 	{
 		// The submarine (one forward gun) surfaces, then aims astern in full navigation.
 		Battle(0, 1, 1);
@@ -307,7 +309,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J17_RadarFireControlGivesTheElevationForTheRange()
+	public void RadarFireControlGivesTheElevationForTheRange()
 	{
 		Battle(1, 0, 46, () => Data.USN0InstalledUpgrades[21] = 1);
 		Assert.True(Shown("radarbutton"));
@@ -325,7 +327,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J18_TorpedoRunsHitsOrIsADudAndTheCountFalls()
+	public void TorpedoRunsHitsOrIsADudAndTheCountFalls()
 	{
 		Battle(1, 0, 46);
 		Host.Do("tap NextAction");
@@ -349,7 +351,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J18_TorpedoesReloadThreeTurnsAfterTheLastIsFired()
+	public void TorpedoesReloadThreeTurnsAfterTheLastIsFired()
 	{
 		Battle(1, 0, 46);
 		Player.torpsfired = 3;
@@ -371,7 +373,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J19_DepthChargesGoAsternSinkAndExplode()
+	public void DepthChargesGoAsternSinkAndExplode()
 	{
 		Battle(1, 1, 46);
 		Host.Do("toggle telegraph 3");
@@ -401,7 +403,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J28_ShellsFallUnderGravityTheCameraFollowsTheLeadAndTheWaterStopsThem()
+	public void ShellsFallUnderGravityTheCameraFollowsTheLeadAndTheWaterStopsThem()
 	{
 		Battle(1, 0, 46);
 		Host.Do("slide ElevationSlider 0.2");
@@ -426,7 +428,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J28_ATorpedoStopsAtAnIslandsShore()
+	public void ATorpedoStopsAtAnIslandsShore()
 	{
 		// USN zone 10: Tarawa, ahead of the submarine (whose heading reads 90 less than its bearing).
 		NextZoneOfASave(0, 9);
@@ -443,7 +445,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J28_TheRangeCurveElevationLandsAtTheRange()
+	public void TheRangeCurveElevationLandsAtTheRange()
 	{
 		float range = 12;
 		Battle(1, 0, 46);
@@ -459,7 +461,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J28_WindCarriesTheShells()
+	public void WindCarriesTheShells()
 	{
 		float[] landed = new float[2];
 		for (int run = 0; run < 2; run++)
@@ -478,7 +480,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J29_AHitDamagesFloodsSlowsAndSetsAfireAndTheStatsPanelShowsIt()
+	public void AHitDamagesFloodsSlowsAndSetsAfireAndTheStatsPanelShowsIt()
 	{
 		Battle(1, 0, 46);
 		float speed = Enemy.shipSpeed.y;
@@ -504,7 +506,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J29_ATorpedoReachesMagazinesSuperstructureAndPropulsionAndAMagazineBlowsAWreckUp()
+	public void ATorpedoReachesMagazinesSuperstructureAndPropulsionAndAMagazineBlowsAWreckUp()
 	{
 		Battle(1, 0, 46);
 		Enemy.vesselTotalDamage = 4;

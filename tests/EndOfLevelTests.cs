@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J27 the enemy turn, J32 the end of a level, J33 clean-up and save, J7 the full-version scene and the zone-5 message.
+// The enemy turn, the end of a level, clean-up and save, the full-version scene and the zone-5 message.
 public class EndOfLevelTests
 {
 	static GameDataManager Gdm { get { return Host.Get<GameDataManager>("GameDataManager"); } }
@@ -50,10 +50,10 @@ public class EndOfLevelTests
 		string did = "";
 		for (int k = 0; k < 6; k++)
 		{
-			string o = Host.Do("tap CompleteAction") + Host.Do("wait 20");
+			string shown = Host.Do("tap CompleteAction") + Host.Do("wait 20");
 			if (Text("enemyactionText") != "")
 				did += Text("enemyactionText") + "|";
-			if (o.Contains("HUD: Bring In Forward") || Text("completeActionText") == "DONE")
+			if (shown.Contains("HUD: Bring In Forward") || Text("completeActionText") == "DONE")
 				break;
 		}
 		return did;
@@ -216,8 +216,8 @@ public class EndOfLevelTests
 	public void CleanupReturnsToTheMapWithTheStarsAndContinueFindsTheSave()
 	{
 		WinLevelOne();
-		string o = Host.Do("tap CleanupLevel");
-		Assert.Contains("Level Selection: Bring In Forward", o);
+		string shown = Host.Do("tap CleanupLevel");
+		Assert.Contains("Level Selection: Bring In Forward", shown);
 		Assert.Equal(3, Host.Get<PackedSprite>("StarsPerLevel[1]").CurAnimIndex);
 		Assert.True(Host.Get<UIButton>("levelButtons[2]").controlIsEnabled);
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J5: the fleet manager, choosing the ship to command and its escorts, buying ships and upgrades with renown.
+// The fleet manager, choosing the ship to command and its escorts, buying ships and upgrades with renown.
 public class FleetTests
 {
 	// A new campaign (navy 0 USN / 1 IJN, difficulty 0 normal: no renown / 1 easy: 25,000), then the level

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J1-J4, J6, J7, J11, J12, J35: the main scene from the start screen to a loaded level.
+// The main scene from the start screen to a loaded level.
 public class FrontEndTests
 {
 	// Each test is a new launch of the game: a battle another test left leaves the HUD flag set.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J8-J10: the help, options and achievements scene.
+// The help, options and achievements scene.
 public class HelpSceneTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J34 skirmish (scene 2), J26 two-player battles.
+// The skirmish (scene 2) and two-player battles.
 public class SkirmishTests
 {
 	static GameDataManager Data { get { return Host.Get<GameDataManager>("GameDataManager"); } }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J22 movement, J24 roster and ship info, J29 flooding and sinking, J30 collisions and MasterSwitch: what Vessel
+// Movement, the roster and ship info, flooding and sinking, collisions and MasterSwitch: what Vessel
 // carries out of the orders the controls, the compartments and the land give it.
 public class VesselTests
 {
