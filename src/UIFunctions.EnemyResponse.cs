@@ -936,16 +936,16 @@ public partial class UIFunctions : MonoBehaviour {
 			break;
 			
 		case 5:
-			GameObject torpedobombermodel = ijnAircraftTorpedo;
+			GameObject aircraftModel = ijnAircraftTorpedo;
 			if (activeVessel.whichNavy == 0) 
 			{
 				if (gamedatamanager.currentLevel < 65)
 				{
-					torpedobombermodel = AircraftTorpedo; 
+					aircraftModel = AircraftTorpedo; 
 				}
-				else torpedobombermodel = AircraftTorpedo2;
+				else aircraftModel = AircraftTorpedo2;
 			}
-			GameObject torpedoBomber = ObjectPoolManager.CreatePooled(torpedobombermodel, 
+			GameObject torpedoBomber = ObjectPoolManager.CreatePooled(aircraftModel, 
 			                                                          new Vector3(
 				playerVessel.transform.position.x, 1000.2f, playerVessel.transform.position.z), 
 			                                                          Quaternion.Euler(0, playerVessel.transform.rotation.eulerAngles.y + 90f, 0));
